@@ -1,0 +1,32 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.VR;
+using UnityEngine.UI;
+public class SettingsTogglesManager : MonoBehaviour
+{
+    [SerializeField] private ToggleGroup SpeedToggleGroup; //rotation speed toggles
+    [SerializeField] private Toggle[] _speedToggles;       //need these here for starup toggle positions
+ 
+    /// <summary>
+    /// Saves the name of the active speed toggle; throws if no toggle is on.
+    /// </summary>
+    public void setSpeedSetting()
+    {
+        Debug.Log(SpeedToggleGroup.ActiveToggles().FirstOrDefault().name.ToString());
+        SpeedMenu.speedToggleSetting = SpeedToggleGroup.ActiveToggles().FirstOrDefault().name.ToString();
+        FindObjectOfType<MainMenuManager>().showPanel("MainMenuPanel");
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Turns on the toggle whose name matches the saved setting and turns off the rest.
+        foreach (var Toggle in _speedToggles) {
+            if (Toggle.name.ToString() == SpeedMenu.speedToggleSetting.ToString()) {
+                Toggle.isOn = true;
+            }
+            else {
+                Toggle.isOn = false;
+            }
+        }
+    }
+}
