@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.Events;
+using DarModal;
 
 public class AccountManager : Queueable
 {

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.VR;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// The functions of this class are to determine VR vs non VR mode and prepare the viewer accordingly. It also programs the icons.

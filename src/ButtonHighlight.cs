@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.VR;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Button handlers for VR scenes: going home and opening VR overlays.

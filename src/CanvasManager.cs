@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Newtonsoft.Json.Linq;
-using ExitGames.Client.Photon.LoadBalancing;
-using Google.ProtocolBuffers.Descriptors;
 using UnityEngine.VR;
 
 public class CanvasManager : Queueable

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.VR;
 using UnityEngine.Networking;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Drives switching between touch mode and headset mode: orientation, VR device loading and which

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using VR = UnityEngine.VR;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Keeps the headset floating menu turned with the head's yaw and shows it only in VR while the

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Wires the designer screen's buttons: side panel, tour, VR, lighting, file, report and edit/view

@@ -8,7 +8,6 @@ using UnityEngine.SceneManagement;
 using Facebook.Unity;
 using System;
 using UnityEngine.Networking;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// Lists gallery collections from the service, shows one collection's models in a vertical column

@@ -2,6 +2,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
+using Assets.Scripts.UI;
 
 public class HeightMenu : MonoBehaviour {
 

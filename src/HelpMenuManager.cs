@@ -4,6 +4,7 @@ using System.Collections;
 using Photon;
 using UnityEngine.Networking;
 using Newtonsoft.Json;
+using Assets.Scripts.UI;
 
 public class HelpMenuManager : MonoBehaviour
 {

@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.VR;
 using UnityEngine.XR;
 using UnityEngine.UI;
+using DarModal;
 
 
 /// <summary>

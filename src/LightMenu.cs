@@ -1,6 +1,7 @@
 using UnityEngine.UI;
 using System.Linq;
 using UnityEngine;
+using Assets.Scripts.UI;
 
 public class LightMenu : MonoBehaviour {
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Scripts.UI;
 
 public class LightSelection : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.VR; //-- we need this for all of the VR settings!
+using DarModal;
 
 
 //--- THIS CLASS WILL OPEN THE LOCAL ASSET BUNDLES AND ONLY IS AVAILABLE ON MOBILE

@@ -20,8 +20,8 @@ public class LocalNetworkDiscover : NetworkDiscovery {
 	public override void OnReceivedBroadcast (string fromAddress, string data)
 	{
 		Debug.Log ("HERE!");
-		NetworkManager.singleton.networkAddress = fromAddress;
-		NetworkManager.singleton.StartClient ();
+		UnityEngine.Networking.NetworkManager.singleton.networkAddress = fromAddress;
+		UnityEngine.Networking.NetworkManager.singleton.StartClient ();
 		// Stops listening after the first broadcast, so only one device is joined.
 		StopBroadcast ();
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public class LocalNetworkManager : NetworkManager {
+public class LocalNetworkManager : UnityEngine.Networking.NetworkManager {
 
 	//Override Network Manager Methods
 

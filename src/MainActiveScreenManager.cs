@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.VR;
 using System;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Shows on-screen buttons for the model view and switches between normal and cardboard VR modes,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Settings panel for a loaded model. Slider and toggle values are only a draft until

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using SyraRia_Components;
-using VRTK;
 using System.IO;
 using Newtonsoft.Json;
 

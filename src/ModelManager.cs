@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using SyraRia_Components;
-using VRTK;
 using Newtonsoft.Json;
 
 /// <summary>
@@ -18,3 +17,5 @@ public abstract class ModelManager : MonoBehaviour
 
 	public abstract void downloadModel(ProModel model);
 }
+
+namespace SyraRia_Components { }

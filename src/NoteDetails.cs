@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Detail panel for the note currently selected on NotesController; it rebuilds its image and

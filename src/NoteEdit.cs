@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
+using Assets.Scripts.UI;
 
 public class NoteEdit : MonoBehaviour {
 	NoteData note;

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Owns all note markers, which are children of this transform named by note id, and the currently

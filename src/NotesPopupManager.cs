@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Note list popup that builds one button per note each time it is enabled and destroys them all

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DarModal;
 using UnityEngine.SceneManagement;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Keeps the headset menu canvas facing the camera's heading and shows it only in VR while the

@@ -674,3 +674,12 @@ public class ProModelManager : ModelManager
 		loadProModels();
 	}
 }
+
+/// <summary>
+/// Values of ProModelManager.loadAPIType.
+/// </summary>
+public static class APITypeEnum {
+	public const int Favorites = 1;
+	public const int Shares = 2;
+	public const int Projects = 3;
+}

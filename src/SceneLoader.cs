@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 
 using UnityEngine.VR; //-- we need this for all of the VR settings!
 using UnityEngine.UI; //-- we need this for resizing the text thumbnails!
+using DarModal;
 
 
 /// <summary>

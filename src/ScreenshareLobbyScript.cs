@@ -5,6 +5,7 @@ using System.Linq;
 using System;
 using UnityEngine.UI;
 using UnityEngine.Networking;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Screenshare lobby menu: picks off, broadcast or spectate mode, keeps the lobby and user names,
@@ -39,6 +40,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
     /// toggle is on when the menu reopens.
     /// </summary>
     public static int screenshareMode = 0;
+    public static class ScreenshareMode { public const int Off = 0; }
     private int userInt;
     public bool inSession;
 
@@ -354,4 +356,13 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         spectatormanager.requestBroadcast();
     }
 
+}
+
+/// <summary>
+/// Values of ScreenshareLobbyScript.screenshareMode, as the spectator code names them.
+/// </summary>
+public static class Screenshare {
+    public const int NONE = 0;
+    public const int BROADCAST_CONTROLLED = 1;
+    public const int VIEW_CONTROL = 2;
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.VR;
 using UnityEngine.UI;
+using Assets.Scripts.UI;
 public class SettingsTogglesManager : MonoBehaviour
 {
     [SerializeField] private ToggleGroup SpeedToggleGroup; //rotation speed toggles

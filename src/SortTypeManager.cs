@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using DarModal;
 
 /// <summary>
 /// Holds the chosen sort order in static fields so it outlives the modal, which destroys itself

@@ -6,6 +6,7 @@ using System;
 using UnityEngine.Networking;
 using Newtonsoft.Json;
 using UnityEngine.UI;
+using Assets.Scripts.UI;
 
 public class SpectatorEventListener : MonoBehaviour
 {

@@ -82,4 +82,12 @@ namespace DarModal {
             }
         }
     }
+
+    /// <summary>
+    /// Values of SetUXPrefabSize.modalType: a page has header, footer and content, a loader content only.
+    /// </summary>
+    public static class ModalType {
+        public const int Page = 0;
+        public const int Loader = 1;
+    }
 }
