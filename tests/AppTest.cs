@@ -20,6 +20,9 @@ public abstract class AppTest : IDisposable
 	{
 		Host.printLog = false;
 		Host.Reset(dataPath);
+		PhotonHost.Reset();
+		Facebook.Unity.FBHost.Reset();
+		GoogleAnalyticsV4.recorded.Clear();
 		server = Server.StubServer.Create();
 		server.StartAsync().Wait();
 	}
