@@ -147,12 +147,12 @@ public class AccountManager : Queueable
     }
 
     public void registerAction() {
-        actionOccuring = true;
         SyraRia syraRia = new SyraRia();
         if (!validateFields())
         {
             return;
         }
+        actionOccuring = true;
         setInputsInteractable(false);
         resendActivationLinkButton.gameObject.SetActive(false);
         showLoadingMessage("Starting registration. Please wait.");
@@ -235,6 +235,8 @@ public class AccountManager : Queueable
             Debug.Log("past API user role function");
             string userrole = arg2.type;
             PlayerPrefs.SetString("UserRole", arg2.type);
+            PlayerPrefs.SetInt("UserID", arg2.id);
+            PlayerPrefs.SetInt("allowNotes", arg2.allow_notes ? 1 : 0);
             PlayerPrefs.Save();
 
             if (userrole == "Free")
@@ -260,12 +262,12 @@ public class AccountManager : Queueable
 
     public void loginAction() {
         Debug.Log("Login function started.");
-        actionOccuring = true;
         SyraRia syraRia = new SyraRia();
         if (!validateFields())
         {
             return;
         }
+        actionOccuring = true;
         setInputsInteractable(false);
         resendActivationLinkButton.gameObject.SetActive(false);
         showLoadingMessage("Authenticating... Please Wait");
@@ -276,6 +278,7 @@ public class AccountManager : Queueable
                 Destroy(GameObject.Find("LoadingUXPrefab(Clone)"));
                 setInputsInteractable(true);
             } else if (loginVal.access_token != null) {
+                temporaryApiToken = loginVal.access_token;
                 SyraRia.setApiToken(loginVal.access_token);
                 SyraRia.setEmail(email.text);
                 Debug.Log("starting userRole in LoginAction");

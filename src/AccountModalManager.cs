@@ -102,22 +102,6 @@ public class AccountModalManager : MonoBehaviour {
                     {
                         FB.API("/me/picture?type=square&height=128&width=128", Facebook.Unity.HttpMethod.GET, DisplayProfilePic);
                         FB.API("/me?fields=name,first_name,last_name,email", Facebook.Unity.HttpMethod.GET, DisplayUsername);
-                        
-                        if (texture != null)
-                        {
-                            if (!System.IO.Directory.Exists(dir))
-                            {
-                                System.IO.Directory.CreateDirectory(dir);
-                                Debug.Log("write folder");
-                            }
-                            else
-                            {
-                                Debug.Log(dir);
-                            }
-
-                            System.IO.File.WriteAllBytes(dir + "/" + "app.jpg", texture.EncodeToPNG());
-                            Debug.Log("Avatar Cached");
-                        }
 
                     }
 

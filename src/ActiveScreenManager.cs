@@ -53,8 +53,8 @@ public class ActiveScreenManager : Queueable
         PlayerPrefs.Save();
         if (enableVR)
         {
-            VREventSystem.SetActive(false);
-            nonVREventSystem.SetActive(true);
+            nonVREventSystem.SetActive(false);
+            VREventSystem.SetActive(true);
             if (GameObject.Find("NoteCanvas"))
             {
                 if(GameObject.Find("NoteCanvas").GetComponent<GraphicRaycaster>())
@@ -65,8 +65,8 @@ public class ActiveScreenManager : Queueable
         }
         else
         {
-            nonVREventSystem.SetActive(false);
-            VREventSystem.SetActive(true);
+            VREventSystem.SetActive(false);
+            nonVREventSystem.SetActive(true);
             if (GameObject.Find("NoteCanvas"))
             {
                 if(GameObject.Find("NoteCanvas").GetComponent<GvrPointerGraphicRaycaster>())

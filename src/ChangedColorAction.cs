@@ -4,10 +4,12 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Records one paint colour put on a material slot of a GameObject found by name, so it can be
-/// saved and replayed. cancelColors keeps the colours that apply overwrote.
+/// saved and replayed. cancelColors keeps the colours that apply overwrote, and cancelSlot the
+/// material that a SINGLE change replaced in its slot.
 /// </summary>
 public class ChangedColorAction : DesignerAction {
     private Dictionary<Material, Color> cancelColors;
+    private Material cancelSlot;
 
     /// <summary>
     /// Public parameterless constructor lets the JSON deserializer create the action and then fill
@@ -74,10 +76,12 @@ public class ChangedColorAction : DesignerAction {
         GameObject gameObj = GameObject.Find(gameobject);
         Renderer renderer = gameObj.GetComponent<Renderer>();
         Material[] sharedMaterials = renderer.sharedMaterials;
-        // A copy of the slot's material, so only this object changes.
-        Material newMaterial = new Material(sharedMaterials[indexToApply]);
-        cancelColors[newMaterial] = newMaterial.color;
-        newMaterial.color = color;
+        cancelSlot = sharedMaterials[indexToApply];
+        // renderer.materials hands back per-renderer "(Instance)" copies, so only this object
+        // changes. The array is written back through sharedMaterials so the other slots keep their
+        // current materials.
+        Material newMaterial = renderer.materials[indexToApply];
+        paint(newMaterial);
         sharedMaterials[indexToApply] = newMaterial;
         renderer.sharedMaterials = sharedMaterials;
     }
@@ -95,12 +99,19 @@ public class ChangedColorAction : DesignerAction {
     }
 
     /// <summary>
-    /// Puts back the colours that apply overwrote.
+    /// Puts back the colours that apply overwrote, and for SINGLE the slot's earlier material.
     /// </summary>
     public void cancel() {
         foreach (KeyValuePair<Material, Color> kvp in cancelColors) {
             kvp.Key.color = kvp.Value;
         }
         cancelColors.Clear();
+        if (cancelSlot != null) {
+            Renderer renderer = GameObject.Find(gameobject).GetComponent<Renderer>();
+            Material[] sharedMaterials = renderer.sharedMaterials;
+            sharedMaterials[indexToApply] = cancelSlot;
+            renderer.sharedMaterials = sharedMaterials;
+            cancelSlot = null;
+        }
     }
 }

@@ -63,9 +63,9 @@ public class ChangedMaterialAction : DesignerAction {
 
         Material replaceMaterial = getMaterialFromAssetScene(material_name);
         // The last segment after the delimiter is the suffix that groups related materials. For
-        // example, if the delimiter were "_", a slot named "Wall_Brick" gives "Brick", and every
-        // held material whose name contains "_Brick" is overwritten.
-        string[] matSplit = renderer.sharedMaterials[indexToApply].name.Split(materialController.delimiter.ToCharArray());
+        // example, a slot named "Wall___Brick" gives "Brick", and every held material whose name
+        // contains "___Brick" is overwritten.
+        string[] matSplit = renderer.sharedMaterials[indexToApply].name.Split(new[] { materialController.delimiter }, System.StringSplitOptions.None);
         if (matSplit.Length > 1) {
             foreach (Material mat in materialController.materialsHolder) {
                 if (mat.name.Contains(materialController.delimiter + matSplit[matSplit.Length - 1])) {

@@ -106,17 +106,19 @@ public class ColorSelection : MonoBehaviour {
     }
 
     public void onDropdownChange() {
-        // Restores the original material before reapplying, so switching apply types does not
-        // stack one change on another.
+        // Restores the original material and the colours the last change painted before
+        // reapplying, so switching apply types does not stack one change on another.
         Material[] sharedMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
 
         Material orig = controller.originalSharedMaterial;
         orig.CopyPropertiesFromMaterial(controller.originalMaterial);
         sharedMats[controller.materialIndex] = orig;
         controller.currentObject.GetComponent<Renderer>().sharedMaterials = sharedMats; // ORIGINAL SET SHOULD AFFECT ALL
+        if (actionToApply != null)
+            actionToApply.cancel();
 
         // APPLY ROOM
-        if (applyTypeDropdown.value == 1) {
+        if (applyTypeDropdown.value == 0) {
             applyRoom();
         } // APPLY ALL
         else if (applyTypeDropdown.value == 2) {
@@ -127,12 +129,15 @@ public class ColorSelection : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the changed material back to its original form before it was changed.
+    /// Returns the changed material back to its original form before it was changed, and every
+    /// other material the last change painted.
     /// </summary>
     public void cancel() {
         if (controller == null) {
             controller = GameObject.FindObjectOfType<MaterialController>();
         }
+        if (actionToApply != null)
+            actionToApply.cancel();
         Material[] sharedMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
 
         Material orig = controller.originalSharedMaterial;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -50,6 +51,8 @@ public class DesignConfigController : MonoBehaviour {
         string tempSaveString = string.Empty;
         for (int i = 0; i < designConfigControllers.Length;i++) {
             if (designConfigControllers[i].gameObject.GetComponentInChildren<Button>().interactable == false) {
+                // The design's file goes with its row, so a later design of that name starts empty.
+                File.Delete(Application.persistentDataPath + "/scenename_" + designConfigControllers[i].GetComponentInChildren<Text>().text + ".homedesigner");
                 // DestroyImmediate removes the row within this frame, before saveGamesList runs.
                 // Destroy would leave it in place until the end of the frame.
                 DestroyImmediate(designConfigControllers[i].gameObject);
@@ -72,8 +75,10 @@ public class DesignConfigController : MonoBehaviour {
         for (int i = 0; i < designConfigControllers.Length; i++) {
             if (designConfigControllers[i].gameObject.GetComponentInChildren<Button>().interactable == false) {
                 // The typed name passes through uniqueSaveGame before it is shown on the selected
-                // row.
-                designConfigControllers[i].GetComponentInChildren<Text>().text = FindObjectOfType<FileManagementController>().uniqueSaveGame(renameSaveInput.text);
+                // row, and the design's file moves to the new name.
+                string newName = FindObjectOfType<FileManagementController>().uniqueSaveGame(renameSaveInput.text);
+                File.Move(Application.persistentDataPath + "/scenename_" + designConfigControllers[i].GetComponentInChildren<Text>().text + ".homedesigner", Application.persistentDataPath + "/scenename_" + newName + ".homedesigner");
+                designConfigControllers[i].GetComponentInChildren<Text>().text = newName;
             }
         }
 

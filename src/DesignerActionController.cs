@@ -111,8 +111,8 @@ public class DesignerActionController {
         }
 
         // The name comes from the file, so save() writes back to the same path:
-        // "scenename_Kitchen" gives "/scenename_Kitchen.homedesigner".
-        currentDesignerFile.name = Path.GetFileNameWithoutExtension(file);
+        // "/scenename_Kitchen.homedesigner" gives "Kitchen".
+        currentDesignerFile.name = Path.GetFileNameWithoutExtension(file).Substring("scenename_".Length);
         // Update the objects with the serialized instructions
         applyChangesFromCurrentDesignFile();
     }
@@ -125,7 +125,7 @@ public class DesignerActionController {
             Debug.LogError("There is not a designer file loaded.");
             return;
         }
-        using (var file = new StreamWriter(new FileStream(Application.persistentDataPath + "/" + currentDesignerFile.name + ".homedesigner", FileMode.OpenOrCreate))) {
+        using (var file = new StreamWriter(new FileStream(Application.persistentDataPath + "/scenename_" + currentDesignerFile.name + ".homedesigner", FileMode.Create))) {
             try {
                 // Serializing triggers OnSerializing, which fills the per-type lists from the
                 // ordered list.
@@ -136,6 +136,13 @@ public class DesignerActionController {
                 file.Close();
             }
         }  
+    }
+
+    /// <summary>
+    /// Names the current design, as a new save does, so save() writes to that design's file.
+    /// </summary>
+    public void setName(string name) {
+        currentDesignerFile.name = name;
     }
 
     #endregion

@@ -296,12 +296,26 @@ public class DesignerActiveScreenManager : Queueable
     }
 
     /// <summary>
+    /// Called by the walk buttons while they are held. DesignerCameraMove walks while a flag is on
+    /// and clears both once no finger is down.
+    /// </summary>
+    public void walkForward()
+    {
+        walkForwardOn = true;
+    }
+
+    public void walkBackwards()
+    {
+        walkBackwardsOn = true;
+    }
+
+    /// <summary>
     /// Closes the floating menu and clears the menu flags before leaving headset mode, so touch
     /// input is not blocked afterwards.
     /// </summary>
     public void sendToNonVRMode()
     {
-        GameObject.FindObjectOfType<PivotRotationTracker>().closedPressed();
+        GameObject.FindObjectOfType<DesignerPivotRotationTracker>().closedPressed();
         DesignerCameraMove.openedMenu = false;
         MainMenuManager.isMenuShowing = false;
         setVRMode(false);

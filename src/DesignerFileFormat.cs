@@ -105,6 +105,10 @@ using System.Runtime.Serialization;
         /// </summary>
         private void splitAllChangesIntoBaseTypes()
         {
+            // Emptied first, so a second save, or a save after a load, lists each action once.
+            colorChanges.Clear();
+            materialChanges.Clear();
+            swapChanges.Clear();
             changesOrdered.ForEach((action) =>
             {
                 // Matches only when the action's type is ChangedColorAction itself or one of its

@@ -35,9 +35,9 @@ public class DesignerPivotRotationTracker : MonoBehaviour
     float PivotVectory;
     Camera cam;
 
-    public static PivotRotationTracker getPivotRotationTracker()
+    public static DesignerPivotRotationTracker getPivotRotationTracker()
     {
-        return GameObject.FindObjectOfType<PivotRotationTracker>();
+        return GameObject.FindObjectOfType<DesignerPivotRotationTracker>();
     }
 
     private void Start()

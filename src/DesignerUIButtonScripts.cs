@@ -144,10 +144,11 @@ public class DesignerUIButtonScripts : MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// The file is written at the end of the frame, into Application.persistentDataPath.
+    /// </summary>
     public void takeScreenshot () {
         Application.CaptureScreenshot("norvoZa_Screenshot.png");
-        File.Move(Application.persistentDataPath + "/norvoZa_Screenshot.png", "/mnt/sdcard/DCIM/norvoZa_Screenshot.png");
-        Application.CaptureScreenshot("/mnt/sdcard/DCIM/norvoZa_Screenshot2.png");
     }
 
     public void openFilePanel () {

@@ -30,23 +30,18 @@ public class FBTestScript : MonoBehaviour
        
     }
 
-    private void Start()
-    {
-        FBlogin();
-    }
-
     void SetInit()
     {
         if (FB.IsLoggedIn)
         {
             Debug.Log("FB is logged in");
+            DealWithFBMenus(FB.IsLoggedIn);
         }
         else
         {
             Debug.Log("FB is not logged in");
             FBlogin();
         }
-      DealWithFBMenus(FB.IsLoggedIn);
      
     }
 
@@ -56,7 +51,7 @@ public class FBTestScript : MonoBehaviour
     /// </summary>
     public IEnumerator sendToken(string token, Action<UserData> responseToken)
     {
-        string url = "https://app.example";
+        string url = SyraRia.url;
         UnityWebRequest request = new UnityWebRequest(url+"/api/social/login");
         byte[] bodyRaw = Encoding.UTF8.GetBytes("token=" + token);
         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
@@ -154,6 +149,8 @@ public class FBTestScript : MonoBehaviour
                 SyraRia.setEmail(data.email);
 
                 PlayerPrefs.SetString("UserRole", data.type);
+                PlayerPrefs.SetInt("UserID", data.id);
+                PlayerPrefs.SetInt("allowNotes", data.allow_notes ? 1 : 0);
                 PlayerPrefs.Save();
 
                 // Free maps to 1, Personal to 2 and Professional to 3; any other or null type maps

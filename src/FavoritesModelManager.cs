@@ -113,6 +113,14 @@ public class FavoritesModelManager : ModelManager
         {
             DestroyImmediate(GameObject.Find("GalleryModel(Clone)"));
         }
+        while (GameObject.Find("NoFavoritesPrefab(Clone)"))
+        {
+            DestroyImmediate(GameObject.Find("NoFavoritesPrefab(Clone)"));
+        }
+        while (GameObject.Find("GuestFavoritesPrefab(Clone)"))
+        {
+            DestroyImmediate(GameObject.Find("GuestFavoritesPrefab(Clone)"));
+        }
         showSortButton(true);
         Debug.Log("Trying...");
         Debug.Log("favs      : " + UserSettingsManager.userRole);
@@ -151,12 +159,11 @@ public class FavoritesModelManager : ModelManager
                 proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite"));
             }
 
-            else if (models != null && models.Length > 0)
+            else if (models != null)
             {
                 Debug.Log($"Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
-                // Only a non-empty server result overwrites the cache. An empty array from the
-                // server skips this branch and leaves the old cache in place.
+                // Any server result, an empty array included, replaces the list and the cache.
                 string json1 = JsonConvert.SerializeObject(proModelDataArray);
                 ModelCacheManager.writeModelJson(json1, "favorite");
                 Debug.Log(json1); 
@@ -320,6 +327,17 @@ public class FavoritesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
+        // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
+        // give 3 pages.
+        if (newModelData.Length > cmp)
+        {
+            nextPageButton.interactable = true;
+            maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
+            maxPageText.text = maxPageNum.ToString();
+            if (pageNum == maxPageNum) nextPageButton.interactable = false;
+        }
+        newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
+
         for (int i = 0; i < newModelData.Length; i++)
         {
 

@@ -23,9 +23,9 @@ public class FileManagementController : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Builds a mailto link listing each "PaintMe" object's name and the colour of each of its
-	/// shared materials, one line per material. The recipient is left empty for the user to fill
-	/// in.
+	/// Builds a mailto link with the model's link, then each "PaintMe" object's name and the colour
+	/// of each of its shared materials, one line per material. The recipient is left empty for the
+	/// user to fill in.
 	/// </summary>
 	IEnumerator getWWW () {
 
@@ -35,7 +35,7 @@ public class FileManagementController : MonoBehaviour {
 		yield return null;
 
 		var subject = MyEscapeURL ("Sample Builder Options Selected  " + DateTime.Today.Date.ToString ());
-		var body = "\n";
+		var body = link + "\n";
 		// Append all materials to body
 		body += "   Object Name - [ID #] - COLOR \n";
 		body += "------------------------------------------- \n";
@@ -92,7 +92,7 @@ public class FileManagementController : MonoBehaviour {
         config.transform.SetParent(contentHolder.transform);
         config.transform.localScale = Vector3.one;
         config.transform.localPosition = Vector3.zero;
-        config.GetComponentInChildren<Text>().text = objectName;
+        config.GetComponentInChildren<Text>(true).text = objectName;
         contentHolder.SetActive(true);
     }
 
@@ -114,14 +114,18 @@ public class FileManagementController : MonoBehaviour {
             newSavePanel.SetActive(false);
         }
 
-        makeConfigHolder(uniqueSaveGame(newSavePanel.GetComponentInChildren<InputField>().text));
+        string name = uniqueSaveGame(newSavePanel.GetComponentInChildren<InputField>(true).text);
+        makeConfigHolder(name);
+        // The current design is saved under the new name from now on.
+        DesignerActionController.getDesignerActionController().setName(name);
         saveGamesList();
 
     }
 
     /// <summary>
-    /// The selected save is the entry whose button is not interactable. With none selected, an
-    /// empty name is duplicated.
+    /// The selected save is the entry whose button is not interactable, and its file is copied to
+    /// the new name. With none selected there is no such file, and the copy throws before any
+    /// entry is made.
     /// </summary>
     public void duplicateSaveGame() {
         //finding the save game that is currently selected 
@@ -133,7 +137,9 @@ public class FileManagementController : MonoBehaviour {
             }
         }
         
-        makeConfigHolder(uniqueSaveGame(save));
+        string copy = uniqueSaveGame(save);
+        File.Copy(Application.persistentDataPath + "/scenename_" + save + ".homedesigner", Application.persistentDataPath + "/scenename_" + copy + ".homedesigner");
+        makeConfigHolder(copy);
         saveGamesList();
 
     }
@@ -166,8 +172,8 @@ public class FileManagementController : MonoBehaviour {
     
     /// <summary>
     /// Rebuilds the stored list from every entry on screen, sorted by ordinal-free default string
-    /// order, joined by ", ". It also creates or truncates an empty .homedesigner file for each
-    /// entry.
+    /// order, joined by ", ". It also creates an empty .homedesigner file for each entry that has
+    /// none.
     /// </summary>
     public void saveGamesList() {
         DesignConfigController[] go = FindObjectsOfType<DesignConfigController>();
@@ -195,15 +201,16 @@ public class FileManagementController : MonoBehaviour {
     }
 
     private void load (string name) {
+        DesignerActionController.getDesignerActionController().load(Application.persistentDataPath + "/scenename_" + name + ".homedesigner");
     }
 
     /// <summary>
-    /// FileMode.Create truncates an existing file, so this leaves an empty file under the save
-    /// name.
+    /// FileMode.OpenOrCreate keeps a saved design as it is and leaves an empty file under a new
+    /// save name.
     /// </summary>
     private void writeFileToPath(string name) {
 
-        StreamWriter sw = new StreamWriter(new FileStream(Application.persistentDataPath + "/scenename_" + name + ".homedesigner", FileMode.Create));
+        StreamWriter sw = new StreamWriter(new FileStream(Application.persistentDataPath + "/scenename_" + name + ".homedesigner", FileMode.OpenOrCreate));
         sw.Close();
     }
 

@@ -137,9 +137,8 @@ public class GalleryModelManager : ModelManager
             }
 			if (models == null && failed) {
                 Debug.Log("No internet was found... Loading Models From Cache");
-					// The offline fallback reads the "gallery" cache entry, while fresh results
-					// are written under "favorite".
-					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("gallery"));
+					// The offline fallback reads the favourites last written under "favorite".
+					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite"));
                 favModelsHaveLoaded = true;
             }
 
@@ -450,8 +449,8 @@ public class GalleryModelManager : ModelManager
             DestroyImmediate(GameObject.Find("DemoGallery2(Clone)"));
             DestroyImmediate(GameObject.Find("DemoGallery3(Clone)"));
         }
-        if (GameObject.Find("ViewPlansPrefabScroll(Clone)")) {
-            GameObject destroyMe = GameObject.Find("ViewPlansPrefabScroll(Clone)");
+        if (GameObject.Find("FreeStartTrialPrefab(Clone)")) {
+            GameObject destroyMe = GameObject.Find("FreeStartTrialPrefab(Clone)");
             Destroy(destroyMe);
         }
         if (GameObject.Find("RegisterPrefab(Clone)"))

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// First-run gallery tutorial. It shows a scroll prompt and then stores "complete" under
-/// "GalleryTutorial" so later runs skip it.
+/// "GalleryScrollHelper" so later runs skip it.
 /// </summary>
 public class GalleryTutorialManager : MonoBehaviour
 {
@@ -16,9 +16,9 @@ public class GalleryTutorialManager : MonoBehaviour
 
     void Start()
     {
-        if (PlayerPrefs.HasKey("GalleryTutorial"))
+        if (PlayerPrefs.HasKey("GalleryScrollHelper"))
         {
-            string tutorialDone = PlayerPrefs.GetString("GalleryTutorial");
+            string tutorialDone = PlayerPrefs.GetString("GalleryScrollHelper");
 
             // Once complete, it disables the first instance found and removes any prompt still
             // present.
@@ -55,7 +55,7 @@ public class GalleryTutorialManager : MonoBehaviour
             homeChannel_save = GalleryModelManager.homeChannel;
             onScrollChangeSetup();
             onScrollChange();
-            PlayerPrefs.SetString("GalleryTutorial", "complete");
+            PlayerPrefs.SetString("GalleryScrollHelper", "complete");
         }
     }
 

@@ -67,8 +67,8 @@ public class GazeTimer : MonoBehaviour
 					ExecuteEvents.pointerClickHandler);
 			}
 			// gazeMaxTimer is never reset, so the component removes itself after 1.2 times the
-			// trigger time, e.g. 2.4 s.
-			if (gazeMaxTimer > gazeTriggerTime * 1.2f)
+			// fill and fade time, e.g. 3.3 s, once the click has fired.
+			if (gazeMaxTimer > (gazeTriggerTime + gazeFadeOutTime) * 1.2f)
 			{
 				Object.DestroyImmediate(this); 
 			}

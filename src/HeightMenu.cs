@@ -129,9 +129,9 @@ public class HeightMenu : MonoBehaviour {
         }
 
         height = Mathf.Round(height*10)/10;
-        // Dividing by 3.28 turns metres into feet, for example 1.7 m gives "Current Height: 0.5
-        // ft" because the tenths rounding is applied twice.
-        heightSelectText = "Current Height: " + (Mathf.Round(height *10 / 3.28f)/10).ToString() + " ft";
+        // Multiplying by 3.28 turns metres into feet, for example 1.7 m gives "Current Height: 5.6
+        // ft".
+        heightSelectText = "Current Height: " + (Mathf.Round(height *10 * 3.28f)/10).ToString() + " ft";
 
         updatePlayerPrefHeight(height);
     }

@@ -40,6 +40,9 @@ public class LoadingModelManager : MonoBehaviour
 	//-- size of the model being loaded, in MB
 	private float loadingFilesizeMB;
 
+	//-- the download in progress, so the cancel can dispose it
+	private SyraRia cad;
+
 	/// <summary>
 	/// Builds the description menu from ProModel.clickedModelData and ProModel.clickedModelImage,
 	/// so both must be set before this scene loads.
@@ -105,7 +108,7 @@ public class LoadingModelManager : MonoBehaviour
 		showLoadingCanvas ("Loading...");
 
 		//-- Download and cancel button
-		SyraRia cad = new SyraRia ();
+		cad = new SyraRia ();
 
 		//-- get the loading canvas control here
 		LoadingCanvas loadingCanvas = LoadingCanvas.getLoadingCanvas();
@@ -208,9 +211,6 @@ public class LoadingModelManager : MonoBehaviour
 				loadingCanvas.setDownloadProgress(downloadProg, loadingFilesizeMB);
 			}));
 
-			//-- fill in the head so you get home sweet home someday
-			loadingCanvas.setDownloadProgress(.999f, loadingFilesizeMB);
-
 		}));
 	}
 
@@ -232,7 +232,7 @@ public class LoadingModelManager : MonoBehaviour
 
 
 		//-- load the scene
-		SceneManager.LoadScene (modelBuildFolder);
+		SceneManager.LoadScene (modelBuildFolder, LoadSceneMode.Additive);
 		// Yields once so the scene load can take effect before the camera search below.
 		yield return null;
 
@@ -288,7 +288,6 @@ public class LoadingModelManager : MonoBehaviour
 		Debug.Log ("Start Cancel");
 
 		//-- I think I have to use start coroutine here... since I need the object to exist, also it wants to destroy!, keeps them all alive
-		SyraRia cad = new SyraRia ();
 		// A coroutine is started on this object so the dispose wait runs on something that lives
 		// on.
 		StartCoroutine (cad.WaitForDispose ());

@@ -14,11 +14,11 @@ using Assets.Scripts.UI;
 public class MainActiveScreenManager : Queueable
 {
     public GoogleAnalyticsV4 googleAnalytics;
-    public static bool enableVR = true;
+    public static bool enableVR { get { return ActiveScreenManager.enableVR; } set { ActiveScreenManager.enableVR = value; } }
     public static bool enableHT = true;
 
-    public static bool walkForwardOn;
-    public static bool walkBackwardsOn;
+    public static bool walkForwardOn { get { return ActiveScreenManager.walkForwardOn; } set { ActiveScreenManager.walkForwardOn = value; } }
+    public static bool walkBackwardsOn { get { return ActiveScreenManager.walkBackwardsOn; } set { ActiveScreenManager.walkBackwardsOn = value; } }
 
     private float buttonWidth;
     private Texture settingsIcon;
@@ -28,7 +28,7 @@ public class MainActiveScreenManager : Queueable
     private Texture moveBackIcon;
     private Texture moveForwardIcon;
 
-    public static string sendSceneName;
+    public static string sendSceneName { get { return ActiveScreenManager.sendSceneName; } set { ActiveScreenManager.sendSceneName = value; } }
 
 
     private void setVRMode(bool vrmode)

@@ -175,6 +175,8 @@ public class MaterialController : MonoBehaviour
 			}
 		}
 		materialsReady = true;
+		// Replayed material changes look their materials up in matDict, so it is filled first.
+		MaterialSelection.initializeMenu(this);
 		
 		//Moved load queue to check after all mats are made:
 		DesignerActionController.loadQueuedFile();
@@ -2024,8 +2026,8 @@ public class MaterialController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reuses an object named "Highlight" if present. Otherwise it makes a new GameObject with a
-	/// LineRenderer whose position count is left at the component default.
+	/// Reuses an object named "Highlight" if present. Otherwise it makes one with a LineRenderer
+	/// whose position count is left at the component default.
 	/// </summary>
 	void getHighlight()
 	{
@@ -2035,7 +2037,7 @@ public class MaterialController : MonoBehaviour
 		}
 		else
 		{
-			highlightBox = new GameObject();
+			highlightBox = new GameObject("Highlight");
 			highlightBox.AddComponent<LineRenderer>();
 		}
 		line = highlightBox.GetComponent<LineRenderer>();

@@ -64,7 +64,7 @@ public class MaterialSelection : MonoBehaviour
         // picks anything.
         awakeBypass = true;
         GameObject.Find("DesignerCanvas").GetComponent<Canvas>().enabled = false;
-        initializeMenu();
+        initializeMenu(controller);
         // Options are added only once, so a re-enabled panel does not list each category twice.
         if (materialTypeDropdown.options.Count == 0)
         {
@@ -99,9 +99,10 @@ public class MaterialSelection : MonoBehaviour
 
     /// <summary>
     /// Builds the category-to-materials map once from the children of "SwapMaterials": each child
-    /// is a category and its children carry the materials. The map is cached on the controller.
+    /// is a category and its children carry the materials. The map is cached on the controller,
+    /// which also fills it before replaying a saved design.
     /// </summary>
-    private void initializeMenu()
+    public static void initializeMenu(MaterialController controller)
     {
         if (controller.matDict == null)
         {

@@ -44,8 +44,8 @@ public class MeasureTool : MonoBehaviour
         scaleCoef = new float[4];
         scaleCoef[0] = 1f;
         scaleCoef[1] = 100;
-        scaleCoef[2] = 3.370079f;
-        scaleCoef[3] = 39.375f;
+        scaleCoef[2] = 3.280840f;
+        scaleCoef[3] = 39.37008f;
         scale = scaleCoef[0];
         measuringPT0 = false;
         measuringPT1 = false;

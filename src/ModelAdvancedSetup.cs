@@ -34,13 +34,13 @@ public class ModelAdvancedSetup : MonoBehaviour
         CameraMove.openedMenu = true;
 
         // In demo mode showModelSetupOn is always true and the spawn button is always hidden.
-        // Otherwise both follow has_gallery.
+        // Otherwise both follow has_gallery, when there is model data.
         if (SceneLoader.fromDemo)
         {
             HasGalleryCheck.showModelSetupOn = SceneLoader.fromDemo;
             _SetSpawnButton.SetActive(!SceneLoader.fromDemo);
         }
-        else
+        else if (CloudTrackandMove.modelData != null)
         {
             HasGalleryCheck.showModelSetupOn = CloudTrackandMove.modelData.has_gallery;
             _SetSpawnButton.SetActive(!CloudTrackandMove.modelData.has_gallery);
@@ -167,7 +167,7 @@ public class ModelAdvancedSetup : MonoBehaviour
     }
     IEnumerator initSkyPanel()
     {
-        if (!SceneLoader.fromDemo)
+        if (!SceneLoader.fromDemo && CloudTrackandMove.modelData != null)
         {
             // Without sky_spheres, both sky sliders are set to zero and locked. The floor values
             // still come from modelData.
@@ -200,8 +200,8 @@ public class ModelAdvancedSetup : MonoBehaviour
             _skyHeightSlider.value = 0;
             _skyHeightSlider.interactable = true;
             CloudTrackandMove.skyHeight = 0.0f;
-            // In demo mode the toggle reads the floor's live renderer state, because there is no
-            // stored model data.
+            // In demo mode, or without model data, the toggle reads the floor's live renderer
+            // state, because there is no stored model data.
             _floorToggle.isOn = GameObject.Find("modelFloor").GetComponent<MeshRenderer>().enabled;
             _floorToggle.interactable = true;
             _floorHeightSlider.value = 0;

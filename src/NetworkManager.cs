@@ -67,7 +67,7 @@ public class NetworkManager : Photon.PunBehaviour {
 		//set Position from one to the other
 
 		to.transform.position = from.transform.position;
-		Camera fromCamera = from.GetComponentInChildren<Camera>();
+		Camera fromCamera = from.GetComponentInChildren<Camera>(true);
 		Camera toCamera = to.GetComponentInChildren<Camera>();
 		toCamera.transform.rotation = fromCamera.transform.rotation;
 

@@ -39,6 +39,8 @@ public class NoteDetails : MonoBehaviour {
 		if((lastNote != null && lastNote.id != note.id) || lastNote == null){
 
 			for(int i = 0; i < commentObjects.Count; i++) {
+				// Each row goes with the spacer that createComment placed just before it.
+				Destroy(content.transform.GetChild(commentObjects[i].transform.GetSiblingIndex() - 1).gameObject);
 				Destroy(commentObjects[i]);
 			}
 
@@ -250,6 +252,7 @@ public class NoteDetails : MonoBehaviour {
 				// Removes the spacer placed just before the comment row by createComment.
 				Destroy(content.transform.GetChild(comment.transform.GetSiblingIndex() - 1).gameObject);
 				Destroy(comment);
+				commentObjects.Remove(comment);
 			} else {
 				Debug.Log("Failed deletion");
 			}

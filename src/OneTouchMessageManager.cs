@@ -22,7 +22,9 @@ public class OneTouchMessageManager : MonoBehaviour {
 	void Start () {
         oneTouchMessageObject.SetActive(false);
 
-        // Both flags start true, so the tutorial always begins here.
+        // A hint whose completion is saved is not shown again.
+        showVRHelp = PlayerPrefs.GetString("VRTutorial") != "complete";
+        showThumbHelp = PlayerPrefs.GetString("ThumbTutorial") != "complete";
         if (!showVRHelp && !showThumbHelp) {
             closePortraitMessage();
         }

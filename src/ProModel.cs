@@ -553,6 +553,7 @@ public class ProModel : MonoBehaviour {
         GameObject DescriptionText = GameObject.Find("dummyShareTitle");
         GameObject DescriptionTitle = GameObject.Find("dummyShareDesc");
         CAD_ID = modelData.id;
+        clickedModelData = modelData;
         DescriptionTitle.GetComponent<Text>().text = modelData.upload_name;
         DescriptionText.GetComponent<Text>().text = modelData.description;
 

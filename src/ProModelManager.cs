@@ -148,9 +148,8 @@ public class ProModelManager : ModelManager
 					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("promodel"));
 				}
 
-				// An empty array that did not fail is neither cached nor shown, so an older
-				// proModelDataArray may still be displayed below.
-				if (models != null && models.Length != 0)
+				// Any answer, an empty array included, replaces the list and the cache.
+				if (models != null)
 				{
 					Debug.Log("Models were found. Writing to file for offline use.");
 					proModelDataArray = models;
@@ -232,7 +231,7 @@ public class ProModelManager : ModelManager
 					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("share"));
 				}
 
-				if (models != null && models.Length != 0)
+				if (models != null)
 				{
 					Debug.Log("Models were found. Writing to file for offline use.");
 					proModelDataArray = models;
@@ -302,7 +301,7 @@ public class ProModelManager : ModelManager
 					Debug.Log("No internet was found... Loading Models From Cache");
 				}
 
-				if (models != null && models.Length != 0)
+				if (models != null)
 				{
 					Debug.Log("Models were found. Writing to file for offline use.");
 					proModelDataArray = models;
@@ -370,7 +369,7 @@ public class ProModelManager : ModelManager
 					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite"));
 				}
 
-				if (models != null && models.Length != 0)
+				if (models != null)
 				{
 					Debug.Log("Models were found. Writing to file for offline use.");
 					proModelDataArray = models;

@@ -63,9 +63,9 @@ public class ProModelManager2D : ModelManager
         proModelGameObjectsArray = FindObjectsOfType<ProModel>();
         proModelGameObjectsArray = proModelGameObjectsArray.OrderBy(go => go.name).ToArray();
     }
-    public static ProModelManager getProModelManager()
+    public static ProModelManager2D getProModelManager()
     {
-        return FindObjectOfType<ProModelManager>();
+        return FindObjectOfType<ProModelManager2D>();
     }
     public ProModelData[] getProModelDataArray()
     {
@@ -78,7 +78,16 @@ public class ProModelManager2D : ModelManager
     }
     public void loadProModels()
     {
-
+        // Rows and the guest prefab from an earlier load are removed first, so a reload never
+        // stacks a second copy.
+        while (GameObject.Find("Projects2DModel(Clone)"))
+        {
+            DestroyImmediate(GameObject.Find("Projects2DModel(Clone)"));
+        }
+        while (GameObject.Find("FavoritesPrefab(Clone)"))
+        {
+            DestroyImmediate(GameObject.Find("FavoritesPrefab(Clone)"));
+        }
         findProModels();
         resetProModels();
         Debug.Log("Trying...");
@@ -133,9 +142,9 @@ public class ProModelManager2D : ModelManager
                    ModelCacheManager.getModelJson("promodel"));
 
             }
-            // The cache is overwritten only when the cloud returned at least one model, so an
-            // empty or failed response leaves the previous cache in place.
-            if (models != null && models.Length > 0)
+            // Any answer, an empty array included, replaces the list and the cache; a failed
+            // response leaves the previous cache in place.
+            if (models != null)
             {
                 Debug.Log("Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
@@ -373,6 +382,16 @@ public class ProModelManager2D : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
 
+        // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
+        // give 3 pages.
+        if (newModelData.Length > cmp)
+        {
+            nextPageButton.interactable = true;
+            maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
+            maxPageText.text = maxPageNum.ToString();
+            if (pageNum == maxPageNum) nextPageButton.interactable = false;
+        }
+        newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
 
         for (int i = 0; i < newModelData.Length; i++)
         {

@@ -29,8 +29,6 @@ public class ProjectsAPI : SyraRia, ModelAPI
     /// </summary>
     public IEnumerator GetModels(System.Action<ProModelData[], string, long, bool> action)
     {
-        // Listing goes through "/api/", unlike UpdateModel and DeleteModel, which append baseAPI
-        // straight to url.
         UnityWebRequest request = UnityWebRequest.Get(url + "/api/" + baseAPI);
         SetHeaders(request);
 
@@ -63,8 +61,7 @@ public class ProjectsAPI : SyraRia, ModelAPI
     public IEnumerator UpdateModel(int ID, Dictionary<string, string> dictionary, System.Action<bool> del)
     {
         string data = JsonConvert.SerializeObject(dictionary, Formatting.Indented);
-        // baseAPI already ends in "/", so the path becomes "v2/projects//" followed by the ID.
-        UnityWebRequest request = UnityWebRequest.Put(url + baseAPI + "/" + ID, data);
+        UnityWebRequest request = UnityWebRequest.Put(url + "/api/" + baseAPI + ID, data);
         SetHeaders(request);
         request.SetRequestHeader("Content-Type", "application/json");
         request.SetRequestHeader("Accept", "application/json");
@@ -78,7 +75,7 @@ public class ProjectsAPI : SyraRia, ModelAPI
 
     public IEnumerator DeleteModel(int ID, System.Action<bool> del)
     {
-        UnityWebRequest request = UnityWebRequest.Delete(url + baseAPI + "/" + ID);
+        UnityWebRequest request = UnityWebRequest.Delete(url + "/api/" + baseAPI + ID);
         SetHeaders(request);
 
         yield return request.Send();

@@ -103,9 +103,8 @@ public class ProjectsModelManager : ModelManager
 	}
 
 	/// <summary>
-	/// Sets favModelsHaveLoaded back to true on every path except the offline fallback with a
-	/// non-empty cache and a non-empty fetch; insertProModels waits on that flag, so a path that
-	/// leaves it false leaves the list empty.
+	/// Sets favModelsHaveLoaded back to true on every path; insertProModels waits on that flag, so
+	/// a path that left it false would leave the list empty.
 	/// </summary>
 	public void loadFavModels()
 	{
@@ -142,24 +141,23 @@ public class ProjectsModelManager : ModelManager
 					}
 
 
-					// Offline fallback reads the cache under the key "gallery", while a successful
-					// fetch writes under "favorite".
+					// Offline fallback reads the favourites last written under "favorite".
 					if(models == null && failed)
 					{
 						Debug.Log("No internet was found... Loading Models From Cache");
 
 						//means there was an error in wifi
-						favModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("gallery"));
-
+						favModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite"));
+						favModelsHaveLoaded = true;
 					}
 
 					if(models != null)
 					{
+						favModelDataArray = models;
 						if(models.Length != 0)
 						{
 
 							Debug.Log("Models were found. Writing to file for offline use.");
-							favModelDataArray = models;
 							string jsonData = JsonConvert.SerializeObject(favModelDataArray);
 							ModelCacheManager.writeModelJson(jsonData, "favorite");
 
@@ -194,6 +192,10 @@ public class ProjectsModelManager : ModelManager
 			// DestroyImmediate is needed because Destroy is deferred to the end of the frame, and
 			// Find would keep returning the same object, so the loop would never end.
 			DestroyImmediate(GameObject.Find("GalleryModel(Clone)"));
+		}
+		while(GameObject.Find("ViewPlansPrefab(Clone)") != null)
+		{
+			DestroyImmediate(GameObject.Find("ViewPlansPrefab(Clone)"));
 		}
 		
 		hideFooter();
@@ -447,6 +449,17 @@ public class ProjectsModelManager : ModelManager
 			Debug.Log("Invalid sort type in ProjectsModelManager");
 			newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
 		}
+
+		// Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
+		// give 3 pages.
+		if (newModelData.Length > cmp)
+		{
+			nextPageButton.interactable = true;
+			maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
+			maxPageText.text = maxPageNum.ToString();
+			if (pageNum == maxPageNum) nextPageButton.interactable = false;
+		}
+		newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
 
 		//add a a small buffer for favmodels to load. usually favmodels take around the same time
 		StartCoroutine(WaitForFavModelLoad((bool obj) => {

@@ -9,12 +9,14 @@ public class SettingsTogglesManager : MonoBehaviour
     [SerializeField] private Toggle[] _speedToggles;       //need these here for starup toggle positions
  
     /// <summary>
-    /// Saves the name of the active speed toggle; throws if no toggle is on.
+    /// Saves the name of the active speed toggle and sets the speed it names; throws if no toggle
+    /// is on.
     /// </summary>
     public void setSpeedSetting()
     {
         Debug.Log(SpeedToggleGroup.ActiveToggles().FirstOrDefault().name.ToString());
         SpeedMenu.speedToggleSetting = SpeedToggleGroup.ActiveToggles().FirstOrDefault().name.ToString();
+        SpeedMenu.navigationSpeed = SpeedMenu.speedValues[int.Parse(SpeedMenu.speedToggleSetting)];
         FindObjectOfType<MainMenuManager>().showPanel("MainMenuPanel");
     }
     // Start is called before the first frame update

@@ -53,8 +53,7 @@ public class SharesAPI : SyraRia, ModelAPI
 
     public IEnumerator DeleteModel(int ID, System.Action<bool> del)
     {
-        // baseAPI ends in "/", so the path gets a double slash before the ID.
-        UnityWebRequest request = UnityWebRequest.Delete(url + baseAPI + "/" + ID);
+        UnityWebRequest request = UnityWebRequest.Delete(url + "/api/" + baseAPI + ID);
         SetHeaders(request);
 
         yield return request.Send();

@@ -162,7 +162,7 @@ public class SharesModelManager : ModelManager
                 favModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite"));
                 favModelsHaveLoaded = true;
             }
-            if (models != null && models.Length > 0)
+            if (models != null)
             {
                 Debug.Log("Models were found. Writing to file for offline use.");
 
@@ -440,6 +440,17 @@ public class SharesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();//sort by update
         }
+
+        // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
+        // give 3 pages.
+        if (newModelData.Length > cmp)
+        {
+            nextPageButton.interactable = true;
+            maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
+            maxPageText.text = maxPageNum.ToString();
+            if (pageNum == maxPageNum) nextPageButton.interactable = false;
+        }
+        newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
 
         StartCoroutine(WaitForFavModelLoad((bool obj) =>
         {

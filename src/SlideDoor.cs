@@ -105,7 +105,7 @@ public class SlideDoor : MonoBehaviour {
                 dest = endPosition;
                 fracJourney = ((startPosition + time * speed) - beginPosition)/(endPosition - beginPosition);
             }
-			door.localPosition = Vector3.Lerp(new Vector3(startPosition, door.localPosition.y, door.localPosition.z), new Vector3(dest, door.localPosition.y, door.localPosition.z), fracJourney);
+			door.localPosition = Vector3.Lerp(new Vector3(playerLeft ? endPosition : beginPosition, door.localPosition.y, door.localPosition.z), new Vector3(dest, door.localPosition.y, door.localPosition.z), fracJourney);
 
 			// Snaps to dest when the next two frames of motion would pass it, since exact float
 			// equality in the while test may never happen.

@@ -37,7 +37,7 @@ public class SmartLinkAction : MonoBehaviour {
 
         Debug.Log("Loaded scene...");
 
-        SmartLinkManager.getSmartLink().getCadSmartLink(action =>
+        SmartLinkManager.onOpenCad(action =>
         {
 
             Debug.Log("getting smartlink now");
@@ -68,7 +68,8 @@ public class SmartLinkAction : MonoBehaviour {
 
             }));
 
-        }, true);
+        });
+        SmartLinkManager.getSmartLink().callGetSmartLink(true);
     }
 
     IEnumerator VRGalleryIconDownload()

@@ -115,7 +115,6 @@ public class SpectatorEventListener : MonoBehaviour
                     else
                     {
                         FindObjectOfType<SpectatorManager>().setMode(SpectatorManager.SpectatorMode.Spectate);
-                        FindObjectOfType<SpectatorManager>().init();
                     }
 
                     break;

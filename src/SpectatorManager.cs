@@ -72,7 +72,8 @@ public class SpectatorManager : MonoBehaviour
             forceSpectate = false;
             Debug.Log("FORCING IN MODE : " + mode);
         }
-        if(GameObject.Find("WaitingOnBroadcaster(Clone)") == null)
+        waitingPrefab = GameObject.Find("WaitingOnBroadcaster(Clone)");
+        if(waitingPrefab == null)
         {
             waitingPrefab = Instantiate(Resources.Load("WaitingOnBroadcaster") as GameObject);
         }
@@ -234,6 +235,7 @@ public class SpectatorManager : MonoBehaviour
 
 			} else if ( (mode == SpectatorMode.Spectate) && (newMode == SpectatorMode.Broadcast) ) {
 				//Broadcast our new model to other clients
+				mode = newMode;
 				if (spectatorPlayerToBe != null)
 				{
 					networkManager.spawnSpectator(spectatorPlayerToBe);

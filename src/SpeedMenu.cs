@@ -25,7 +25,7 @@ public class SpeedMenu : MonoBehaviour
     /// <summary>
     /// Speeds per toggle index, e.g. toggle "2" sets speed 7.
     /// </summary>
-    private float[] speedValues = new float[] { 1, 2, 7, 15 };
+    public static float[] speedValues = new float[] { 1, 2, 7, 15 };
     private string[] speedTextEntry = new string[]
     {
             "Very Slow",

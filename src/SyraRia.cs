@@ -173,6 +173,8 @@ public class SyraRia {
 				tempLink.link = buildDownloadLink (buildFolder);
 				callback (tempLink);
 
+			} else {
+				callback (new DownloadLink ());
 			}
 		}
 	}
@@ -414,6 +416,7 @@ public class SyraRia {
             data(list[0]);
             yield break;
         }
+        data(null);
     }
 
 }

@@ -47,14 +47,12 @@ public class ThankYouMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Logs in with the stored credentials before the Gallery scene replaces this one.
+	/// Logs in with the stored credentials; the login loads the Gallery scene once the role is known.
 	/// </summary>
 	public void thankyouOK(){
 		FindObjectOfType<AccountManager> ().email.text = PlayerPrefs.GetString ("email");
 		FindObjectOfType<AccountManager> ().password.text = PlayerPrefs.GetString ("password");
 		FindObjectOfType<AccountManager> ().loginAction ();
-
-		SceneManager.LoadScene ("Scenes/Gallery", LoadSceneMode.Single);
 	}
 
 	public void gotoNorvoza(){

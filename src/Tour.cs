@@ -31,7 +31,8 @@ public class Tour : MonoBehaviour {
 	private float travelTime;
 	private float distance;
 
-	void Start () {
+	// Awake, so the checkpoints are there when DesignerUIButtonScripts.Start calls initialize.
+	void Awake () {
 		//get all checkpoints defined in editor and store them
 		checkpoints = new List<Transform>();
 		// Checkpoint order is the child order under this object.
@@ -202,7 +203,7 @@ public class Tour : MonoBehaviour {
 				yield return null;
 			}
 
-		} while (checkpoints [tourIndex].name.Contains ("skip") || checkpoints [tourIndex].name.Contains ("Skip"));
+		} while (tourIndex < checkpoints.Count - 1 && (checkpoints [tourIndex].name.Contains ("skip") || checkpoints [tourIndex].name.Contains ("Skip")));
 			
 		touring = false;
 		if (designerButtons.tutorial.TourButton == true) {
@@ -227,7 +228,7 @@ public class Tour : MonoBehaviour {
 			yield return null;
 		}
 
-		// Same as forward; a leading skip checkpoint would step below index 0.
+		// Same as forward; it stops at index 0 even when that is a skip checkpoint.
 		do {
 			tourIndex--;
 			updateNavButtons ();
@@ -241,7 +242,7 @@ public class Tour : MonoBehaviour {
 				travel(checkpoints[tourIndex]);
 				yield return null;
 			}
-		} while (checkpoints [tourIndex].name.Contains ("skip") || checkpoints [tourIndex].name.Contains ("Skip"));
+		} while (tourIndex > 0 && (checkpoints [tourIndex].name.Contains ("skip") || checkpoints [tourIndex].name.Contains ("Skip")));
 
 		touring = false;
 		yield return null;

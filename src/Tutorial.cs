@@ -452,7 +452,7 @@ public class Tutorial : MonoBehaviour
         {
             tempButton = button.GetComponentInChildren<Button>();
         }
-        Image tempImage;
+        Image tempImage = null;
         if(tempButton)
         {
             tempBlock = tempButton.colors;
@@ -499,8 +499,7 @@ public class Tutorial : MonoBehaviour
             else
             {
                 //if it wsan't a button with a colour block, it is an image
-                Image tempImage2 = button.GetComponent<Image>();
-                tempImage2.color = lerpColor;
+                tempImage.color = lerpColor;
             }
 
             if (fraction >= 1)
@@ -520,8 +519,7 @@ public class Tutorial : MonoBehaviour
         }
         else
         {
-            Image tempImage2 = button.GetComponent<Image>();
-            tempImage2.color = normalColor;
+            tempImage.color = normalColor;
         }
     }
 
@@ -564,6 +562,7 @@ public class Tutorial : MonoBehaviour
     private void resetTutorial()
     {
         //tutorial stages
+        TutorialIntroduction = false;
         TourButton = false;
         TourListButton = false;
         TourKitchenButton = false;
@@ -576,6 +575,7 @@ public class Tutorial : MonoBehaviour
         TutorialEnd = false;
 
         //tutorial stage completed
+        TutorialIntroductionComplete = false;
         TourButtonComplete = false;
         TourListButtonComplete = false;
         TourKitchenButtonComplete = false;

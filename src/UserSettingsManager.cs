@@ -258,7 +258,7 @@ public class UserSettingsManager : MonoBehaviour {
 
 	/// <summary>
 	/// Saves the role, user id and notes permission from the account service, then maps the role
-	/// name to its number; an unknown name maps to guest.
+	/// name to its number; an unknown name maps to guest, and so does a failed request.
 	/// </summary>
 	private void setUserRole(){
 
@@ -267,6 +267,10 @@ public class UserSettingsManager : MonoBehaviour {
 		StartCoroutine(syraRia.getAuthenticatedUser (
 			(arg1, arg2) => 
 			{
+				if (arg1) {
+					saveUserRole ("Guest", 0);
+					return;
+				}
                 var msg1 = arg2.type;
 
 				PlayerPrefs.SetString ("UserRole", arg2.type);

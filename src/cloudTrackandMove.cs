@@ -28,6 +28,7 @@ public class CloudTrackandMove : MonoBehaviour
 
      void Start()
      {
+          cam = Camera.main;
           StartCoroutine(SkysphereLoad());
 
           my_plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
@@ -37,7 +38,6 @@ public class CloudTrackandMove : MonoBehaviour
           my_plane.name = "modelFloor";
           my_plane.GetComponent<MeshRenderer>().enabled = showFloor;
 
-          cam = Camera.main;
           lt = GameObject.Find("Directional light");
 
           if (modelData != null)
@@ -134,7 +134,7 @@ public class CloudTrackandMove : MonoBehaviour
           {
                // The sky follows this object at skyHeight so the player never reaches its edge.
                SphereSkyObject.transform.position = new Vector3(transform.position.x, transform.position.y + skyHeight, transform.position.z);
-               if (!CameraMove.openedMenu)
+               if (!CameraMove.openedMenu && modelData.sky_spheres != null)
                {
                     SphereSkyObject.transform.localEulerAngles = new Vector3(0.0f, modelData.sky_spheres.rotation, 0.0f);
                }

@@ -30,8 +30,9 @@ public abstract class AppTest : IDisposable
 	public void Dispose()
 	{
 		server.StopAsync().Wait();
+		server.DisposeAsync().AsTask().Wait();
 		Host.Reset(dataPath);
-		Directory.Delete(dataPath, true);
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}
 
 	/// <summary>Saves a login for the seeded user, as the login screen would have.</summary>

@@ -19,6 +19,7 @@ public class StartTests : AppTest
 	[Fact]
 	public void NoStoredEmailStartsIntroAsGuest()
 	{
+		IntroMenuManager.nextTextCounter = 0;
 		var home = FirstScene.Build();
 		Host.RunFrames(10);
 		Assert.Equal(0, UserSettingsManager.userRole);

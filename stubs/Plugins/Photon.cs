@@ -300,7 +300,7 @@ public static class PhotonNetwork
 
 	public static bool SetMasterClient(PhotonPlayer masterClientPlayer)
 	{
-		if (!inRoom) { Debug.LogError("Can not SetMasterClient(). Not in room."); return false; }
+		if (!inRoom) return false;
 		PhotonHandler.Later(0, () => SwitchMaster(masterClientPlayer));
 		return true;
 	}

@@ -20,7 +20,8 @@ namespace Server
         public static WebApplication Create(string seedFile = null, string url = "http://localhost:8888")
         {
             Store = Store.Load(seedFile ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
-            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
+            // No watch on the settings files: a server per test would each hold an inotify instance.
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory, Args = new[] { "--hostBuilder:reloadConfigOnChange=false" } });
             builder.WebHost.UseUrls(url);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
@@ -178,9 +179,11 @@ namespace Server
                 if (!Store.CanSee(user, cad))
                     return user == null ? Unauthorized() : Forbidden();
                 var version = req.Query["version"].ToString();
-                var path = $"/bundles/{cad.build_folder}/{(version == "" ? "0" : version)}_{cad.build_folder}_{platform}.unity3d";
+                // The storage address that SyraRia.buildDownloadLink also builds for the caller, so the bundle
+                // cache finds a downloaded model; the engine stand-in routes that host back here.
+                var path = $"/modelviewer-storage/users/{user?.email?.Replace("@", "%")}/{cad.build_folder}/{(version == "" ? "0" : version)}_{cad.build_folder}_{platform}.unity3d";
                 var size = cad.file_size > 0 ? (int)cad.file_size : Bundle(path).Length;
-                return Results.Json(new { link = $"{req.Scheme}://{req.Host}{path}", cad.build_folder, size });
+                return Results.Json(new { link = "https://s3.amazonaws.com" + path, cad.build_folder, size });
             });
 
             app.MapPost("/api/cads/{id:int}/updatePreferences", async (HttpRequest req, int id) =>
@@ -194,13 +197,15 @@ namespace Server
                 if (cad.user_id != user.id)
                     return Forbidden();
                 var p = await Body<Preferences>(req);
-                cad.position = p.position;
-                cad.moveMode = p.moveMode;
-                cad.speed = p.speed;
-                cad.lighting = p.lighting;
+                // As the callers send them: a null position or move mode, and -1 for height, speed
+                // or lighting, leave that value as it was (a spawn-only or settings-only save).
+                cad.position = p.position ?? cad.position;
+                cad.moveMode = p.moveMode ?? cad.moveMode;
+                cad.speed = p.speed == -1 ? cad.speed : p.speed;
+                cad.lighting = p.lighting == -1 ? cad.lighting : p.lighting;
                 cad.sun_angle = p.sun_angle;
                 cad.house_angle = p.house_angle;
-                cad.height = p.height;
+                cad.height = p.height == -1 ? cad.height : p.height;
                 if (cad.sky_spheres != null)
                 {
                     cad.sky_spheres.rotation = p.sky_rotation;

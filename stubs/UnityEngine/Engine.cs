@@ -202,7 +202,7 @@ namespace UnityEngine
 		// --- frame ---
 		internal static void Frame()
 		{
-			if (Networking.Web.pending > 0) System.Threading.Thread.Sleep(1);
+			if (Networking.Web.pending > 0) System.Threading.Thread.Sleep(5);
 			Time.Advance();
 			Input.BeginFrame();
 			foreach (var c in pendingStart.ToArray())

@@ -200,6 +200,8 @@ namespace UnityEngine
 			go.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
 			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
 			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
+			// Unity's plane is a flat 10 × 10 mesh, with its collider as flat.
+			else if (type == PrimitiveType.Plane) go.AddComponent<BoxCollider>().size = new Vector3(10, 0, 10);
 			else go.AddComponent<BoxCollider>();
 			return go;
 		}

@@ -14,7 +14,8 @@ namespace UnityEngine
 	/// <summary>
 	/// Prefab file: {"name", "active", "tag", "layer", "components": [{"type": "Text", field: value…}],
 	/// "children": [...]}. A string value "#a/b" refers to the object at that path under the root
-	/// ("#" is the root), or to its component of the field's type.
+	/// ("#" is the root), or to its component of the field's type. An asset file (no components or
+	/// children) may name its class in "type", e.g. "UnityEngine.Material", for an untyped Load.
 	/// </summary>
 	public static class Resources
 	{
@@ -71,8 +72,9 @@ namespace UnityEngine
 		}
 		static Object BuildAsset(JObject json, Type type)
 		{
+			if (json["type"] != null) type = FindType(json.Value<string>("type"));
 			var o = Placeholder(type, json.Value<string>("name") ?? "");
-			foreach (var p in json.Properties()) SetMember(o, p.Name, p.Value, null);
+			foreach (var p in json.Properties().Where(x => x.Name != "type")) SetMember(o, p.Name, p.Value, null);
 			return o;
 		}
 

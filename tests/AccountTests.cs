@@ -1,0 +1,261 @@
+using System.IO;
+using System.Text;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs A2–A9: intro, email login, register, resend activation, logout, Facebook sign-in,
+/// account dialog and the login-screen helpers.</summary>
+public class AccountTests : AppTest
+{
+	static string Scene => SceneManager.GetActiveScene().name;
+	static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
+	static bool Popup() => GameObject.Find("PopupErrorMessage(Clone)") != null;
+
+	[Fact]
+	public void IntroPagesAdvanceAndCreateAccountRegisters()
+	{
+		IntroMenuManager.nextTextCounter = 0;
+		var home = FirstScene.Build();
+		var form = AccountScene.Login();
+		var intro = Object.FindObjectOfType<IntroMenuManager>();
+		Host.RunFrames(3);
+		Assert.True(home.transform.Find("Step0").gameObject.activeSelf);
+		intro.nextButton();
+		Assert.True(home.transform.Find("Step1").gameObject.activeSelf);
+		Assert.False(home.transform.Find("Step0").gameObject.activeSelf);
+		intro.nextButton();
+		Assert.True(home.transform.Find("Step2").gameObject.activeSelf);
+		Assert.Equal("complete", PlayerPrefs.GetString("intro"));
+
+		// "Create account" opens the registration page (the button activates it), then its button registers.
+		home.transform.Find("Step_register").gameObject.SetActive(true);
+		form.email.text = "intro.user@example.com";
+		form.password.text = "intropass1";
+		intro.startRegistration();
+		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
+		Assert.Equal("Free", Store.FindUser("intro.user@example.com").type);
+	}
+
+	[Fact]
+	public void EmailLoginSavesTokenAndRoleThenOpensGallery()
+	{
+		UserSettingsManager.userRole = 0;
+		var form = AccountScene.Login("pro@example.com", "propass123");
+		form.loginAction();
+		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
+		Assert.Equal("pro@example.com", Store.UserForToken(PlayerPrefs.GetString("oauth")).email);
+		Assert.Equal("Professional", PlayerPrefs.GetString("UserRole"));
+		Assert.Equal(3, UserSettingsManager.userRole);
+		Assert.Equal(3, PlayerPrefs.GetInt("UserID"));
+		Assert.Equal(1, PlayerPrefs.GetInt("allowNotes"));
+	}
+
+	[Fact]
+	public void WrongPasswordShowsErrorAndFormStaysUsable()
+	{
+		var form = AccountScene.Login("pro@example.com", "wrongpass1");
+		form.loginAction();
+		Assert.True(Host.RunUntil(Popup, 100));
+		Assert.Equal("Invalid credentials were entered.", Shown("ErrorPanelTitle"));
+		Assert.False(PlayerPrefs.HasKey("oauth"));
+		Host.RunFrames(2);
+		Assert.True(form.login.interactable);
+		Assert.Equal("Init", Scene);
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void EmptyFieldSendsNothingAndFormUnlocksOnceFilled(bool login)
+	{
+		var form = AccountScene.Login("pro@example.com", "");
+		if (login) form.loginAction(); else form.registerAction();
+		Host.RunFrames(2);
+		Assert.False(form.login.interactable);
+		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
+		form.password.text = "propass123";
+		Host.RunFrame();
+		Assert.True(form.login.interactable);
+		Assert.True(form.register.interactable);
+	}
+
+	[Fact]
+	public void RegisterCreatesUserShowsThanksAndOkLogsIn()
+	{
+		var form = AccountScene.Login("New.User@example.com", "newpass12");
+		form.first_name.text = "Nia";
+		form.registerAction();
+		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
+		var user = Store.FindUser("new.user@example.com");
+		Assert.Equal("Nia", user.first_name);
+		var registerToken = PlayerPrefs.GetString("oauth");
+
+		var thanks = AccountScene.Thanks(out var emailText);
+		Host.RunFrame();
+		Assert.StartsWith("new.user@example.com is your norvoZa username.", emailText.text);
+		thanks.thankyouOK();
+		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
+		Assert.NotEqual(registerToken, PlayerPrefs.GetString("oauth"));
+		Assert.Equal(user.id, Store.UserForToken(PlayerPrefs.GetString("oauth")).id);
+		Assert.Equal(user.id, PlayerPrefs.GetInt("UserID"));
+		Assert.Equal("Free", PlayerPrefs.GetString("UserRole"));
+	}
+
+	[Theory]
+	[InlineData("free@example.com", "goodpass1", "The email has already been taken.")]
+	[InlineData("short@example.com", "abc", "The password must be at least 6 characters.")]
+	public void RegistrationFieldErrorsAreShown(string email, string password, string message)
+	{
+		var form = AccountScene.Login(email, password);
+		form.registerAction();
+		Assert.True(Host.RunUntil(Popup, 100));
+		Assert.Equal("Uh-oh, we had a problem.", Shown("ErrorPanelTitle"));
+		Assert.Equal(message, Shown("ErrorPanelMessage"));
+		Assert.Equal(4, Store.Users.Count);
+		Host.RunFrame();
+		Assert.True(form.register.interactable);
+	}
+
+	[Fact]
+	public void ResendActivationIsRecordedForTheUser()
+	{
+		PlayerPrefs.SetString("email", "inactive@example.com");
+		PlayerPrefs.SetString("password", "inactive1");
+		AccountScene.Login();
+		var popup = new GameObject("PopupActivatePrefab(Clone)");
+		popup.transform.SetParent(GameObject.Find("Home").transform, false);
+		AccountScene.Ui<Text>(popup, "ActivateEmailText");
+		AccountScene.Ui<Text>(popup, "PopupResendText");
+		var manager = popup.AddComponent<ActivatePopupManager>();
+		Assert.Equal("inactive@example.com", Shown("ActivateEmailText"));
+		manager.resendActivation();
+		Assert.True(Host.RunUntil(() => Shown("PopupResendText") == "Email sent to:  inactive@example.com", 100));
+		Assert.Equal(1, Store.FindUser("inactive@example.com").resends);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void LogoutClearsTokenEmailAndRole(bool fromMorePanel)
+	{
+		SignIn("pro@example.com");
+		PlayerPrefs.SetString("UserRole", "Professional");
+		UserSettingsManager.userRole = 3;
+		UserSettingsManager.InternetOn = false;
+		var form = AccountScene.Login();
+		var logout = GameObject.Find("LogoutButton");
+		Assert.True(logout.activeSelf);
+		if (fromMorePanel)
+		{
+			AccountScene.Add<OptionsMenuLauncher>(new GameObject("Canvas"), "Launcher").showOptions();
+			Host.RunFrame();
+			Object.FindObjectOfType<MorePanelManager>().logoutButton();
+		}
+		else
+		{
+			form.showAccountModal();
+			Host.RunFrame();
+			Object.FindObjectOfType<AccountModalManager>().Logout();
+		}
+		Host.RunFrame();
+		Assert.False(PlayerPrefs.HasKey("oauth"));
+		Assert.False(PlayerPrefs.HasKey("email"));
+		Assert.False(PlayerPrefs.HasKey("UserRole"));
+		Assert.Equal(0, UserSettingsManager.userRole);
+		Assert.Equal("complete", PlayerPrefs.GetString("intro"));
+		Assert.False(logout.activeSelf);
+	}
+
+	[Fact]
+	public void FacebookSignInSavesServerTokenAndRole()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["email"] = "personal@example.com";
+		UserSettingsManager.userRole = 0;
+		AccountScene.Facebook(out var galleryButton, out var username);
+		Assert.True(Host.RunUntil(() => galleryButton.interactable, 100));
+		Assert.Equal("Go to the Gallery", galleryButton.GetComponentInChildren<Text>().text);
+		Assert.Equal("Welcome to the vCAD App, Pat", username.text);
+		Assert.Single(Store.Tokens);
+		Assert.Equal("personal@example.com", Store.UserForToken(PlayerPrefs.GetString("oauth")).email);
+		Assert.Equal("personal@example.com", PlayerPrefs.GetString("email"));
+		Assert.Equal("Personal", PlayerPrefs.GetString("UserRole"));
+		Assert.Equal(2, UserSettingsManager.userRole);
+		Assert.Equal(2, PlayerPrefs.GetInt("UserID"));
+		Assert.Equal("yes", PlayerPrefs.GetString("FacebookID"));
+	}
+
+	[Fact]
+	public void AccountDialogShowsNameAndAvatarFromStorageThenFromCache()
+	{
+		SignIn("pro@example.com");
+		PlayerPrefs.SetInt("UserID", 3);
+		var avatar = Encoding.UTF8.GetBytes("avatar of user 3");
+		Store.Files["/modelviewer-storage/avatars/3/app.jpg"] = avatar;
+		UserSettingsManager.InternetOn = true;
+		var form = AccountScene.Login();
+		form.showAccountModal();
+		Host.RunFrames(3);
+		Assert.Equal("pro@example.com", Shown("UsernameText"));
+		Assert.Equal(avatar, GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite.texture.EncodeToPNG());
+		Assert.Equal(avatar, File.ReadAllBytes(Path.Combine(dataPath, "vCAD/Avatars/3/app.jpg")));
+
+		Object.Destroy(GameObject.Find("AccountModal(Clone)"));
+		Store.Files.Clear();
+		UserSettingsManager.InternetOn = false;
+		form.showAccountModal();
+		Host.RunFrames(2);
+		Assert.Equal(avatar, GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite.texture.EncodeToPNG());
+	}
+
+	[Theory]
+	[InlineData("pro@example.com")]
+	[InlineData("")]
+	public void LoginScreenHelpersFollowStoredEmail(string storedEmail)
+	{
+		if (storedEmail != "") SignIn(storedEmail);
+		var form = AccountScene.Login();
+		var home = GameObject.Find("Home");
+		var ux = AccountScene.Add<UXSceneControl>(home, "UXSceneControl", ("PasswordInput", form.password));
+		var registration = new GameObject("RegistrationButton");
+		var projects = AccountScene.Ui<Button>(home, "MyProjectsButton");
+		AccountScene.Add<RegistrationCheck>(home, "RegistrationCheck", ("registrationButton", registration), ("myProjectsButton", projects.gameObject));
+		var title = AccountScene.Ui<Text>(home, "WelcomeTitle");
+		AccountScene.Add<WelcomeTitle>(home, "WelcomeTitleScript", ("welcomeTitle", title));
+		var prefab = AccountScene.Add<UXPrefabScript>(home, "RegisterPrefab");
+		Host.RunFrame();
+		Assert.Equal(storedEmail == "", registration.activeSelf);
+		Assert.Equal(storedEmail != "", projects.interactable);
+		Assert.Equal(storedEmail == "" ? "" : "Welcome, " + storedEmail, title.text);
+
+		ux.toggleChange();
+		Assert.Equal(InputField.ContentType.Standard, form.password.contentType);
+		ux.toggleChange();
+		Assert.Equal(InputField.ContentType.Password, form.password.contentType);
+		ux.forgotPassword();
+		prefab.gotoNorvozaTrial();
+		Assert.Equal(new[] { "https://app.viewer.example/login?status=forgot", "https://app.viewer.example/trial/" }, Application.openedURLs);
+		ux.registerNow();
+		Host.RunFrame();
+		Assert.Equal("Register", Scene);
+	}
+
+	[Fact]
+	public void ExpiredTokenAtStartFallsBackToGuest()
+	{
+		PlayerPrefs.SetString("email", "pro@example.com");
+		PlayerPrefs.SetString("oauth", "expired-token");
+		PlayerPrefs.SetString("intro", "complete");
+		PlayerPrefs.Save();
+		UserSettingsManager.userRole = 3;
+		FirstScene.Build();
+		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
+		Assert.Equal(0, UserSettingsManager.userRole);
+		Assert.Equal("Guest", PlayerPrefs.GetString("UserRole"));
+	}
+}
