@@ -97,7 +97,6 @@ namespace UnityEngine
 		static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		internal static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> sceneLoads = new List<(string, LoadSceneMode, AsyncOperation)>();
 		internal static readonly List<Action> endOfFrame = new List<Action>();
-		internal static bool creatingAsset;
 		internal static bool quit;
 
 		internal static void Reset(string dataPath)

@@ -86,7 +86,7 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
-		public GameObject(string name, params Type[] types) : this(name, Engine.creatingAsset)
+		public GameObject(string name, params Type[] types) : this(name, false)
 		{
 			foreach (var t in types) AddComponent(t);
 		}

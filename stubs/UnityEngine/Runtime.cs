@@ -19,12 +19,10 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static float realtimeSinceStartup => unscaledTime;
 		public static int frameCount { get; private set; }
-		internal static float levelLoadTime;
 		internal static void Advance() { frameCount++; time += deltaTime; unscaledTime += fixedStep; }
-		internal static void Reset() { frameCount = 0; time = 0; unscaledTime = 0; timeScale = 1; levelLoadTime = 0; }
+		internal static void Reset() { frameCount = 0; time = 0; unscaledTime = 0; timeScale = 1; }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -223,7 +221,6 @@ namespace UnityEngine.SceneManagement
 		internal static void SetActive(string path)
 		{
 			active = new Scene { path = path, name = path.Split('/').Last(), buildIndex = 0 };
-			Time.levelLoadTime = Time.time;
 		}
 		internal static void RaiseLoaded(LoadSceneMode mode) => sceneLoaded?.Invoke(active, mode);
 		internal static void Reset() { active = new Scene { name = "Init", path = "Init" }; sceneLoaded = null; }
