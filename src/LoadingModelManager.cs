@@ -40,9 +40,6 @@ public class LoadingModelManager : MonoBehaviour
 	//-- size of the model being loaded, in MB
 	private float loadingFilesizeMB;
 
-	//-- the download in progress, so the cancel can dispose it
-	private SyraRia cad;
-
 	/// <summary>
 	/// Builds the description menu from ProModel.clickedModelData and ProModel.clickedModelImage,
 	/// so both must be set before this scene loads.
@@ -108,7 +105,7 @@ public class LoadingModelManager : MonoBehaviour
 		showLoadingCanvas ("Loading...");
 
 		//-- Download and cancel button
-		cad = new SyraRia ();
+		SyraRia cad = new SyraRia ();
 
 		//-- get the loading canvas control here
 		LoadingCanvas loadingCanvas = LoadingCanvas.getLoadingCanvas();
@@ -129,8 +126,7 @@ public class LoadingModelManager : MonoBehaviour
 			{
 				//-- hide the loading canvas if there is an error
 				LLoadingCanvas.SetActive (false);
-				// With no link the loading canvas hides, and the back button, turned off in Start,
-				// stays turned off.
+				GameObject.Find ("DescBackButton").GetComponent<UnityEngine.UI.Button> ().interactable = true;
 				return;
 			}
 
@@ -171,6 +167,7 @@ public class LoadingModelManager : MonoBehaviour
 							largeModelSizeCanvas.SetActive (false);
 							LLoadingCanvas.SetActive (false);
 						}
+						GameObject.Find ("DescBackButton").GetComponent<UnityEngine.UI.Button> ().interactable = true;
 					}));	
 
 				// Models over 400 MB stop here.
@@ -288,6 +285,7 @@ public class LoadingModelManager : MonoBehaviour
 		Debug.Log ("Start Cancel");
 
 		//-- I think I have to use start coroutine here... since I need the object to exist, also it wants to destroy!, keeps them all alive
+		SyraRia cad = new SyraRia ();
 		// A coroutine is started on this object so the dispose wait runs on something that lives
 		// on.
 		StartCoroutine (cad.WaitForDispose ());

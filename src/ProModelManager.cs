@@ -493,6 +493,7 @@ public class ProModelManager : ModelManager
 
 									SceneManager.LoadScene(model.getProModelData().build_folder);
 								}
+								else CanvasManager.getCanvasManager().showCloudModels();
 								chooseLoadingCanvas.SetActive(false);
 								cloudModelsCanvas.GetComponent<Canvas>().enabled = true;
 							}));

@@ -200,7 +200,7 @@ public class SyraRia {
 	public static void cancelDownload()
 	{
 		isDownloading = false;
-
+		if (req2 != null) req2.Dispose ();
 	}
 
 
@@ -351,7 +351,7 @@ public class SyraRia {
 			}
 		}
 	}
-	WWW req2;
+	static WWW req2;
 	bool disposeComplete = false;
 	public IEnumerator WaitForDispose() {
 		req2.Dispose ();
