@@ -37,7 +37,7 @@ public class SmartLinkAction : MonoBehaviour {
 
         Debug.Log("Loaded scene...");
 
-        SmartLinkManager.onOpenCad(action =>
+        SmartLinkManager.getSmartLink().getCadSmartLink(action =>
         {
 
             Debug.Log("getting smartlink now");
@@ -68,8 +68,7 @@ public class SmartLinkAction : MonoBehaviour {
 
             }));
 
-        });
-        SmartLinkManager.getSmartLink().callGetSmartLink(true);
+        }, true);
     }
 
     IEnumerator VRGalleryIconDownload()

@@ -68,7 +68,7 @@ public class SmartLinkManager : MonoBehaviour {
     /// <summary>
     /// GlobalOpenCadAction must be registered through onOpenCad first, or invoking it throws.
     /// </summary>
-    public void callGetSmartLink (bool shouldDelete = true) {
+    void callGetSmartLink (bool shouldDelete = true) {
         getAllSmartLinks ((action) => {
             if (action.action == "open") {
                 Debug.Log (action.data);
