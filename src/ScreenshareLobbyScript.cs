@@ -283,9 +283,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
                 {
                     player.NickName = player.NickName + "+";
 
-                    // The field gets the already suffixed name plus one more "+", so it can differ
-                    // from the network name.
-                    screenshareNameInput.text = player.NickName + "+";
+                    screenshareNameInput.text = player.NickName;
                 }
 
                 matches++;

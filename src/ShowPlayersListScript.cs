@@ -35,6 +35,11 @@ public class ShowPlayersListScript : MonoBehaviour
         ListLobbyUsers();
     }
 
+    public void OnJoinedRoom()
+    {
+        ListLobbyUsers();
+    }
+
     public void ListLobbyUsers()
     {
         foreach (var item in FindObjectsOfType<LobbyUserScript>())

@@ -31,7 +31,7 @@ public class SpectatorManager : MonoBehaviour
     public static string nickname {
         get {
             if (_nickname == null) {
-                return SyraRia.getUserEmail();
+                return PlayerPrefs.HasKey("screensharename") ? PlayerPrefs.GetString("screensharename") : SyraRia.getUserEmail();
             }
 
             return _nickname;

@@ -68,6 +68,9 @@ public class ScreenshareTests : AppTest
 		Assert.Equal("pro@example.com", Part<InputField>("NameInput").text);
 		Assert.Equal("Not connected to server", Status);
 
+		Part<InputField>("NameInput").text = "Robin";
+		lobby.onPlayerNameChange();
+		Assert.Equal("Robin", PlayerPrefs.GetString("screensharename"));
 		Part<InputField>("LobbyInput").text = "Lake review";
 		Choose("Broadcast");
 		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
@@ -79,18 +82,18 @@ public class ScreenshareTests : AppTest
 		var viewer = PhotonHost.AddRemotePlayer("viewer@example.com");
 		Assert.True(Host.RunUntil(() => Listed.Length == 2, 50));
 		Host.RunFrame();
-		Assert.Equal(new[] { "pro@example.com", "viewer@example.com" }, Listed);
-		Assert.Equal(new[] { "pro@example.com", "viewer@example.com" }, userList.GetComponentsInChildren<Text>().Select(t => t.text));
+		Assert.Equal(new[] { "Robin", "viewer@example.com" }, Listed);
+		Assert.Equal(new[] { "Robin", "viewer@example.com" }, userList.GetComponentsInChildren<Text>().Select(t => t.text));
 		Assert.Contains(PhotonHost.sentEvents, e => e.code == 1 && (int)e.content == 201);
 		var view = Camera.main.GetComponentInParent<PhotonView>();
 		Assert.True(Host.RunUntil(() => PhotonHost.written.ContainsKey(view), 10));
 		Assert.Equal(Camera.main.transform.rotation, (Quaternion)PhotonHost.written[view][4]);
 
-		Part<InputField>("NameInput").text = "Robin";
+		Part<InputField>("NameInput").text = "viewer@example.com";   // a clash: both sides show one "+"
 		lobby.onPlayerNameChange();
 		Host.RunFrames(2);
-		Assert.Equal("Robin", PlayerPrefs.GetString("screensharename"));
-		Assert.Equal(new[] { "Robin", "viewer@example.com" }, Listed);
+		Assert.Equal("viewer@example.com+", Part<InputField>("NameInput").text);
+		Assert.Equal(new[] { "viewer@example.com+", "viewer@example.com" }, Listed);
 
 		var remove = Part<Button>("RemoveButton");
 		Assert.True(remove.gameObject.activeSelf);
@@ -140,6 +143,7 @@ public class ScreenshareTests : AppTest
 		OpenLobby();
 		Choose("Spectate");
 		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		Assert.Equal(new[] { "pro@example.com", "personal@example.com" }, Listed);
 		var avatar = Avatar(host);
 		Assert.Equal(avatar.transform, Camera.main.transform.parent);
 
