@@ -232,10 +232,12 @@ public class SpectatorManager : MonoBehaviour
 
 				PhotonNetwork.DestroyPlayerObjects(PhotonNetwork.player.ID);//destroys "newBroadcasterPref(Clone)"
 				localPlayer.SetActive(false);
+				ScreenshareLobbyScript.screenshareMode = Screenshare.VIEW_CONTROL;
 
 			} else if ( (mode == SpectatorMode.Spectate) && (newMode == SpectatorMode.Broadcast) ) {
 				//Broadcast our new model to other clients
 				mode = newMode;
+				ScreenshareLobbyScript.screenshareMode = Screenshare.BROADCAST_CONTROLLED;
 				if (spectatorPlayerToBe != null)
 				{
 					networkManager.spawnSpectator(spectatorPlayerToBe);

@@ -247,6 +247,10 @@ public class ScreenshareTests : AppTest
 		Assert.Equal(mine.transform, Camera.main.transform.parent);
 		Assert.Equal(new Vector3(2, 1.6f, 0), mine.transform.position);
 		Assert.Equal(PhotonNetwork.player, SpectatorManager.getSpectatorManager().getCurrentBroadcaster());
+		Assert.True(Host.RunUntil(() => Status == "Connected as Host" && PhotonHost.sentEvents.Contains((1, 201)), 20));
+		PhotonHost.RaiseEventAs(host, 2, host.ID);
+		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
+		Assert.DoesNotContain(PhotonHost.sentEvents, e => e.code == 3);
 		Assert.Empty(scene.Errors);
 	}
 
@@ -274,6 +278,7 @@ public class ScreenshareTests : AppTest
 		var manager = SpectatorManager.getSpectatorManager();
 		Assert.Equal(accept ? SpectatorManager.SpectatorMode.Spectate : SpectatorManager.SpectatorMode.Broadcast, manager.mode);
 		if (!accept) return;
+		Assert.Equal("Connected to room", Status);
 		Assert.Null(Camera.main);
 		Assert.True(GameObject.Find("WaitingOnBroadcaster(Clone)").activeSelf);
 		PhotonHost.InstantiateAs(viewer, "Photon", new Vector3(3, 1.6f, 1), Quaternion.identity);
@@ -283,7 +288,7 @@ public class ScreenshareTests : AppTest
 		Assert.False(GameObject.Find("WaitingOnBroadcaster(Clone)")?.activeSelf ?? false);
 	}
 
-	/// <summary>Another host takes the master client and sends its model (event 1): the broadcaster turns spectator, joined once.</summary>
+	/// <summary>Another host takes the master client and sends its model (event 1): the broadcaster turns spectator, joined once, so Off leaves the room.</summary>
 	[Fact]
 	public void BroadcasterTurnsSpectatorWhenAnotherHostTakesOver()
 	{
@@ -297,11 +302,14 @@ public class ScreenshareTests : AppTest
 		PhotonHost.SetMasterClient(other);
 		PhotonHost.InstantiateAs(other, "Photon", new Vector3(1, 1.7f, 1), Quaternion.identity);
 		PhotonHost.RaiseEventAs(other, 1, 201);
-		Host.RunFrames(3);
+		Assert.True(Host.RunUntil(() => SpectatorManager.getSpectatorManager().getCurrentBroadcaster() == other, 60));
 		Assert.Equal(SpectatorManager.SpectatorMode.Spectate, SpectatorManager.getSpectatorManager().mode);
-		Assert.Equal(other, SpectatorManager.getSpectatorManager().getCurrentBroadcaster());
-		Assert.Single(Object.FindObjectsOfType<SpectatorEventListener>());
-		Assert.Single(Object.FindObjectsOfType<global::NetworkManager>());
+		OpenLobby();
+		Assert.True(Host.RunUntil(() => Status == "Connected to room", 60));
+		Choose("Off");
+		Host.RunFrames(60);
+		Assert.True(player.activeSelf);
+		Assert.DoesNotContain(PhotonNetwork.player, PhotonHost.roomPlayers);
 		Assert.Empty(scene.Errors);
 	}
 
