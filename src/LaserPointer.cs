@@ -17,10 +17,9 @@ public class LaserPointer : MonoBehaviour {
     public GameObject highlightBox;
 
     /// <summary>
-    /// Holds the name of the last highlighted object; the box is rebuilt only when the name
-    /// changes, so two objects with the same name keep the old box.
+    /// Holds the last highlighted object; the box is rebuilt only when the object changes.
     /// </summary>
-    string highlightedObject = " ";
+    GameObject highlightedObject;
 
     // Use this for intangible gameobject initialization
     void Start()
@@ -72,9 +71,9 @@ public class LaserPointer : MonoBehaviour {
                 Bounds b = hit.transform.GetComponent<Renderer>().bounds;
                 LineRenderer lrend = highlightBox.GetComponent<LineRenderer>();
 
-               if (highlightedObject != hit.transform.gameObject.name.ToString()) { //set position for highlight box
+               if (highlightedObject != hit.transform.gameObject) { //set position for highlight box
 
-                    highlightedObject = hit.transform.gameObject.name.ToString();
+                    highlightedObject = hit.transform.gameObject;
                     
                     // Sixteen points walk the box edges as one strip; the highlight box's
                     // LineRenderer must allow at least 16 positions.

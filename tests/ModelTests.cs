@@ -257,7 +257,7 @@ public class ModelTests : AppTest
 		var boxLine = box.AddComponent<LineRenderer>();
 		box.AddComponent<MeshRenderer>();
 		box.AddComponent<HighlightBoundsTracking>();
-		box.AddComponent<PhotonView>();
+		var boxView = box.AddComponent<PhotonView>();
 		laser.AddComponent<LaserPointer>().highlightBox = box;
 		laser.AddComponent<LaserTracking>().line = line;
 		var view = laser.AddComponent<PhotonView>();
@@ -277,6 +277,13 @@ public class ModelTests : AppTest
 		Assert.Equal(6.262f, boxLine.GetPosition(2).z, 3);
 		Assert.Contains(((byte)4, (object)JsonConvert.SerializeObject(wall)), PhotonHost.sentEvents);
 		Near(wall, (Vector3)PhotonHost.written[view][1]);
+		// Spectators get the box around the wall: x -9.9..10.1, y 0..3.03, z 5.94..6.262.
+		Near(new Vector3(20, 3.03f, 0.322f), (Vector3)PhotonHost.written[boxView][0]);
+		Near(new Vector3(0.1f, 1.515f, 6.101f), (Vector3)PhotonHost.written[boxView][1]);
+		// A panel of the same name in front of the wall gets its own box.
+		ModelScene.Box("WallNorth", new Vector3(0, 1.5f, 4), new Vector3(2, 2, 0.2f));
+		Host.RunFrames(10);
+		Assert.Equal(4.141f, boxLine.GetPosition(2).z, 3);
 		Host.SetMouse(ScreenCentre, false);
 		Host.RunFrames(90);
 		Assert.False(line.enabled || boxLine.enabled);

@@ -186,7 +186,7 @@ namespace UnityEngine
 			return shared[i] = copy;
 		}
 		/// <summary>World box of the mesh's bounds (the unit cube without a mesh) under the transform.</summary>
-		public Bounds bounds => Physics.WorldBox(transform, GetComponent<MeshFilter>()?.sharedMesh?.bounds ?? new Bounds(Vector3.zero, Vector3.one));
+		public virtual Bounds bounds => Physics.WorldBox(transform, GetComponent<MeshFilter>()?.sharedMesh?.bounds ?? new Bounds(Vector3.zero, Vector3.one));
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -198,6 +198,8 @@ namespace UnityEngine
 		public Color endColor { get; set; } = Color.white;
 		public void SetPosition(int i, Vector3 p) { if (i >= points.Length) Array.Resize(ref points, i + 1); points[i] = p; }
 		public Vector3 GetPosition(int i) => i < points.Length ? points[i] : Vector3.zero;
+		/// <summary>The world box around the line's points.</summary>
+		public override Bounds bounds { get { var b = new Bounds(points[0], Vector3.zero); foreach (var p in points) b.Encapsulate(p); return b; } }
 	}
 
 	public class Light : Behaviour
