@@ -563,8 +563,9 @@ public class ModelAdvancedSetup : MonoBehaviour
                 float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnZ));
         }
         Debug.Log("end reposition");
-        // Only the held camera position changes here. The rotation is left as it is.
+        // The player and the held camera position move to the spawn. The rotation is left as it is.
         MainMenuManager.holdCameraPosition = newPos;
+        CameraMove.pPlayer.transform.position = newPos;
         FindObjectOfType<MainMenuManager>().hide();
     }
 }

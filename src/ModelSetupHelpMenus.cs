@@ -77,9 +77,9 @@ public class ModelSetupHelpMenus : MonoBehaviour
         float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnZ));                
         }
         Debug.Log("end reposition");
-        // Only the held position changes; the player is not moved here and the held rotation is
-        // kept.
+        // The player and the held position move to the spawn; the held rotation is kept.
         MainMenuManager.holdCameraPosition = lastPostion;
+        CameraMove.pPlayer.transform.position = lastPostion;
         checkSpawnGotoObj.SetActive(true);
         setSpawnGotoBtn.interactable = false;
     }

@@ -170,9 +170,15 @@ public class ModelTests : AppTest
 		setup.onSetSettings();
 		Assert.True(Host.RunUntil(() => cad.speed == 5, 300));
 		Assert.Equal(("fly", "2", "1.6", "1"), (cad.moveMode, cad.position.x, cad.position.y, cad.position.z));
+		// Go to spawn, from the help panel and from the settings panel: the player stands there.
+		var spawn = new Vector3(1.5f, 1.6f, -2);
+		setup.GetComponent<ModelSetupHelpMenus>().onResetSpawn();
+		Assert.Equal(spawn, scene.Player.transform.position);
+		scene.Player.transform.position = new Vector3(2, 1.6f, 1);
 		setup.onResetSpawn();
 		Host.RunFrames(2);
-		Assert.Equal(new Vector3(1.5f, 1.6f, -2), MainMenuManager.holdCameraPosition);
+		Assert.Equal(spawn, MainMenuManager.holdCameraPosition);
+		Near(spawn, scene.Player.transform.position);
 		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
 		NoErrors(scene);
 	}
