@@ -152,6 +152,7 @@ public class ModelTests : AppTest
 		SignIn("pro@example.com");
 		OpenModel(201);
 		var scene = new ModelScene();
+		Enter(scene);
 		Host.RunFrames(5);
 		scene.Player.transform.position = new Vector3(2, 1.6f, 1);
 		ModelScene.Press("smallvcadIcon");
@@ -179,6 +180,14 @@ public class ModelTests : AppTest
 		Host.RunFrames(2);
 		Assert.Equal(spawn, MainMenuManager.holdCameraPosition);
 		Near(spawn, scene.Player.transform.position);
+		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
+		// Settings opened again and cancelled, under the model's own sky sphere.
+		ModelScene.Press("smallvcadIcon");
+		ModelScene.Press("SettingsIconTexture");
+		Host.RunFrames(3);
+		UnityEngine.Object.FindObjectOfType<ModelAdvancedSetup>().cancelSettings();
+		Host.RunFrames(2);
+		Assert.Equal(90, GameObject.Find("modelSphere").transform.localEulerAngles.y, 2);
 		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
 		NoErrors(scene);
 	}
