@@ -70,16 +70,10 @@ public class NoteDetails : MonoBehaviour {
 		transform.Find("Scroll View/Viewport/Content/Title").GetComponent<Text>().text = note.title;
 		transform.Find("Scroll View/Viewport/Content/Message").GetComponent<Text>().text = note.message;
 
-		// The edit button is removed unless the user owns the note or the model, and always on
-		// gallery models; it is destroyed, so it stays gone for this panel instance even if a
-		// later note would allow editing.
-		if (note.user_id != PlayerPrefs.GetInt("UserID") && CloudTrackandMove.modelData.user_id != PlayerPrefs.GetInt("UserID") || CloudTrackandMove.modelData.has_gallery){
-			if(transform.Find("RibbonButtons/EditButton")) {
-				GameObject b = transform.Find("RibbonButtons/EditButton").gameObject;
-				if(b){
-					Destroy(b);
-				}
-			}
+		// The edit button is hidden unless the user owns the note or the model, and always on
+		// gallery models; it is set again for each note opened.
+		if(transform.Find("RibbonButtons/EditButton")) {
+			transform.Find("RibbonButtons/EditButton").gameObject.SetActive(!(note.user_id != PlayerPrefs.GetInt("UserID") && CloudTrackandMove.modelData.user_id != PlayerPrefs.GetInt("UserID") || CloudTrackandMove.modelData.has_gallery));
 		}
 
 		// Makes the first comment built after opening get the white background.

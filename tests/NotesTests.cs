@@ -196,20 +196,23 @@ public class NotesTests : AppTest
 		Assert.DoesNotContain(content.Cast<Transform>(), t => t.GetComponent<CommentTools>() != null || t.name == "MediumSpacer(Clone)");
 	}
 
-	/// <summary>Note 1 is by the model's owner (3); comment 1 on it is by user 2.</summary>
+	/// <summary>Note 1 is by the model's owner (3); comment 1 on it is by user 2, and so is note 2.</summary>
 	[Theory]
 	[InlineData("pro@example.com", true, true, false)]       // the owner edits the note and keeps the tools, but not Edit, on others' comments
 	[InlineData("personal@example.com", false, true, true)]  // the comment's author
 	[InlineData("free@example.com", false, false, false)]    // anyone else
 	public void WhoMayEditANoteOrAComment(string email, bool editNote, bool commentTools, bool editComment)
 	{
+		Store.Notes.Add(new Server.Note { id = 2, cad_id = 201, user_id = 2, title = "Porch", position = "{\"x\":0,\"y\":1,\"z\":2}" });
 		Enter(email, 201);
 		var details = Open(1);
-		Assert.Equal(editNote, details.transform.Find("RibbonButtons/EditButton") != null);
+		Assert.Equal(editNote, details.transform.Find("RibbonButtons/EditButton").gameObject.activeSelf);
 		var row = details.content.transform.Find("1");
 		Assert.Equal(commentTools, row.Find("Toolbar") != null);
 		Assert.Equal(commentTools, row.Find("Comment/MoreImage") != null);
 		Assert.Equal(editComment, row.Find("Toolbar/Edit") != null);
+		// Opened next, note 2 has Edit for its author and the model's owner.
+		Assert.Equal(email != "free@example.com", Open(2).transform.Find("RibbonButtons/EditButton").gameObject.activeSelf);
 	}
 
 	[Theory]
