@@ -22,7 +22,7 @@ public class HeightMenu : MonoBehaviour {
     /// These are metres, matching the foot labels below; index 3 means a height measured in the
     /// scene.
     /// </summary>
-    private float[] heightValues = { 0.813f, 1.27f, 1.727f };
+    private float[] heightValues = { 0.813f, 1.422f, 1.727f };
     private string[] heightTextEntry = { "2\' 8\" (Infant Height)", "4\' 8\" (Railing Height)", "5\' 8\" (Average Adult)", "Set Current Height" };
 
     public void setHeightSetting(string name) {

@@ -108,6 +108,11 @@ public class ModelTests : AppTest
 		menu.GetComponent<MoveMenu>().setModeSetting("MainMenuPanel");
 		Pick(menu, "SpeedPanel", "2");
 		menu.GetComponent<SpeedMenu>().setSpeedSetting("MainMenuPanel");
+		// Railing height: 4' 8" is 56 inches.
+		Pick(menu, "HeightPanel", "1");
+		menu.GetComponent<HeightMenu>().setHeightSetting("MainMenuPanel");
+		Assert.Equal("4' 8\" (Railing Height)", Shown(menu, "MenuBar/HeightSelect/Text"));
+		Assert.Equal(56 * 0.0254f, PlayerPrefs.GetFloat("height"), 2);
 		Pick(menu, "HeightPanel", "3");
 		menu.GetComponent<HeightMenu>().setHeightSetting("MainMenuPanel");
 		Pick(menu, "LightPanel", "3");
