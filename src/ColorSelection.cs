@@ -74,8 +74,10 @@ public class ColorSelection : MonoBehaviour {
             controller = GameObject.FindObjectOfType<MaterialController>();
         }
         Debug.Log("Calling..");
-        // Every apply builds a new action that replaces the previous one, so only the last applied
-        // change is recorded.
+        // Every apply reverts the pending action and builds a new one that replaces it, so only
+        // the last applied change is recorded.
+        if (actionToApply != null)
+            actionToApply.cancel();
         actionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.SINGLE, previewImage.color, controller.materialIndex, controller.currentObject);
         actionToApply.apply();
     }
@@ -86,6 +88,8 @@ public class ColorSelection : MonoBehaviour {
             controller = GameObject.FindObjectOfType<MaterialController>();
         }
 
+        if (actionToApply != null)
+            actionToApply.cancel();
         // Puts the shared material back into the slot first, so the room-wide change reaches every
         // renderer using it.
         match();
@@ -99,6 +103,8 @@ public class ColorSelection : MonoBehaviour {
             controller = GameObject.FindObjectOfType<MaterialController>();
         }
 
+        if (actionToApply != null)
+            actionToApply.cancel();
         match();
 
         actionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ALL, previewImage.color, controller.materialIndex, controller.currentObject);

@@ -231,13 +231,14 @@ public class MaterialSelection : MonoBehaviour
         Destroy(gameObject);
     }
     /// <summary>
-    /// Applies to this object only. The action is kept so cancel or another apply type can revert
-    /// it.
+    /// Applies to this object only, after reverting the pending action. The action is kept so
+    /// cancel or another apply type can revert it.
     /// </summary>
     public void apply()
     {
         if (!awakeBypass)
         {
+            cancelAction();
             if (materialTypeDropdown.captionText.text == "Paint")
             {
                 paintActionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.SINGLE, previewImage.color, controller.materialIndex, controller.currentObject);
@@ -255,6 +256,7 @@ public class MaterialSelection : MonoBehaviour
     {
         if (!awakeBypass)
         {
+            cancelAction();
             // Before the change spreads, match() puts the shared room material back in place of a
             // per-object instance.
             match();
@@ -275,6 +277,7 @@ public class MaterialSelection : MonoBehaviour
     {
         if (!awakeBypass)
         {
+            cancelAction();
             match();
             if (materialTypeDropdown.captionText.text == "Paint")
             {

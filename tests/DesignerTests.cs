@@ -46,6 +46,8 @@ public class DesignerTests : AppTest
 		Assert.Equal(floorB ? "walnut_tex" : "oak_tex", s.Slot(s.floorB).mainTexture.name);
 		Assert.Equal(stair ? "walnut_tex" : "oak_tex", s.Slot(s.stair).mainTexture.name);
 
+		// A second pick, then cancel: all back as before the menu opened.
+		PickSwatch(menu, s.walnut);
 		menu.cancel();
 		Host.RunFrame();
 		Assert.Same(s.floorWood, s.Slot(s.floorA));
@@ -74,6 +76,8 @@ public class DesignerTests : AppTest
 		Assert.Equal(hall ? Color.red : before[2], s.Slot(s.hall).color);
 		Assert.Equal(scope == 1, s.Slot(s.wallA).name.EndsWith("(Instance)"));
 
+		panel.content.GetChild(0).GetComponent<Preview>().preview();
+		Assert.Equal(hall ? Color.blue : before[2], s.Slot(s.hall).color);
 		panel.cancel();
 		Host.RunFrame();
 		Assert.Same(s.wallPaint, s.Slot(s.wallA));
