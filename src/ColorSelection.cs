@@ -160,9 +160,9 @@ public class ColorSelection : MonoBehaviour {
     }
 
     public void ok() {
-        // One of the apply methods must have run first, because actionToApply stays null until
-        // then.
-        DesignerActionController.getDesignerActionController().add(actionToApply);
+        // Nothing is added until one of the apply methods has run.
+        if (actionToApply != null)
+            DesignerActionController.getDesignerActionController().add(actionToApply);
         DesignerCameraMove.openedMenu = false;
         DesignerCameraMove.openedModelSetupMenu = false;
         FindObjectOfType<DesignerUIButtonScripts>().enterViewMode();

@@ -43,8 +43,9 @@ public class InterfaceManager : MonoBehaviour {
 	public void save () {
 		DesignerCameraMove.openedMenu = false;
 		DesignerCameraMove.openedModelSetupMenu = false;
-        // If no option was picked, actionToApply is still null when added.
-        DesignerActionController.getDesignerActionController().add(actionToApply);
+        // If no option was picked, nothing is added.
+        if (actionToApply != null)
+            DesignerActionController.getDesignerActionController().add(actionToApply);
 		FindObjectOfType<DesignerUIButtonScripts> ().enterViewMode ();
 		GameObject.Find ("DesignerCanvas").GetComponent<Canvas> ().enabled = true;
 		Destroy (gameObject);

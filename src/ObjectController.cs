@@ -21,11 +21,13 @@ public class ObjectController : MonoBehaviour {
 
     /// <summary>
     /// Objects are linked to templates by the text of a Text component, not by name. On a miss, the
-    /// type and asset from the previous object are kept.
+    /// type and asset are left empty.
     /// </summary>
     public void setCurrentObject(GameObject obj)
     {
         currentObject = obj;
+        currentObjectType = null;
+        currentAssetObject = null;
         bool madeMatch = false;
         string objectID = getObjectID(obj);
         // Templates are gathered lazily the first time an object is selected.

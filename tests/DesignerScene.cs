@@ -64,7 +64,7 @@ public class DesignerScene
 	static Vector3[] Flat(float x0, float x1, float z0, float z1) => new[] { new Vector3(x0, 0, z0), new Vector3(x1, 0, z0), new Vector3(x1, 0, z1), new Vector3(x0, 0, z1) };
 
 	/// <summary>A piece of furniture: its model ID is the text of a Text child.</summary>
-	static GameObject Furniture(string name, string id, Transform parent, Vector3 position)
+	public static GameObject Furniture(string name, string id, Transform parent, Vector3 position)
 	{
 		var go = Make(name, parent, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider));
 		go.layer = LayerMask.NameToLayer("Selectable Object");

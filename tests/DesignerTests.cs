@@ -82,6 +82,11 @@ public class DesignerTests : AppTest
 		Host.RunFrame();
 		Assert.Same(s.wallPaint, s.Slot(s.wallA));
 		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
+		// OK with no swatch picked closes the panel.
+		s.Choose(s.hall);
+		s.ColorPanel(Color.green).ok();
+		Host.RunFrame();
+		Assert.Null(Find<ColorSelection>());
 		Assert.Empty(s.errors);
 	}
 
@@ -99,6 +104,10 @@ public class DesignerTests : AppTest
 		var shown = GameObject.Find("Room/Sofa B(Clone)");
 		Assert.Equal(new Vector3(0.6f, 0.5f, 3), shown.transform.position);
 		Assert.Null(GameObject.Find("Room/Sofa"));
+		Assert.Null(Find<ObjectSelection>());
+		// A lamp has no variants: tapping it opens nothing.
+		DesignerScene.Furniture("Lamp", "lamp-9", s.sofa.transform.parent, new Vector3(-0.8f, 0.5f, 3));
+		s.Select(new Vector3(-0.8f, 0.5f, 3));
 		Assert.Null(Find<ObjectSelection>());
 
 		// A group of variants: pick one and keep it, then pick another and cancel.
@@ -118,6 +127,13 @@ public class DesignerTests : AppTest
 		Find<InterfaceManager>().cancel();
 		Assert.False(s.faucets.transform.Find("Chrome").gameObject.activeSelf);
 		Assert.True(s.faucets.transform.Find("Brass").gameObject.activeSelf);
+		// Save with nothing picked closes the list.
+		Host.RunFrame();
+		group.showInterface();
+		Host.RunFrame();
+		Find<InterfaceManager>().save();
+		Host.RunFrame();
+		Assert.Null(Find<InterfaceManager>());
 		Assert.Empty(s.errors);
 	}
 
