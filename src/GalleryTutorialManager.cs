@@ -35,8 +35,9 @@ public class GalleryTutorialManager : MonoBehaviour
     void Update()
     {
 
-        // GalleryModelHolder is only assigned in showScrollHelper, which must run before this. The
-        // check means the holder has scrolled more than 100 units up.
+        // Until showScrollHelper assigns GalleryModelHolder, the tutorial waits. The check means
+        // the holder has scrolled more than 100 units up.
+        if (GalleryModelHolder == null) return;
         if (GalleryModelHolder.transform.localPosition.y / 100 > 1 && startCategoryTracker == false)
         {
             onScrollAction();

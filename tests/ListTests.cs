@@ -29,9 +29,13 @@ public class ListTests : AppTest
 	public void GalleryListsChannelCadsWithFavouritesMarked()
 	{
 		SignIn("free@example.com");
-		Build<GalleryModelManager>(1);
+		int errors = 0;
+		Host.log = line => { if (line.StartsWith("Exception:")) errors++; };
+		Build<GalleryModelManager>(1, m => m.gameObject.AddComponent<GalleryTutorialManager>());
 		var dropdown = Home.GetComponentInChildren<Dropdown>();
 		Wait(() => RowNames().Length == 2);
+		// On a first run the gallery's scroll tutorial waits for its prompt without throwing.
+		Assert.Equal(0, errors);
 		Assert.Equal(new[] { "Residential", "Commercial" }, dropdown.options.Select(o => o.text));
 		Assert.Equal(new[] { "Beach House", "Modern Villa" }, RowNames());
 		Assert.Equal(new[] { "Modern Villa" }, Starred());
