@@ -40,6 +40,9 @@ public class LightSelection : MonoBehaviour
         holdLightSettings.x = _brightSlider.value;
         holdLightSettings.y = _sunSlider.value;
         holdLightSettings.z = _houseSlider.value;
+        // Start sets no slider when the light exists, so the light's own values are kept instead.
+        if (light)
+            holdLightSettings = new Vector3(light.GetComponent<Light>().intensity, light.transform.eulerAngles.x, light.transform.eulerAngles.y);
     }
 
     public void cancelSettings() {

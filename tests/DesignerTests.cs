@@ -422,6 +422,20 @@ public class DesignerTests : AppTest
 		Host.RunFrame();
 		Assert.Null(Find<LightSelection>());
 		Assert.True(s.buttons.GetComponent<Canvas>().enabled);
+
+		// Opened again, changed, then cancelled: the light is as it was when the panel opened.
+		var rotation = s.sun.transform.rotation;
+		s.buttons.openLightPanel();
+		Host.RunFrame();
+		panel = Find<LightSelection>();
+		Slider("SunSlider").value = 60;
+		panel.onSunSliderChange();
+		Input("BrightInput").text = "1";
+		panel.onBrightSliderInputChange();
+		panel.onBrightSliderChange();
+		panel.cancelSettings();
+		Assert.Equal(3, s.sun.GetComponent<Light>().intensity);
+		Assert.True(Quaternion.Angle(rotation, s.sun.transform.rotation) < 0.01f, s.sun.transform.eulerAngles.ToString());
 		Assert.Empty(s.errors);
 	}
 
