@@ -201,7 +201,6 @@ public class FileManagementController : MonoBehaviour {
     }
 
     private void load (string name) {
-        DesignerActionController.getDesignerActionController().load(Application.persistentDataPath + "/scenename_" + name + ".homedesigner");
     }
 
     /// <summary>
