@@ -46,6 +46,8 @@ public class DesignerTests : AppTest
 		Assert.Equal(floorB ? "walnut_tex" : "oak_tex", s.Slot(s.floorB).mainTexture.name);
 		Assert.Equal(stair ? "walnut_tex" : "oak_tex", s.Slot(s.stair).mainTexture.name);
 
+		// A second pick, then cancel: all back as before the menu opened.
+		PickSwatch(menu, s.walnut);
 		menu.cancel();
 		Host.RunFrame();
 		Assert.Same(s.floorWood, s.Slot(s.floorA));
@@ -74,10 +76,17 @@ public class DesignerTests : AppTest
 		Assert.Equal(hall ? Color.red : before[2], s.Slot(s.hall).color);
 		Assert.Equal(scope == 1, s.Slot(s.wallA).name.EndsWith("(Instance)"));
 
+		panel.content.GetChild(0).GetComponent<Preview>().preview();
+		Assert.Equal(hall ? Color.blue : before[2], s.Slot(s.hall).color);
 		panel.cancel();
 		Host.RunFrame();
 		Assert.Same(s.wallPaint, s.Slot(s.wallA));
 		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
+		// OK with no swatch picked closes the panel.
+		s.Choose(s.hall);
+		s.ColorPanel(Color.green).ok();
+		Host.RunFrame();
+		Assert.Null(Find<ColorSelection>());
 		Assert.Empty(s.errors);
 	}
 
@@ -95,6 +104,10 @@ public class DesignerTests : AppTest
 		var shown = GameObject.Find("Room/Sofa B(Clone)");
 		Assert.Equal(new Vector3(0.6f, 0.5f, 3), shown.transform.position);
 		Assert.Null(GameObject.Find("Room/Sofa"));
+		Assert.Null(Find<ObjectSelection>());
+		// A lamp has no variants: tapping it opens nothing.
+		DesignerScene.Furniture("Lamp", "lamp-9", s.sofa.transform.parent, new Vector3(-0.8f, 0.5f, 3));
+		s.Select(new Vector3(-0.8f, 0.5f, 3));
 		Assert.Null(Find<ObjectSelection>());
 
 		// A group of variants: pick one and keep it, then pick another and cancel.
@@ -114,6 +127,13 @@ public class DesignerTests : AppTest
 		Find<InterfaceManager>().cancel();
 		Assert.False(s.faucets.transform.Find("Chrome").gameObject.activeSelf);
 		Assert.True(s.faucets.transform.Find("Brass").gameObject.activeSelf);
+		// Save with nothing picked closes the list.
+		Host.RunFrame();
+		group.showInterface();
+		Host.RunFrame();
+		Find<InterfaceManager>().save();
+		Host.RunFrame();
+		Assert.Null(Find<InterfaceManager>());
 		Assert.Empty(s.errors);
 	}
 
@@ -402,6 +422,20 @@ public class DesignerTests : AppTest
 		Host.RunFrame();
 		Assert.Null(Find<LightSelection>());
 		Assert.True(s.buttons.GetComponent<Canvas>().enabled);
+
+		// Opened again, changed, then cancelled: the light is as it was when the panel opened.
+		var rotation = s.sun.transform.rotation;
+		s.buttons.openLightPanel();
+		Host.RunFrame();
+		panel = Find<LightSelection>();
+		Slider("SunSlider").value = 60;
+		panel.onSunSliderChange();
+		Input("BrightInput").text = "1";
+		panel.onBrightSliderInputChange();
+		panel.onBrightSliderChange();
+		panel.cancelSettings();
+		Assert.Equal(3, s.sun.GetComponent<Light>().intensity);
+		Assert.True(Quaternion.Angle(rotation, s.sun.transform.rotation) < 0.01f, s.sun.transform.eulerAngles.ToString());
 		Assert.Empty(s.errors);
 	}
 

@@ -108,6 +108,11 @@ public class ModelTests : AppTest
 		menu.GetComponent<MoveMenu>().setModeSetting("MainMenuPanel");
 		Pick(menu, "SpeedPanel", "2");
 		menu.GetComponent<SpeedMenu>().setSpeedSetting("MainMenuPanel");
+		// Railing height: 4' 8" is 56 inches.
+		Pick(menu, "HeightPanel", "1");
+		menu.GetComponent<HeightMenu>().setHeightSetting("MainMenuPanel");
+		Assert.Equal("4' 8\" (Railing Height)", Shown(menu, "MenuBar/HeightSelect/Text"));
+		Assert.Equal(56 * 0.0254f, PlayerPrefs.GetFloat("height"), 2);
 		Pick(menu, "HeightPanel", "3");
 		menu.GetComponent<HeightMenu>().setHeightSetting("MainMenuPanel");
 		Pick(menu, "LightPanel", "3");
@@ -152,6 +157,7 @@ public class ModelTests : AppTest
 		SignIn("pro@example.com");
 		OpenModel(201);
 		var scene = new ModelScene();
+		Enter(scene);
 		Host.RunFrames(5);
 		scene.Player.transform.position = new Vector3(2, 1.6f, 1);
 		ModelScene.Press("smallvcadIcon");
@@ -170,9 +176,23 @@ public class ModelTests : AppTest
 		setup.onSetSettings();
 		Assert.True(Host.RunUntil(() => cad.speed == 5, 300));
 		Assert.Equal(("fly", "2", "1.6", "1"), (cad.moveMode, cad.position.x, cad.position.y, cad.position.z));
+		// Go to spawn, from the help panel and from the settings panel: the player stands there.
+		var spawn = new Vector3(1.5f, 1.6f, -2);
+		setup.GetComponent<ModelSetupHelpMenus>().onResetSpawn();
+		Assert.Equal(spawn, scene.Player.transform.position);
+		scene.Player.transform.position = new Vector3(2, 1.6f, 1);
 		setup.onResetSpawn();
 		Host.RunFrames(2);
-		Assert.Equal(new Vector3(1.5f, 1.6f, -2), MainMenuManager.holdCameraPosition);
+		Assert.Equal(spawn, MainMenuManager.holdCameraPosition);
+		Near(spawn, scene.Player.transform.position);
+		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
+		// Settings opened again and cancelled, under the model's own sky sphere.
+		ModelScene.Press("smallvcadIcon");
+		ModelScene.Press("SettingsIconTexture");
+		Host.RunFrames(3);
+		UnityEngine.Object.FindObjectOfType<ModelAdvancedSetup>().cancelSettings();
+		Host.RunFrames(2);
+		Assert.Equal(90, GameObject.Find("modelSphere").transform.localEulerAngles.y, 2);
 		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
 		NoErrors(scene);
 	}
@@ -257,7 +277,7 @@ public class ModelTests : AppTest
 		var boxLine = box.AddComponent<LineRenderer>();
 		box.AddComponent<MeshRenderer>();
 		box.AddComponent<HighlightBoundsTracking>();
-		box.AddComponent<PhotonView>();
+		var boxView = box.AddComponent<PhotonView>();
 		laser.AddComponent<LaserPointer>().highlightBox = box;
 		laser.AddComponent<LaserTracking>().line = line;
 		var view = laser.AddComponent<PhotonView>();
@@ -277,6 +297,13 @@ public class ModelTests : AppTest
 		Assert.Equal(6.262f, boxLine.GetPosition(2).z, 3);
 		Assert.Contains(((byte)4, (object)JsonConvert.SerializeObject(wall)), PhotonHost.sentEvents);
 		Near(wall, (Vector3)PhotonHost.written[view][1]);
+		// Spectators get the box around the wall: x -9.9..10.1, y 0..3.03, z 5.94..6.262.
+		Near(new Vector3(20, 3.03f, 0.322f), (Vector3)PhotonHost.written[boxView][0]);
+		Near(new Vector3(0.1f, 1.515f, 6.101f), (Vector3)PhotonHost.written[boxView][1]);
+		// A panel of the same name in front of the wall gets its own box.
+		ModelScene.Box("WallNorth", new Vector3(0, 1.5f, 4), new Vector3(2, 2, 0.2f));
+		Host.RunFrames(10);
+		Assert.Equal(4.141f, boxLine.GetPosition(2).z, 3);
 		Host.SetMouse(ScreenCentre, false);
 		Host.RunFrames(90);
 		Assert.False(line.enabled || boxLine.enabled);
