@@ -196,9 +196,17 @@ public class AccountTests : AppTest
 		SignIn("pro@example.com");
 		PlayerPrefs.SetInt("UserID", 3);
 		var avatar = Encoding.UTF8.GetBytes("avatar of user 3");
-		Store.Files["/modelviewer-storage/avatars/3/app.jpg"] = avatar;
 		UserSettingsManager.InternetOn = true;
 		var form = AccountScene.Login();
+		// No avatar on the server yet: the name stays and nothing is cached.
+		form.showAccountModal();
+		Host.RunFrames(3);
+		Assert.Null(GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite);
+		Assert.False(File.Exists(Path.Combine(dataPath, "vCAD/Avatars/3/app.jpg")));
+		Object.Destroy(GameObject.Find("AccountModal(Clone)"));
+		Host.RunFrame();
+
+		Store.Files["/modelviewer-storage/avatars/3/app.jpg"] = avatar;
 		form.showAccountModal();
 		Host.RunFrames(3);
 		Assert.Equal("pro@example.com", Shown("UsernameText"));

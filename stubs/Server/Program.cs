@@ -452,7 +452,8 @@ namespace Server
                     return Results.Bytes(Bundle(path), "application/octet-stream");
                 if (ext != ".png" && ext != ".jpg" && ext != ".jpeg")
                     return NotFound();
-                return Store.Files.TryGetValue(path, out var bytes) ? Results.Bytes(bytes, ext == ".png" ? "image/png" : "image/jpeg") : Results.Bytes(BlankPng, "image/png");
+                return Store.Files.TryGetValue(path, out var bytes) ? Results.Bytes(bytes, ext == ".png" ? "image/png" : "image/jpeg")
+                    : Store.Images.Contains(path) ? Results.Bytes(BlankPng, "image/png") : NotFound();
             });
 
             app.MapPut("/{**path}", async (HttpRequest req) =>
