@@ -150,6 +150,7 @@ public class AccountManager : Queueable
         SyraRia syraRia = new SyraRia();
         if (!validateFields())
         {
+            Destroy(GameObject.Find("LoadingUXPrefab(Clone)"));
             return;
         }
         actionOccuring = true;

@@ -33,6 +33,9 @@ public class AccountTests : AppTest
 		// "Create account" opens the registration page (the button activates it), then its button registers.
 		home.transform.Find("Step_register").gameObject.SetActive(true);
 		form.email.text = "intro.user@example.com";
+		intro.startRegistration();
+		Host.RunFrame();
+		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
 		form.password.text = "intropass1";
 		intro.startRegistration();
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
