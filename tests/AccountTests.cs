@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Facebook.Unity;
 using UnityEngine;
@@ -238,7 +240,7 @@ public class AccountTests : AppTest
 		AccountScene.Add<RegistrationCheck>(home, "RegistrationCheck", ("registrationButton", registration), ("myProjectsButton", projects.gameObject));
 		var title = AccountScene.Ui<Text>(home, "WelcomeTitle");
 		AccountScene.Add<WelcomeTitle>(home, "WelcomeTitleScript", ("welcomeTitle", title));
-		var prefab = AccountScene.Add<UXPrefabScript>(home, "RegisterPrefab");
+		var prefabs = new[] { "FreeStartTrialPrefab", "ViewPlansPrefab", "RegisterPrefab" }.Select(p => Object.Instantiate(Resources.Load<GameObject>("UX/" + p), home.transform)).ToArray();
 		Host.RunFrame();
 		Assert.Equal(storedEmail == "", registration.activeSelf);
 		Assert.Equal(storedEmail != "", projects.interactable);
@@ -249,11 +251,14 @@ public class AccountTests : AppTest
 		ux.toggleChange();
 		Assert.Equal(InputField.ContentType.Password, form.password.contentType);
 		ux.forgotPassword();
-		prefab.gotoNorvozaTrial();
-		Assert.Equal(new[] { "https://app.viewer.example/login?status=forgot", "https://app.viewer.example/trial/" }, Application.openedURLs);
+		var loaded = new List<string>();
+		Host.sceneLoadedHook = loaded.Add;
+		foreach (var button in prefabs.SelectMany(p => p.GetComponentsInChildren<Button>())) button.onClick.Invoke();
+		Assert.Equal(new[] { "https://app.viewer.example/login?status=forgot", "https://app.viewer.example/trial/", "http://www.viewer.example/subscribe/", "http://www.viewer.example/" }, Application.openedURLs);
+		Host.RunFrame();
 		ux.registerNow();
 		Host.RunFrame();
-		Assert.Equal("Register", Scene);
+		Assert.Equal(new[] { "Scenes/Register", "Scenes/Register" }, loaded);
 	}
 
 	[Fact]

@@ -435,7 +435,12 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (map != null && map.TryGetValue(v, out var mapped)) return mapped;
-			if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
+			if (v is Events.UnityEventBase e)
+			{
+				var ne = (Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+				ne.persistent = e.persistent.Select(p => ((Object)CopyValue(p.target, map), p.method)).ToList();
+				return ne;
+			}
 			if (v is Array arr && !(v is byte[]))
 			{
 				var na = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);

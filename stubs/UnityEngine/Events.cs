@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent with runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent with runtime listeners and
+// the persistent calls that a prefab sets up.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -9,6 +10,9 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
+		/// <summary>Calls set up in a prefab (a component's method), run first on Invoke; Instantiate points them at the copies.</summary>
+		internal List<(Object target, string method)> persistent = new List<(Object, string)>();
+		protected void InvokePersistent() { foreach (var (t, m) in persistent) if (t) t.GetType().GetMethod(m).Invoke(t, null); }
 		public void RemoveAllListeners() => Clear();
 		protected abstract void Clear();
 	}
@@ -17,7 +21,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction a) => listeners.Add(a);
 		public void RemoveListener(UnityAction a) => listeners.Remove(a);
-		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+		public void Invoke() { InvokePersistent(); foreach (var l in listeners.ToArray()) l(); }
 		protected override void Clear() => listeners.Clear();
 	}
 	public class UnityEvent<T0> : UnityEventBase

@@ -16,6 +16,7 @@ namespace UnityEngine
 	/// "children": [...]}. A string value "#a/b" refers to the object at that path under the root
 	/// ("#" is the root), or to its component of the field's type. An asset file (no components or
 	/// children) may name its class in "type", e.g. "UnityEngine.Material", for an untyped Load.
+	/// An event field, e.g. a Button's "onClick", takes "#a/b Type.method": that component's method.
 	/// </summary>
 	public static class Resources
 	{
@@ -132,6 +133,14 @@ namespace UnityEngine
 		static object Convert(JToken value, Type type, GameObject root)
 		{
 			if (value.Type == JTokenType.Null) return null;
+			if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+			{
+				var call = value.Value<string>().Split(' ');
+				var e = (Events.UnityEventBase)Activator.CreateInstance(type);
+				var go = (GameObject)Convert(call[0], typeof(GameObject), root);
+				e.persistent.Add((go.GetComponent(call[1].Split('.')[0]), call[1].Split('.')[1]));
+				return e;
+			}
 			if (value.Type == JTokenType.String && typeof(Object).IsAssignableFrom(type))
 			{
 				string s = value.Value<string>();
