@@ -282,6 +282,11 @@ public class AccountManager : Queueable
                 temporaryApiToken = loginVal.access_token;
                 SyraRia.setApiToken(loginVal.access_token);
                 SyraRia.setEmail(email.text);
+                if (!loginVal.activated) {
+                    resendActivationLinkButton.gameObject.SetActive(true);
+                    Destroy(GameObject.Find("LoadingUXPrefab(Clone)"));
+                    return;
+                }
                 Debug.Log("starting userRole in LoginAction");
                 getUserRole();
 

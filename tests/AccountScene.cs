@@ -39,6 +39,7 @@ public static class AccountScene
 			("login", Ui<Button>(home, "LoginButton")), ("register", Ui<Button>(home, "RegisterButton")),
 			("errorText", Ui<Text>(home, "ErrorText")), ("resendActivationLinkButton", Ui<Button>(home, "ResendButton")),
 			("LogoutButton", Ui<Button>(home, "LogoutButton").gameObject));
+		am.resendActivationLinkButton.onClick.AddListener(am.resendActivationLink);
 		Host.RunFrame();
 		if (email != null) { am.email.text = email; am.password.text = password; }
 		return am;

@@ -101,6 +101,14 @@ public class AccountTests : AppTest
 		var thanks = AccountScene.Thanks(out var emailText);
 		Host.RunFrame();
 		Assert.StartsWith("new.user@example.com is your norvoZa username.", emailText.text);
+		// Not activated yet: OK offers the resend on this screen, and the server records it.
+		var resend = Object.FindObjectOfType<AccountManager>().resendActivationLinkButton;
+		thanks.thankyouOK();
+		Assert.True(Host.RunUntil(() => resend.gameObject.activeSelf, 100));
+		resend.onClick.Invoke();
+		Assert.True(Host.RunUntil(() => user.resends == 1, 100));
+		Assert.Equal("ThanksScene", Scene);
+		user.activated = 1;
 		thanks.thankyouOK();
 		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
 		Assert.NotEqual(registerToken, PlayerPrefs.GetString("oauth"));
