@@ -55,7 +55,8 @@ public class ListTests : AppTest
 
 		var lake = Rows()[1];
 		lake.removeFav(lake);
-		Wait(() => Store.Favorites.Count(f => f.user_id == 3) == 0);
+		Wait(() => lake.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 3);
 		projects.loadProModels();
 		Host.RunFrame();
 		Wait(() => RowNames().Length == 2);
@@ -70,15 +71,18 @@ public class ListTests : AppTest
 		Wait(() => RowNames().SequenceEqual(new[] { "Beach House" }));
 		var row = Rows()[0];
 
+		// The row switches in the request's callback, once the server has answered; only then is
+		// the store read, which the server's threads change while a request is in flight.
 		row.removeFav(row);
-		Wait(() => !Store.Favorites.Any(f => f.user_id == 2));
-		Assert.True(row.FavoritesButton.activeSelf);
+		Wait(() => row.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 2);
 		row.makeFav(row);
-		Wait(() => Store.Favorites.Any(f => f.user_id == 2 && f.cad_id == 102));
-		Assert.True(row.FavoritesFilledButton.activeSelf);
+		Wait(() => row.FavoritesFilledButton.activeSelf);
+		Assert.Contains(Store.Favorites, f => f.user_id == 2 && f.cad_id == 102);
 
 		row.removeFav(row);
-		Wait(() => !Store.Favorites.Any(f => f.user_id == 2));
+		Wait(() => row.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 2);
 		favourites.loadProModels();
 		Wait(() => Count("NoFavoritesPrefab(Clone)") == 1);
 		Assert.Empty(Rows());
