@@ -294,11 +294,11 @@ public class ProModelManager : ModelManager
 					// above without calling resetProModels again.
 					return;
 				}
-				// On failure no cached list is read here, so whatever proModelDataArray held
-				// before is shown.
+				// On failure the projects last cached under "project" are shown.
 				if (models == null && failed)
 				{
 					Debug.Log("No internet was found... Loading Models From Cache");
+					proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("project"));
 				}
 
 				if (models != null)
@@ -306,9 +306,7 @@ public class ProModelManager : ModelManager
 					Debug.Log("Models were found. Writing to file for offline use.");
 					proModelDataArray = models;
 					var converted_json = JsonConvert.SerializeObject(proModelDataArray);
-					// Projects are cached under "promodel", the same file as the all-models list,
-					// so each overwrites the other.
-					ModelCacheManager.writeModelJson(converted_json, "promodel");
+					ModelCacheManager.writeModelJson(converted_json, "project");
 					Debug.Log(converted_json);
 				}
 

@@ -239,33 +239,29 @@ public class ProjectsModelManager : ModelManager
 					}
 
 
-					// This branch does not return, so when proModelDataArray is still null the
-					// empty check below also adds the plans prefab, giving two copies.
+					// Offline, the projects last cached under "project" are shown.
 					if(models == null && failed)
 					{
 						Debug.Log("No internet was found... Loading Models From Cache");
 
 						//means there was an error in wifi
-						showSharesComingSoon();
+						proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("project"));
 					}
 
+					// Any answer, an empty array included, replaces the list and the cache.
 					if(models != null)
 					{
-						if(models.Length != 0)
-						{
 
 							Debug.Log("Models were found. Writing to file for offline use.");
 							proModelDataArray = models;
 							string jsonData = JsonConvert.SerializeObject(proModelDataArray);
-							ModelCacheManager.writeModelJson(jsonData, "promodel");
+							ModelCacheManager.writeModelJson(jsonData, "project");
 
 							Debug.Log(jsonData);
 
-						}
 					}
 
-					// An empty array from the server also lands here, because the non-empty branch
-					// above skips it and leaves the previous data in place.
+					// An empty array from the server or the cache also lands here.
 					if(proModelDataArray == null || proModelDataArray.Length == 0)
 					{
 						Debug.Log("There are no models in proModelDataArray!");

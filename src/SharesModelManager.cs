@@ -250,7 +250,7 @@ public class SharesModelManager : ModelManager
 
                 proModelDataArray = JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("share"));
             }
-            if (models != null && models.Length > 0)
+            if (models != null)
             {
                 Debug.Log("Models were found. Writing to file for offline use.");
 

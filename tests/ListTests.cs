@@ -14,6 +14,13 @@ public class ListTests : AppTest
 	/// <summary>Runs frames until no request is left in flight long enough for a reload to finish.</summary>
 	static void Settle() => Host.RunFrames(200);
 
+	static void Reopen(Type list, int role)
+	{
+		SceneManager.LoadScene(list.Name);
+		Host.RunFrame();
+		Open(list, role);
+	}
+
 	static void AddCad(int id, int user, string name) => Server.StubServer.Store.Cads.Add(new Server.Cad { id = id, user_id = user, upload_name = name, build_folder = "cad" + id, file_size = 1000000 });
 
 	/// <summary>Clicks a row outside VR, which opens its description canvas.</summary>
@@ -242,22 +249,36 @@ public class ListTests : AppTest
 	}
 
 	[Theory]
-	[InlineData(typeof(FavoritesModelManager), "personal@example.com", 2)]
-	[InlineData(typeof(SharesModelManager), "personal@example.com", 2)]
-	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3)]
-	public void ServerDownShowsLastListFromCache(Type list, string email, int role)
+	[InlineData(typeof(FavoritesModelManager), "personal@example.com", 2, false)]
+	[InlineData(typeof(SharesModelManager), "personal@example.com", 2, false)]
+	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3, false)]
+	[InlineData(typeof(ProModelManager), "pro@example.com", 3, false)]
+	[InlineData(typeof(SharesModelManager), "personal@example.com", 2, true)]
+	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3, true)]
+	public void ServerDownShowsLastListFromCache(Type list, string email, int role, bool emptied)
 	{
 		SignIn(email);
 		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = role });
 		Open(list, role);
 		Wait(() => RowNames().Length > 0);
 		Settle();
+		if (emptied)
+		{
+			// An empty answer replaces the list and its cache.
+			Store.Shares.Clear();
+			Store.Cads.RemoveAll(c => c.user_id == role);
+			GalleryModelManager.requestGalleryRefreshOn = true;
+			Settle();
+			Assert.Empty(RowNames());
+		}
 		var names = RowNames();
 		var stars = Starred();
 
+		// The all-models list caches its own answer; then the list is opened again with the server down.
+		Reopen(typeof(ProModelManager2D), role);
+		Settle();
 		server.StopAsync().Wait();
-		GalleryModelManager.requestGalleryRefreshOn = true;
-		Host.RunFrame();
+		Reopen(list, role);
 		Wait(() => RowNames().Length == names.Length);
 		Settle();
 		Assert.Equal(names, RowNames());
