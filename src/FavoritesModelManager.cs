@@ -137,10 +137,9 @@ public class FavoritesModelManager : ModelManager
         Debug.Log("1.) Retriving Pro Models From Cloud...");
         StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((models, json, code, failed) =>
         {
-            // A 401 logs the user out, but the callback still goes on through the branches below
-            // with whatever arrived.
+            // A 401 logs the user out, who then sees the guest panel.
             if(code == 401)
-            { FindObjectOfType<AccountManager>().LogoutButtonPressed(); }
+            { FindObjectOfType<AccountManager>().LogoutButtonPressed(); showGuestFavorites(); showFooter(); return; }
             // No models and no failure means the account really has none. The cache is left as it
             // was and the placeholder is shown.
             if (models == null && !failed)

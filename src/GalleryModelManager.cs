@@ -121,11 +121,13 @@ public class GalleryModelManager : ModelManager
         SyraRia downloadManager = new SyraRia();
 		StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((models, json, code, failed) => {
             Debug.Log("CODE == " + code);
-            // A 401 logs the user out, but the code still falls through to the checks below.
+            // A 401 logs the user out and stops; the collection still loads, with no hearts.
             if (code == 401) {
                 Debug.Log("\n\n\n" + SyraRia.getApiToken() + "\n\n\n");
 				FindObjectOfType<AccountManager>().LogoutButtonPressed();
                 Debug.Log("\n\n401 ERROR CODE\n\n");
+                favModelsHaveLoaded = true;
+                return;
             }
 			// An empty answer with no failure means the account has no favourites, so nothing is
 			// saved for them.
@@ -142,7 +144,7 @@ public class GalleryModelManager : ModelManager
                 favModelsHaveLoaded = true;
             }
 
-			if (models != null && models.Length != 0) {
+			if (models != null) {
                 Debug.Log("Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
 				var favoriteModelsJson = JsonConvert.SerializeObject(proModelDataArray);

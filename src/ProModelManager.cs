@@ -345,13 +345,12 @@ public class ProModelManager : ModelManager
 			favoritesAPI.GetModels((models, json, code, failed) =>
 			{
 
-				// A 401 here falls through instead of returning, so the rest of the callback still
-				// runs after logout.
 				if (code == 401)
 				{
 					Debug.Log("\n\n\nFAVORTIES  unauthorized\n\n\n");
 					FindObjectOfType<AccountManager>().LogoutButtonPressed();
 					Debug.Log("\n\n401 ERROR CODE\n\n");
+					return;
 				}
 
 				if (models == null && !failed)

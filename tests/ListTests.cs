@@ -43,6 +43,10 @@ public class ListTests : AppTest
 		Assert.Equal(new[] { "Beach House", "Modern Villa" }, RowNames());
 		Assert.Equal(new[] { "Modern Villa" }, Starred());
 
+		// With the last favourite removed, the next collection still loads.
+		var villa = Rows()[1];
+		villa.removeFav(villa);
+		Wait(() => villa.FavoritesButton.activeSelf);
 		dropdown.value = 1;
 		Wait(() => RowNames().SequenceEqual(new[] { "Office Park" }));
 		Settle();
@@ -307,14 +311,25 @@ public class ListTests : AppTest
 	[InlineData(typeof(SharesModelManager))]
 	[InlineData(typeof(FavoritesModelManager))]
 	[InlineData(typeof(ProModelManager))]
-	public void ExpiredLoginLogsOut(Type list)
+	[InlineData(typeof(GalleryModelManager))]
+	public void ExpiredLoginLogsOutAndShowsNoCachedList(Type list)
 	{
-		PlayerPrefs.SetString("email", "pro@example.com");
-		PlayerPrefs.SetString("oauth", "expired-token");
-		Open(list, 3);
-		Wait(() => PlayerPrefs.GetString("oauth") == "");
+		// The list is shown and cached; the login then expires and the list is opened again.
+		SignIn("pro@example.com");
+		Store.Favorites.Add(new Server.Favorite { cad_id = 101, user_id = 3 });
+		for (int i = 0; i < 2; i++)
+		{
+			if (i == 1) Store.Tokens.Clear();
+			Reopen(list, 3);
+			if (list == typeof(ProModelManager)) Home.GetComponentInChildren<ModelTypeManager>().FavSelected();
+			Wait(() => i == 1 || RowNames().Length > 0);
+			Settle();
+		}
+		Assert.Equal("", PlayerPrefs.GetString("oauth"));
 		Assert.Equal("", PlayerPrefs.GetString("email"));
 		Assert.Equal(0, UserSettingsManager.userRole);
+		Assert.Equal(list == typeof(GalleryModelManager), RowNames().Length > 0);
+		Assert.Empty(Starred());
 	}
 
 	[Theory]
