@@ -11,6 +11,7 @@ public class ProModelManager2D : ModelManager
 {
     ProModel[] proModelGameObjectsArray;
     ProModelData[] proModelDataArray;
+    ProModelData[] favModelDataArray;
     [SerializeField] private GameObject deleteConfirmCanvas;
     [SerializeField] private GameObject chooseLoadingCanvas;
     [SerializeField] private GameObject largeModelSizeCanvas;
@@ -109,8 +110,7 @@ public class ProModelManager2D : ModelManager
         }
         Debug.Log("RELOADING PRO MODELS");
         Debug.Log("1.) Retriving Pro Models From Cloud...");
-        // The gallery and VR buttons stay disabled until a non-empty list has been inserted. On
-        // 401, on an empty account, or when the cache is also empty, they are not re-enabled here.
+        // The gallery and VR buttons stay disabled until the answer is in; a 401 leaves them so.
         GalleryButton.GetComponent<Button>().interactable = false;
         VRModeButton.GetComponent<Button>().interactable = false;
         SyraRia i_cad = new SyraRia();
@@ -125,6 +125,8 @@ public class ProModelManager2D : ModelManager
                 SceneLoader.getSceneLoader().showHome();
                 return;
             }
+            GalleryButton.GetComponent<Button>().interactable = true;
+            VRModeButton.GetComponent<Button>().interactable = true;
             if (models == null && !failed)
             {
                 Debug.Log("There are no models in your account!");
@@ -160,11 +162,12 @@ public class ProModelManager2D : ModelManager
                 return;
             }
 
-            insertProModels(proModelDataArray);
-
-
-            GalleryButton.GetComponent<Button>().interactable = true;
-            VRModeButton.GetComponent<Button>().interactable = true;
+            // Rows are marked against the user's favourites, offline against the cached ones.
+            StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((favs, fjson, fcode, ffailed) =>
+            {
+                favModelDataArray = ffailed ? JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite")) : favs;
+                insertProModels(proModelDataArray);
+            }));
             Debug.Log("done loading proj");
         }));
     }
@@ -202,8 +205,8 @@ public class ProModelManager2D : ModelManager
                 ConfirmSelectionMenu.ConfirmOn = false;
                 ConfirmSelectionMenu.dontShowAgain = false;
 
-                // Above 400 MB the user must confirm first. This branch returns without starting
-                // downloadFile, and confirming only swaps the canvases back.
+                // Above 400 MB the model is refused: this branch returns without starting
+                // downloadFile, and OK closes the warning over the list.
                 if (loadingFilesizeMB > 400)
                 {
                     LLoadingCanvas.SetActive(false);
@@ -213,7 +216,6 @@ public class ProModelManager2D : ModelManager
                         if (ConfirmSelectionMenu.ConfirmOn)
                         {
                             largeModelSizeCanvas.SetActive(false);
-                            LLoadingCanvas.SetActive(true);
                         }
                         else
                         {
@@ -412,10 +414,8 @@ public class ProModelManager2D : ModelManager
 
             bool shouldCreateProModel = false;
 
-            // Every new entry's id is compared against proModelDataArray, so this loop assumes
-            // that array is non-null. When insertProModels is called from loadProModels, the
-            // argument is that same array, so every row reads "IN FAVORITES".
-            foreach (ProModelData proData in proModelDataArray)
+            // A row reads "IN FAVORITES" when its id is among the user's favourites.
+            foreach (ProModelData proData in favModelDataArray ?? new ProModelData[0])
             {
 
                 if (newModelData[i].id == proData.id)

@@ -340,8 +340,10 @@ public class ListTests : AppTest
 	{
 		SignIn("pro@example.com");
 		Store.CadById(201).file_size = size;
+		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = 3 });
 		Build<ProModelManager2D>(3);
 		Wait(() => RowNames().Contains("Lake House"));
+		Assert.Equal(new[] { "+ ADD TO FAVORITES", "IN FAVORITES" }, Rows().Where(r => r.getProModelData().user_id == 3).Select(r => r.AddToProjectsText.GetComponent<Text>().text));
 		Rows().First(r => r.getProModelData().id == 201).modelClicked();
 
 		if (prompt != null)
@@ -349,6 +351,24 @@ public class ListTests : AppTest
 		else
 			Wait(() => SceneManager.GetActiveScene().name == "lake201");
 		Assert.Equal(downloaded, ModelCacheManager.isModelCached("lake201"));
+		if (!downloaded)
+		{
+			// OK on the refusal closes it over the list, with nothing left loading.
+			GameObject.Find(prompt).GetComponent<ConfirmSelectionMenu>().ConfirmButton();
+			Wait(() => GameObject.Find(prompt) == null);
+			Assert.Null(GameObject.Find("LoadingCanvas"));
+		}
+	}
+
+	[Fact]
+	public void EmptyAllModelsListLeavesGalleryAndVRButtonsUsable()
+	{
+		SignIn("free@example.com");
+		Build<ProModelManager2D>(1);
+		Settle();
+		Assert.Empty(RowNames());
+		Assert.True(Home.transform.Find("GalleryButton").GetComponent<Button>().interactable);
+		Assert.True(Home.transform.Find("VRModeButton").GetComponent<Button>().interactable);
 	}
 
 	[Theory]
