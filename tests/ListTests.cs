@@ -154,6 +154,32 @@ public class ListTests : AppTest
 	}
 
 	[Theory]
+	[InlineData(typeof(ProjectsModelManager))]
+	[InlineData(typeof(SharesModelManager))]
+	[InlineData(typeof(FavoritesModelManager))]
+	public void ListThatShrankLoadsOnAPageThatExists(Type list)
+	{
+		SignIn("pro@example.com");
+		for (int i = 1; i <= 5; i++)
+		{
+			AddCad(300 + i, 3, "Extra " + i);
+			Store.Shares.Add(new Server.Share { cad_id = 300 + i, user_id = 3 });
+			Store.Favorites.Add(new Server.Favorite { cad_id = 300 + i, user_id = 3 });
+		}
+		var manager = Open(list, 3);
+		Wait(() => RowNames().Length == 4);
+		list.GetMethod("nextPage").Invoke(manager, null);
+		Wait(() => RowNames().Length is > 0 and < 4);
+		Settle();
+
+		for (int i = 1; i <= 5; i++) Store.DeleteCad(Store.CadById(300 + i));
+		GalleryModelManager.requestGalleryRefreshOn = true;
+		Host.RunFrame();
+		Wait(() => RowNames().Length > 0);
+		Assert.Equal("1", Home.transform.Find("PageText").GetComponent<Text>().text);
+	}
+
+	[Theory]
 	[InlineData("0", "Newest", new[] { "Zen Garden", "City Tower", "Lake House" })]
 	[InlineData("1", "Oldest", new[] { "Lake House", "City Tower", "Zen Garden" })]
 	[InlineData("2", "A - Z", new[] { "City Tower", "Lake House", "Zen Garden" })]
