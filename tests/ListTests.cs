@@ -313,6 +313,7 @@ public class ListTests : AppTest
 		Settle();
 		Assert.Equal(names, RowNames());
 		Assert.Equal(stars, Starred());
+		Assert.Equal(list == typeof(ProjectsModelManager) && emptied ? 1 : 0, Count("ViewPlansPrefab(Clone)"));
 	}
 
 	[Theory]
