@@ -106,7 +106,8 @@ public class AccountTests : AppTest
 		thanks.thankyouOK();
 		Assert.True(Host.RunUntil(() => resend.gameObject.activeSelf, 100));
 		resend.onClick.Invoke();
-		Assert.True(Host.RunUntil(() => user.resends == 1, 100));
+		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
+		Assert.Equal(1, user.resends);
 		Assert.Equal("ThanksScene", Scene);
 		user.activated = 1;
 		thanks.thankyouOK();
