@@ -150,6 +150,7 @@ public class AccountManager : Queueable
         SyraRia syraRia = new SyraRia();
         if (!validateFields())
         {
+            Destroy(GameObject.Find("LoadingUXPrefab(Clone)"));
             return;
         }
         actionOccuring = true;
@@ -281,6 +282,11 @@ public class AccountManager : Queueable
                 temporaryApiToken = loginVal.access_token;
                 SyraRia.setApiToken(loginVal.access_token);
                 SyraRia.setEmail(email.text);
+                if (!loginVal.activated) {
+                    resendActivationLinkButton.gameObject.SetActive(true);
+                    Destroy(GameObject.Find("LoadingUXPrefab(Clone)"));
+                    return;
+                }
                 Debug.Log("starting userRole in LoginAction");
                 getUserRole();
 

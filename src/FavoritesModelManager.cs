@@ -137,10 +137,9 @@ public class FavoritesModelManager : ModelManager
         Debug.Log("1.) Retriving Pro Models From Cloud...");
         StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((models, json, code, failed) =>
         {
-            // A 401 logs the user out, but the callback still goes on through the branches below
-            // with whatever arrived.
+            // A 401 logs the user out, who then sees the guest panel.
             if(code == 401)
-            { FindObjectOfType<AccountManager>().LogoutButtonPressed(); }
+            { FindObjectOfType<AccountManager>().LogoutButtonPressed(); showGuestFavorites(); showFooter(); return; }
             // No models and no failure means the account really has none. The cache is left as it
             // was and the placeholder is shown.
             if (models == null && !failed)
@@ -327,6 +326,9 @@ public class FavoritesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
+        // A load starts on a page that exists, e.g. page 1 once a list of 6 has shrunk to 3.
+        pageNum = Mathf.Clamp(pageNum, 1, Mathf.Max(1, (int)Mathf.Ceil((float)newModelData.Length / (float)cmp)));
+        pageText.text = pageNum.ToString();
         // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
         // give 3 pages.
         if (newModelData.Length > cmp)

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Facebook.Unity;
 using UnityEngine;
@@ -33,6 +35,9 @@ public class AccountTests : AppTest
 		// "Create account" opens the registration page (the button activates it), then its button registers.
 		home.transform.Find("Step_register").gameObject.SetActive(true);
 		form.email.text = "intro.user@example.com";
+		intro.startRegistration();
+		Host.RunFrame();
+		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
 		form.password.text = "intropass1";
 		intro.startRegistration();
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
@@ -96,6 +101,15 @@ public class AccountTests : AppTest
 		var thanks = AccountScene.Thanks(out var emailText);
 		Host.RunFrame();
 		Assert.StartsWith("new.user@example.com is your norvoZa username.", emailText.text);
+		// Not activated yet: OK offers the resend on this screen, and the server records it.
+		var resend = Object.FindObjectOfType<AccountManager>().resendActivationLinkButton;
+		thanks.thankyouOK();
+		Assert.True(Host.RunUntil(() => resend.gameObject.activeSelf, 100));
+		resend.onClick.Invoke();
+		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
+		Assert.Equal(1, user.resends);
+		Assert.Equal("ThanksScene", Scene);
+		user.activated = 1;
 		thanks.thankyouOK();
 		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
 		Assert.NotEqual(registerToken, PlayerPrefs.GetString("oauth"));
@@ -196,9 +210,17 @@ public class AccountTests : AppTest
 		SignIn("pro@example.com");
 		PlayerPrefs.SetInt("UserID", 3);
 		var avatar = Encoding.UTF8.GetBytes("avatar of user 3");
-		Store.Files["/modelviewer-storage/avatars/3/app.jpg"] = avatar;
 		UserSettingsManager.InternetOn = true;
 		var form = AccountScene.Login();
+		// No avatar on the server yet: the name stays and nothing is cached.
+		form.showAccountModal();
+		Host.RunFrames(3);
+		Assert.Null(GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite);
+		Assert.False(File.Exists(Path.Combine(dataPath, "vCAD/Avatars/3/app.jpg")));
+		Object.Destroy(GameObject.Find("AccountModal(Clone)"));
+		Host.RunFrame();
+
+		Store.Files["/modelviewer-storage/avatars/3/app.jpg"] = avatar;
 		form.showAccountModal();
 		Host.RunFrames(3);
 		Assert.Equal("pro@example.com", Shown("UsernameText"));
@@ -227,7 +249,7 @@ public class AccountTests : AppTest
 		AccountScene.Add<RegistrationCheck>(home, "RegistrationCheck", ("registrationButton", registration), ("myProjectsButton", projects.gameObject));
 		var title = AccountScene.Ui<Text>(home, "WelcomeTitle");
 		AccountScene.Add<WelcomeTitle>(home, "WelcomeTitleScript", ("welcomeTitle", title));
-		var prefab = AccountScene.Add<UXPrefabScript>(home, "RegisterPrefab");
+		var prefabs = new[] { "FreeStartTrialPrefab", "ViewPlansPrefab", "RegisterPrefab" }.Select(p => Object.Instantiate(Resources.Load<GameObject>("UX/" + p), home.transform)).ToArray();
 		Host.RunFrame();
 		Assert.Equal(storedEmail == "", registration.activeSelf);
 		Assert.Equal(storedEmail != "", projects.interactable);
@@ -238,11 +260,14 @@ public class AccountTests : AppTest
 		ux.toggleChange();
 		Assert.Equal(InputField.ContentType.Password, form.password.contentType);
 		ux.forgotPassword();
-		prefab.gotoNorvozaTrial();
-		Assert.Equal(new[] { "https://app.viewer.example/login?status=forgot", "https://app.viewer.example/trial/" }, Application.openedURLs);
+		var loaded = new List<string>();
+		Host.sceneLoadedHook = loaded.Add;
+		foreach (var button in prefabs.SelectMany(p => p.GetComponentsInChildren<Button>())) button.onClick.Invoke();
+		Assert.Equal(new[] { "https://app.viewer.example/login?status=forgot", "https://app.viewer.example/trial/", "http://www.viewer.example/subscribe/", "http://www.viewer.example/" }, Application.openedURLs);
+		Host.RunFrame();
 		ux.registerNow();
 		Host.RunFrame();
-		Assert.Equal("Register", Scene);
+		Assert.Equal(new[] { "Scenes/Register", "Scenes/Register" }, loaded);
 	}
 
 	[Fact]

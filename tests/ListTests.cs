@@ -14,6 +14,13 @@ public class ListTests : AppTest
 	/// <summary>Runs frames until no request is left in flight long enough for a reload to finish.</summary>
 	static void Settle() => Host.RunFrames(200);
 
+	static void Reopen(Type list, int role)
+	{
+		SceneManager.LoadScene(list.Name);
+		Host.RunFrame();
+		Open(list, role);
+	}
+
 	static void AddCad(int id, int user, string name) => Server.StubServer.Store.Cads.Add(new Server.Cad { id = id, user_id = user, upload_name = name, build_folder = "cad" + id, file_size = 1000000 });
 
 	/// <summary>Clicks a row outside VR, which opens its description canvas.</summary>
@@ -40,6 +47,10 @@ public class ListTests : AppTest
 		Assert.Equal(new[] { "Beach House", "Modern Villa" }, RowNames());
 		Assert.Equal(new[] { "Modern Villa" }, Starred());
 
+		// With the last favourite removed, the next collection still loads.
+		var villa = Rows()[1];
+		villa.removeFav(villa);
+		Wait(() => villa.FavoritesButton.activeSelf);
 		dropdown.value = 1;
 		Wait(() => RowNames().SequenceEqual(new[] { "Office Park" }));
 		Settle();
@@ -59,7 +70,8 @@ public class ListTests : AppTest
 
 		var lake = Rows()[1];
 		lake.removeFav(lake);
-		Wait(() => Store.Favorites.Count(f => f.user_id == 3) == 0);
+		Wait(() => lake.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 3);
 		projects.loadProModels();
 		Host.RunFrame();
 		Wait(() => RowNames().Length == 2);
@@ -74,15 +86,18 @@ public class ListTests : AppTest
 		Wait(() => RowNames().SequenceEqual(new[] { "Beach House" }));
 		var row = Rows()[0];
 
+		// The row switches in the request's callback, once the server has answered; only then is
+		// the store read, which the server's threads change while a request is in flight.
 		row.removeFav(row);
-		Wait(() => !Store.Favorites.Any(f => f.user_id == 2));
-		Assert.True(row.FavoritesButton.activeSelf);
+		Wait(() => row.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 2);
 		row.makeFav(row);
-		Wait(() => Store.Favorites.Any(f => f.user_id == 2 && f.cad_id == 102));
-		Assert.True(row.FavoritesFilledButton.activeSelf);
+		Wait(() => row.FavoritesFilledButton.activeSelf);
+		Assert.Contains(Store.Favorites, f => f.user_id == 2 && f.cad_id == 102);
 
 		row.removeFav(row);
-		Wait(() => !Store.Favorites.Any(f => f.user_id == 2));
+		Wait(() => row.FavoritesButton.activeSelf);
+		Assert.DoesNotContain(Store.Favorites, f => f.user_id == 2);
 		favourites.loadProModels();
 		Wait(() => Count("NoFavoritesPrefab(Clone)") == 1);
 		Assert.Empty(Rows());
@@ -140,6 +155,32 @@ public class ListTests : AppTest
 		Assert.Equal(page2.Length, Count(row));
 		list.GetMethod("prevPage").Invoke(manager, null);
 		Wait(() => RowNames().SequenceEqual(page1));
+	}
+
+	[Theory]
+	[InlineData(typeof(ProjectsModelManager))]
+	[InlineData(typeof(SharesModelManager))]
+	[InlineData(typeof(FavoritesModelManager))]
+	public void ListThatShrankLoadsOnAPageThatExists(Type list)
+	{
+		SignIn("pro@example.com");
+		for (int i = 1; i <= 5; i++)
+		{
+			AddCad(300 + i, 3, "Extra " + i);
+			Store.Shares.Add(new Server.Share { cad_id = 300 + i, user_id = 3 });
+			Store.Favorites.Add(new Server.Favorite { cad_id = 300 + i, user_id = 3 });
+		}
+		var manager = Open(list, 3);
+		Wait(() => RowNames().Length == 4);
+		list.GetMethod("nextPage").Invoke(manager, null);
+		Wait(() => RowNames().Length is > 0 and < 4);
+		Settle();
+
+		for (int i = 1; i <= 5; i++) Store.DeleteCad(Store.CadById(300 + i));
+		GalleryModelManager.requestGalleryRefreshOn = true;
+		Host.RunFrame();
+		Wait(() => RowNames().Length > 0);
+		Assert.Equal("1", Home.transform.Find("PageText").GetComponent<Text>().text);
 	}
 
 	[Theory]
@@ -242,26 +283,41 @@ public class ListTests : AppTest
 	}
 
 	[Theory]
-	[InlineData(typeof(FavoritesModelManager), "personal@example.com", 2)]
-	[InlineData(typeof(SharesModelManager), "personal@example.com", 2)]
-	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3)]
-	public void ServerDownShowsLastListFromCache(Type list, string email, int role)
+	[InlineData(typeof(FavoritesModelManager), "personal@example.com", 2, false)]
+	[InlineData(typeof(SharesModelManager), "personal@example.com", 2, false)]
+	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3, false)]
+	[InlineData(typeof(ProModelManager), "pro@example.com", 3, false)]
+	[InlineData(typeof(SharesModelManager), "personal@example.com", 2, true)]
+	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3, true)]
+	public void ServerDownShowsLastListFromCache(Type list, string email, int role, bool emptied)
 	{
 		SignIn(email);
 		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = role });
 		Open(list, role);
 		Wait(() => RowNames().Length > 0);
 		Settle();
+		if (emptied)
+		{
+			// An empty answer replaces the list and its cache.
+			Store.Shares.Clear();
+			Store.Cads.RemoveAll(c => c.user_id == role);
+			GalleryModelManager.requestGalleryRefreshOn = true;
+			Settle();
+			Assert.Empty(RowNames());
+		}
 		var names = RowNames();
 		var stars = Starred();
 
+		// The all-models list caches its own answer; then the list is opened again with the server down.
+		Reopen(typeof(ProModelManager2D), role);
+		Settle();
 		server.StopAsync().Wait();
-		GalleryModelManager.requestGalleryRefreshOn = true;
-		Host.RunFrame();
+		Reopen(list, role);
 		Wait(() => RowNames().Length == names.Length);
 		Settle();
 		Assert.Equal(names, RowNames());
 		Assert.Equal(stars, Starred());
+		Assert.Equal(list == typeof(ProjectsModelManager) && emptied ? 1 : 0, Count("ViewPlansPrefab(Clone)"));
 	}
 
 	[Theory]
@@ -286,14 +342,25 @@ public class ListTests : AppTest
 	[InlineData(typeof(SharesModelManager))]
 	[InlineData(typeof(FavoritesModelManager))]
 	[InlineData(typeof(ProModelManager))]
-	public void ExpiredLoginLogsOut(Type list)
+	[InlineData(typeof(GalleryModelManager))]
+	public void ExpiredLoginLogsOutAndShowsNoCachedList(Type list)
 	{
-		PlayerPrefs.SetString("email", "pro@example.com");
-		PlayerPrefs.SetString("oauth", "expired-token");
-		Open(list, 3);
-		Wait(() => PlayerPrefs.GetString("oauth") == "");
+		// The list is shown and cached; the login then expires and the list is opened again.
+		SignIn("pro@example.com");
+		Store.Favorites.Add(new Server.Favorite { cad_id = 101, user_id = 3 });
+		for (int i = 0; i < 2; i++)
+		{
+			if (i == 1) Store.Tokens.Clear();
+			Reopen(list, 3);
+			if (list == typeof(ProModelManager)) Home.GetComponentInChildren<ModelTypeManager>().FavSelected();
+			Wait(() => i == 1 || RowNames().Length > 0);
+			Settle();
+		}
+		Assert.Equal("", PlayerPrefs.GetString("oauth"));
 		Assert.Equal("", PlayerPrefs.GetString("email"));
 		Assert.Equal(0, UserSettingsManager.userRole);
+		Assert.Equal(list == typeof(GalleryModelManager), RowNames().Length > 0);
+		Assert.Empty(Starred());
 	}
 
 	[Theory]
@@ -304,8 +371,10 @@ public class ListTests : AppTest
 	{
 		SignIn("pro@example.com");
 		Store.CadById(201).file_size = size;
+		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = 3 });
 		Build<ProModelManager2D>(3);
 		Wait(() => RowNames().Contains("Lake House"));
+		Assert.Equal(new[] { "+ ADD TO FAVORITES", "IN FAVORITES" }, Rows().Where(r => r.getProModelData().user_id == 3).Select(r => r.AddToProjectsText.GetComponent<Text>().text));
 		Rows().First(r => r.getProModelData().id == 201).modelClicked();
 
 		if (prompt != null)
@@ -313,6 +382,24 @@ public class ListTests : AppTest
 		else
 			Wait(() => SceneManager.GetActiveScene().name == "lake201");
 		Assert.Equal(downloaded, ModelCacheManager.isModelCached("lake201"));
+		if (!downloaded)
+		{
+			// OK on the refusal closes it over the list, with nothing left loading.
+			GameObject.Find(prompt).GetComponent<ConfirmSelectionMenu>().ConfirmButton();
+			Wait(() => GameObject.Find(prompt) == null);
+			Assert.Null(GameObject.Find("LoadingCanvas"));
+		}
+	}
+
+	[Fact]
+	public void EmptyAllModelsListLeavesGalleryAndVRButtonsUsable()
+	{
+		SignIn("free@example.com");
+		Build<ProModelManager2D>(1);
+		Settle();
+		Assert.Empty(RowNames());
+		Assert.True(Home.transform.Find("GalleryButton").GetComponent<Button>().interactable);
+		Assert.True(Home.transform.Find("VRModeButton").GetComponent<Button>().interactable);
 	}
 
 	[Theory]
