@@ -329,16 +329,7 @@ public class FavoritesModelManager : ModelManager
         // A load starts on a page that exists, e.g. page 1 once a list of 6 has shrunk to 3.
         pageNum = Mathf.Clamp(pageNum, 1, Mathf.Max(1, (int)Mathf.Ceil((float)newModelData.Length / (float)cmp)));
         pageText.text = pageNum.ToString();
-        // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
-        // give 3 pages.
-        if (newModelData.Length > cmp)
-        {
-            nextPageButton.interactable = true;
-            maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
-            maxPageText.text = maxPageNum.ToString();
-            if (pageNum == maxPageNum) nextPageButton.interactable = false;
-        }
-        newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
+        newModelData = pageRows(newModelData, pageNum, cmp, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -16,6 +17,22 @@ public abstract class ModelManager : MonoBehaviour
 	}
 
 	public abstract void downloadModel(ProModel model);
+
+	/// <summary>
+	/// Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models give
+	/// 3 pages. With more than one page the count is shown and next is off on the last page.
+	/// </summary>
+	protected static ProModelData[] pageRows(ProModelData[] newModelData, int pageNum, int cmp, ref int maxPageNum, Text maxPageText, Button nextPageButton)
+	{
+		if (newModelData.Length > cmp)
+		{
+			nextPageButton.interactable = true;
+			maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
+			maxPageText.text = maxPageNum.ToString();
+			if (pageNum == maxPageNum) nextPageButton.interactable = false;
+		}
+		return newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
+	}
 }
 
 namespace SyraRia_Components { }

@@ -384,16 +384,7 @@ public class ProModelManager2D : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
 
-        // Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models
-        // give 3 pages.
-        if (newModelData.Length > cmp)
-        {
-            nextPageButton.interactable = true;
-            maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
-            maxPageText.text = maxPageNum.ToString();
-            if (pageNum == maxPageNum) nextPageButton.interactable = false;
-        }
-        newModelData = newModelData.Skip((pageNum - 1) * cmp).Take(cmp).ToArray();
+        newModelData = pageRows(newModelData, pageNum, cmp, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
