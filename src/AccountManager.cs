@@ -47,9 +47,12 @@ public class AccountManager : Queueable
     //instantiate a loading message box with a single message
     void showLoadingMessage( string msg1 )
     {
-        //add a loading message window object to the scene
-        Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
-        FindObjectOfType<SetUXPrefabSize>().modalType = ModalType.Loader;
+        //add a loading message window object to the scene, or switch the message of the one shown
+        if (!GameObject.Find("LoadingUXPrefab(Clone)"))
+        {
+            Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
+            FindObjectOfType<SetUXPrefabSize>().modalType = ModalType.Loader;
+        }
         GameObject loadModal = GameObject.Find("LoadingUXPrefab(Clone)");
         loadModal.transform.SetParent(GameObject.Find("Home").transform);
         GameObject.Find("loadingMessage").GetComponent<Text>().text = msg1;

@@ -326,10 +326,7 @@ public class FavoritesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
-        // A load starts on a page that exists, e.g. page 1 once a list of 6 has shrunk to 3.
-        pageNum = Mathf.Clamp(pageNum, 1, Mathf.Max(1, (int)Mathf.Ceil((float)newModelData.Length / (float)cmp)));
-        pageText.text = pageNum.ToString();
-        newModelData = pageRows(newModelData, pageNum, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {

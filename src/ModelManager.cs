@@ -21,9 +21,12 @@ public abstract class ModelManager : MonoBehaviour
 	/// <summary>
 	/// Only this page's rows are shown, cmp to a page; the page count rounds up, e.g. 10 models give
 	/// 3 pages. With more than one page the count is shown and next is off on the last page.
+	/// A load starts on a page that exists, e.g. page 1 once a list of 6 has shrunk to 3.
 	/// </summary>
-	protected static ProModelData[] pageRows(ProModelData[] newModelData, int pageNum, int cmp, ref int maxPageNum, Text maxPageText, Button nextPageButton)
+	protected static ProModelData[] pageRows(ProModelData[] newModelData, ref int pageNum, Text pageText, int cmp, ref int maxPageNum, Text maxPageText, Button nextPageButton)
 	{
+		pageNum = Mathf.Clamp(pageNum, 1, Mathf.Max(1, (int)Mathf.Ceil((float)newModelData.Length / (float)cmp)));
+		pageText.text = pageNum.ToString();
 		if (newModelData.Length > cmp)
 		{
 			nextPageButton.interactable = true;

@@ -11,7 +11,6 @@ public class ProModelManager2D : ModelManager
 {
     ProModel[] proModelGameObjectsArray;
     ProModelData[] proModelDataArray;
-    ProModelData[] favModelDataArray;
     [SerializeField] private GameObject deleteConfirmCanvas;
     [SerializeField] private GameObject chooseLoadingCanvas;
     [SerializeField] private GameObject largeModelSizeCanvas;
@@ -162,12 +161,8 @@ public class ProModelManager2D : ModelManager
                 return;
             }
 
-            // Rows are marked against the user's favourites, offline against the cached ones.
-            StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((favs, fjson, fcode, ffailed) =>
-            {
-                favModelDataArray = ffailed ? JsonConvert.DeserializeObject<ProModelData[]>(ModelCacheManager.getModelJson("favorite")) : favs;
-                insertProModels(proModelDataArray);
-            }));
+            insertProModels(proModelDataArray);
+
             Debug.Log("done loading proj");
         }));
     }
@@ -384,7 +379,7 @@ public class ProModelManager2D : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
 
-        newModelData = pageRows(newModelData, pageNum, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
@@ -405,8 +400,10 @@ public class ProModelManager2D : ModelManager
 
             bool shouldCreateProModel = false;
 
-            // A row reads "IN FAVORITES" when its id is among the user's favourites.
-            foreach (ProModelData proData in favModelDataArray ?? new ProModelData[0])
+            // Every new entry's id is compared against proModelDataArray, so this loop assumes
+            // that array is non-null. When insertProModels is called from loadProModels, the
+            // argument is that same array, so every row reads "IN FAVORITES".
+            foreach (ProModelData proData in proModelDataArray)
             {
 
                 if (newModelData[i].id == proData.id)

@@ -441,10 +441,7 @@ public class SharesModelManager : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();//sort by update
         }
 
-        // A load starts on a page that exists, e.g. page 1 once a list of 6 has shrunk to 3.
-        pageNum = Mathf.Clamp(pageNum, 1, Mathf.Max(1, (int)Mathf.Ceil((float)newModelData.Length / (float)cmp)));
-        pageText.text = pageNum.ToString();
-        newModelData = pageRows(newModelData, pageNum, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
 
         StartCoroutine(WaitForFavModelLoad((bool obj) =>
         {

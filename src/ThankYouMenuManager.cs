@@ -47,12 +47,15 @@ public class ThankYouMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Logs in with the stored credentials; the login loads the Gallery scene once the role is known.
+	/// Starts a login with the stored credentials and opens the Gallery. The scene change ends that
+	/// login, so the user goes on with the token that registration saved, activated or not.
 	/// </summary>
 	public void thankyouOK(){
 		FindObjectOfType<AccountManager> ().email.text = PlayerPrefs.GetString ("email");
 		FindObjectOfType<AccountManager> ().password.text = PlayerPrefs.GetString ("password");
 		FindObjectOfType<AccountManager> ().loginAction ();
+
+		SceneManager.LoadScene ("Scenes/Gallery", LoadSceneMode.Single);
 	}
 
 	public void gotoNorvoza(){

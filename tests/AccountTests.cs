@@ -38,7 +38,14 @@ public class AccountTests : AppTest
 		intro.startRegistration();
 		Host.RunFrame();
 		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
+		// A taken email: the server's field error shows, and no overlay is left over the form.
+		form.email.text = "free@example.com";
 		form.password.text = "intropass1";
+		intro.startRegistration();
+		Assert.True(Host.RunUntil(Popup, 100));
+		Host.RunFrame();
+		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
+		form.email.text = "intro.user@example.com";
 		intro.startRegistration();
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
 		Assert.Equal("Free", Store.FindUser("intro.user@example.com").type);
@@ -96,25 +103,16 @@ public class AccountTests : AppTest
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
 		var user = Store.FindUser("new.user@example.com");
 		Assert.Equal("Nia", user.first_name);
-		var registerToken = PlayerPrefs.GetString("oauth");
 
 		var thanks = AccountScene.Thanks(out var emailText);
 		Host.RunFrame();
 		Assert.StartsWith("new.user@example.com is your norvoZa username.", emailText.text);
-		// Not activated yet: OK offers the resend on this screen, and the server records it.
-		var resend = Object.FindObjectOfType<AccountManager>().resendActivationLinkButton;
-		thanks.thankyouOK();
-		Assert.True(Host.RunUntil(() => resend.gameObject.activeSelf, 100));
-		resend.onClick.Invoke();
-		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
-		Assert.Equal(1, user.resends);
-		Assert.Equal("ThanksScene", Scene);
-		user.activated = 1;
+		// OK takes the new user, not activated yet, to the Gallery, signed in.
 		thanks.thankyouOK();
 		Assert.True(Host.RunUntil(() => Scene == "Gallery", 300));
-		Assert.NotEqual(registerToken, PlayerPrefs.GetString("oauth"));
+		Assert.Equal(0, user.activated);
 		Assert.Equal(user.id, Store.UserForToken(PlayerPrefs.GetString("oauth")).id);
-		Assert.Equal(user.id, PlayerPrefs.GetInt("UserID"));
+		Assert.Equal(1, UserSettingsManager.userRole);
 		Assert.Equal("Free", PlayerPrefs.GetString("UserRole"));
 	}
 
@@ -136,18 +134,16 @@ public class AccountTests : AppTest
 	[Fact]
 	public void ResendActivationIsRecordedForTheUser()
 	{
-		PlayerPrefs.SetString("email", "inactive@example.com");
-		PlayerPrefs.SetString("password", "inactive1");
-		AccountScene.Login();
-		var popup = new GameObject("PopupActivatePrefab(Clone)");
-		popup.transform.SetParent(GameObject.Find("Home").transform, false);
-		AccountScene.Ui<Text>(popup, "ActivateEmailText");
-		AccountScene.Ui<Text>(popup, "PopupResendText");
-		var manager = popup.AddComponent<ActivatePopupManager>();
-		Assert.Equal("inactive@example.com", Shown("ActivateEmailText"));
-		manager.resendActivation();
-		Assert.True(Host.RunUntil(() => Shown("PopupResendText") == "Email sent to:  inactive@example.com", 100));
+		var form = AccountScene.Login("inactive@example.com", "inactive1");
+		form.loginAction();
+		var resend = form.resendActivationLinkButton;
+		Assert.True(Host.RunUntil(() => resend.gameObject.activeSelf, 100));
+		Host.RunFrame();
+		Assert.Null(GameObject.Find("LoadingUXPrefab(Clone)"));
+		resend.onClick.Invoke();
+		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
 		Assert.Equal(1, Store.FindUser("inactive@example.com").resends);
+		Assert.Equal("Init", Scene);
 	}
 
 	[Theory]

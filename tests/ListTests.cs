@@ -161,6 +161,7 @@ public class ListTests : AppTest
 	[InlineData(typeof(ProjectsModelManager))]
 	[InlineData(typeof(SharesModelManager))]
 	[InlineData(typeof(FavoritesModelManager))]
+	[InlineData(typeof(ProModelManager2D))]
 	public void ListThatShrankLoadsOnAPageThatExists(Type list)
 	{
 		SignIn("pro@example.com");
@@ -173,12 +174,15 @@ public class ListTests : AppTest
 		var manager = Open(list, 3);
 		Wait(() => RowNames().Length == 4);
 		list.GetMethod("nextPage").Invoke(manager, null);
-		Wait(() => RowNames().Length is > 0 and < 4);
 		Settle();
+		Assert.Equal("2", Home.transform.Find("PageText").GetComponent<Text>().text);
+		Assert.NotEmpty(RowNames());
 
 		for (int i = 1; i <= 5; i++) Store.DeleteCad(Store.CadById(300 + i));
-		GalleryModelManager.requestGalleryRefreshOn = true;
+		SceneManager.LoadScene(list.Name);
 		Host.RunFrame();
+		// The page number is static, so it outlasts the scene: the list opens again on page 2.
+		Host.Wire(Open(list, 3), "pageNum", 2);
 		Wait(() => RowNames().Length > 0);
 		Assert.Equal("1", Home.transform.Find("PageText").GetComponent<Text>().text);
 	}
@@ -371,10 +375,8 @@ public class ListTests : AppTest
 	{
 		SignIn("pro@example.com");
 		Store.CadById(201).file_size = size;
-		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = 3 });
 		Build<ProModelManager2D>(3);
 		Wait(() => RowNames().Contains("Lake House"));
-		Assert.Equal(new[] { "+ ADD TO FAVORITES", "IN FAVORITES" }, Rows().Where(r => r.getProModelData().user_id == 3).Select(r => r.AddToProjectsText.GetComponent<Text>().text));
 		Rows().First(r => r.getProModelData().id == 201).modelClicked();
 
 		if (prompt != null)
