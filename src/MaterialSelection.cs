@@ -213,7 +213,7 @@ public class MaterialSelection : MonoBehaviour
     public void openSwapMenu()
     {
         // The pending action goes on the undo stack before the object is handed over, as in ok().
-        if (materialTypeDropdown.captionText.text == "Paint" && paintActionToApply != null)
+        if (paintActionToApply != null)
             DesignerActionController.getDesignerActionController().add(paintActionToApply);
         else if (actionToApply != null)
             DesignerActionController.getDesignerActionController().add(actionToApply);
@@ -239,7 +239,7 @@ public class MaterialSelection : MonoBehaviour
         if (!awakeBypass)
         {
             cancelAction();
-            if (materialTypeDropdown.captionText.text == "Paint")
+            if (currentMaterial == null)
             {
                 paintActionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.SINGLE, previewImage.color, controller.materialIndex, controller.currentObject);
                 paintActionToApply.apply();
@@ -260,7 +260,7 @@ public class MaterialSelection : MonoBehaviour
             // Before the change spreads, match() puts the shared room material back in place of a
             // per-object instance.
             match();
-            if (materialTypeDropdown.captionText.text == "Paint")
+            if (currentMaterial == null)
             {
                 paintActionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ROOM, previewImage.color, controller.materialIndex, controller.currentObject);
                 paintActionToApply.apply();
@@ -279,7 +279,7 @@ public class MaterialSelection : MonoBehaviour
         {
             cancelAction();
             match();
-            if (materialTypeDropdown.captionText.text == "Paint")
+            if (currentMaterial == null)
             {
                 paintActionToApply = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ALL, previewImage.color, controller.materialIndex, controller.currentObject);
                 paintActionToApply.apply();
@@ -394,10 +394,12 @@ public class MaterialSelection : MonoBehaviour
     }
     private void cancelAction()
     {
-        if (materialTypeDropdown.captionText.text == "Paint" && paintActionToApply != null)
+        if (paintActionToApply != null)
             paintActionToApply.cancel();
-        else if (actionToApply != null)
+        if (actionToApply != null)
             actionToApply.cancel();
+        paintActionToApply = null;
+        actionToApply = null;
     }
 
     /// <summary>
@@ -432,12 +434,11 @@ public class MaterialSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Commits the pending action to the undo stack. The paint action is chosen only while the
-    /// caption is "Paint".
+    /// Commits the pending action to the undo stack, whichever category is shown.
     /// </summary>
     public void ok()
     {
-        if (materialTypeDropdown.captionText.text == "Paint" && paintActionToApply != null)
+        if (paintActionToApply != null)
             DesignerActionController.getDesignerActionController().add(paintActionToApply);
         else if (actionToApply != null)
             DesignerActionController.getDesignerActionController().add(actionToApply);
@@ -458,6 +459,7 @@ public class MaterialSelection : MonoBehaviour
     }
     public void previewPaint(Color col, string desc)
     {
+        currentMaterial = null;
         previewImage.texture = null;
         previewImage.color = col;
         previewImage.GetComponentInChildren<Text>().text = desc;

@@ -37,10 +37,8 @@ public class DesignerTests : AppTest
 		s.Select(new Vector3(-1, 0, 2));
 		var menu = Find<MaterialSelection>();
 		Assert.Equal("Wood", menu.materialTypeDropdown.captionText.text);
-		menu.onMaterialDropdownChange(); // the category dropdown's change event
 		PickSwatch(menu, s.walnut);
 		menu.applyTypeDropdown.value = scope;
-		menu.onApplyDropdownChange();
 
 		Assert.Equal("walnut_tex", s.Slot(s.floorA).mainTexture.name);
 		Assert.Equal(floorB ? "walnut_tex" : "oak_tex", s.Slot(s.floorB).mainTexture.name);
@@ -57,6 +55,17 @@ public class DesignerTests : AppTest
 		Assert.Empty(s.errors);
 	}
 
+	/// <summary>The material menu of the wall, on its Paint palette.</summary>
+	static MaterialSelection PaintMenu(DesignerScene s)
+	{
+		s.Select(new Vector3(0, 1.75f, 5));
+		var menu = Find<MaterialSelection>();
+		Assert.Equal("Paint", menu.materialTypeDropdown.captionText.text);
+		return menu;
+	}
+
+	static void PickPaint(MaterialSelection menu, int i) => menu.content.GetComponentsInChildren<PreviewMaterial>()[i].preview();
+
 	[Theory]
 	[InlineData(0, true, false)]
 	[InlineData(1, false, false)]
@@ -65,28 +74,61 @@ public class DesignerTests : AppTest
 	{
 		var s = Scene();
 		var before = new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray();
-		s.Choose(s.wallA);
-		var panel = s.ColorPanel(Color.blue, Color.red);
-		panel.content.GetChild(1).GetComponent<Preview>().preview();
-		panel.applyTypeDropdown.value = scope;
-		panel.onDropdownChange();
+		var menu = PaintMenu(s);
+		PickPaint(menu, 1);
+		menu.applyTypeDropdown.value = scope;
+		var paint = s.materials.color_grid[1, 0];
 
-		Assert.Equal(Color.red, s.Slot(s.wallA).color);
-		Assert.Equal(wallB ? Color.red : before[1], s.Slot(s.wallB).color);
-		Assert.Equal(hall ? Color.red : before[2], s.Slot(s.hall).color);
+		Assert.Equal(paint, s.Slot(s.wallA).color);
+		Assert.Equal(wallB ? paint : before[1], s.Slot(s.wallB).color);
+		Assert.Equal(hall ? paint : before[2], s.Slot(s.hall).color);
 		Assert.Equal(scope == 1, s.Slot(s.wallA).name.EndsWith("(Instance)"));
 
-		panel.content.GetChild(0).GetComponent<Preview>().preview();
-		Assert.Equal(hall ? Color.blue : before[2], s.Slot(s.hall).color);
-		panel.cancel();
+		PickPaint(menu, 0);
+		Assert.Equal(hall ? s.materials.color_grid[0, 0] : before[2], s.Slot(s.hall).color);
+		menu.cancel();
 		Host.RunFrame();
 		Assert.Same(s.wallPaint, s.Slot(s.wallA));
 		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
-		// OK with no swatch picked closes the panel.
-		s.Choose(s.hall);
-		s.ColorPanel(Color.green).ok();
+		Assert.Empty(s.errors);
+	}
+
+	[Fact]
+	public void F2_PaintLeftPendingUnderAnotherCategory_IsCancelledOrRecorded()
+	{
+		var s = Scene();
+		var before = new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray();
+		var paint = s.materials.color_grid[0, 0];
+		var design = DesignerActionController.getDesignerActionController();
+		design.setName("Pending");
+		var menu = PaintMenu(s);
+		PickPaint(menu, 0);
+		menu.applyTypeDropdown.value = 2;
+		menu.materialTypeDropdown.value = 1;
+		Assert.Equal("Wood", menu.materialTypeDropdown.captionText.text);
+		// A scope changed before a pick moves the pending paint to that scope.
+		menu.applyTypeDropdown.value = 1;
+		Assert.Equal(new[] { paint, before[1], before[2] }, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color));
+		// Walnut on this wall replaces the paint; cancel brings back what was there on opening.
+		PickSwatch(menu, s.walnut);
+		Assert.Equal("walnut_tex", s.Slot(s.wallA).mainTexture.name);
+		menu.cancel();
 		Host.RunFrame();
-		Assert.Null(Find<ColorSelection>());
+		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
+		Assert.Null(s.Slot(s.wallA).mainTexture);
+
+		// OK with nothing picked under Wood keeps the paint and records it.
+		menu = PaintMenu(s);
+		PickPaint(menu, 0);
+		menu.applyTypeDropdown.value = 2;
+		menu.materialTypeDropdown.value = 1;
+		menu.ok();
+		Host.RunFrame();
+		Assert.Equal(paint, s.Slot(s.hall).color);
+		design.save();
+		var saved = JObject.Parse(File.ReadAllText(DesignFile("Pending")));
+		Assert.Equal((int)APPLY_TYPE.ALL, (int)saved["colorChanges"].Single()["type"]);
+		Assert.Empty(saved["materialChanges"]);
 		Assert.Empty(s.errors);
 	}
 
@@ -176,7 +218,6 @@ public class DesignerTests : AppTest
 		panel.ok();
 		s.Select(new Vector3(-1, 0, 2));
 		var menu = Find<MaterialSelection>();
-		menu.onMaterialDropdownChange();
 		PickSwatch(menu, s.walnut);
 		menu.ok();
 		var group = s.faucets.AddComponent<InterfaceButton>();
@@ -282,7 +323,6 @@ public class DesignerTests : AppTest
 		Assert.Equal("Paint", menu.materialTypeDropdown.captionText.text);
 		menu.content.GetComponentsInChildren<PreviewMaterial>()[0].preview();
 		menu.applyTypeDropdown.value = 1;
-		menu.onApplyDropdownChange();
 		menu.ok();
 		Host.RunFrame();
 

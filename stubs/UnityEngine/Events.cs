@@ -29,7 +29,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
 		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-		public void Invoke(T0 v) { foreach (var l in listeners.ToArray()) l(v); }
+		public void Invoke(T0 v) { InvokePersistent(); foreach (var l in listeners.ToArray()) l(v); }
 		protected override void Clear() => listeners.Clear();
 	}
 }
