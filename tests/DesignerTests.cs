@@ -64,6 +64,8 @@ public class DesignerTests : AppTest
 		return menu;
 	}
 
+	static Color[] WallColors(DesignerScene s) => new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray();
+
 	static void PickPaint(MaterialSelection menu, int i) => menu.content.GetComponentsInChildren<PreviewMaterial>()[i].preview();
 
 	[Theory]
@@ -73,7 +75,7 @@ public class DesignerTests : AppTest
 	public void F2_PaintAtEachScope_AndCancelRestores(int scope, bool wallB, bool hall)
 	{
 		var s = Scene();
-		var before = new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray();
+		var before = WallColors(s);
 		var menu = PaintMenu(s);
 		PickPaint(menu, 1);
 		menu.applyTypeDropdown.value = scope;
@@ -89,7 +91,7 @@ public class DesignerTests : AppTest
 		menu.cancel();
 		Host.RunFrame();
 		Assert.Same(s.wallPaint, s.Slot(s.wallA));
-		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
+		Assert.Equal(before, WallColors(s));
 		Assert.Empty(s.errors);
 	}
 
@@ -97,7 +99,7 @@ public class DesignerTests : AppTest
 	public void F2_PaintLeftPendingUnderAnotherCategory_IsCancelledOrRecorded()
 	{
 		var s = Scene();
-		var before = new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray();
+		var before = WallColors(s);
 		var paint = s.materials.color_grid[0, 0];
 		var design = DesignerActionController.getDesignerActionController();
 		design.setName("Pending");
@@ -108,13 +110,13 @@ public class DesignerTests : AppTest
 		Assert.Equal("Wood", menu.materialTypeDropdown.captionText.text);
 		// A scope changed before a pick moves the pending paint to that scope.
 		menu.applyTypeDropdown.value = 1;
-		Assert.Equal(new[] { paint, before[1], before[2] }, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color));
+		Assert.Equal(new[] { paint, before[1], before[2] }, WallColors(s));
 		// Walnut on this wall replaces the paint; cancel brings back what was there on opening.
 		PickSwatch(menu, s.walnut);
 		Assert.Equal("walnut_tex", s.Slot(s.wallA).mainTexture.name);
 		menu.cancel();
 		Host.RunFrame();
-		Assert.Equal(before, new[] { s.wallA, s.wallB, s.hall }.Select(go => s.Slot(go).color).ToArray());
+		Assert.Equal(before, WallColors(s));
 		Assert.Null(s.Slot(s.wallA).mainTexture);
 
 		// OK with nothing picked under Wood keeps the paint and records it.

@@ -14,11 +14,11 @@ public class ListTests : AppTest
 	/// <summary>Runs frames until no request is left in flight long enough for a reload to finish.</summary>
 	static void Settle() => Host.RunFrames(200);
 
-	static void Reopen(Type list, int role)
+	static MonoBehaviour Reopen(Type list, int role)
 	{
 		SceneManager.LoadScene(list.Name);
 		Host.RunFrame();
-		Open(list, role);
+		return Open(list, role);
 	}
 
 	static void AddCad(int id, int user, string name) => Server.StubServer.Store.Cads.Add(new Server.Cad { id = id, user_id = user, upload_name = name, build_folder = "cad" + id, file_size = 1000000 });
@@ -179,10 +179,8 @@ public class ListTests : AppTest
 		Assert.NotEmpty(RowNames());
 
 		for (int i = 1; i <= 5; i++) Store.DeleteCad(Store.CadById(300 + i));
-		SceneManager.LoadScene(list.Name);
-		Host.RunFrame();
 		// The page number is static, so it outlasts the scene: the list opens again on page 2.
-		Host.Wire(Open(list, 3), "pageNum", 2);
+		Host.Wire(Reopen(list, 3), "pageNum", 2);
 		Wait(() => RowNames().Length > 0);
 		Assert.Equal("1", Home.transform.Find("PageText").GetComponent<Text>().text);
 	}
