@@ -397,7 +397,15 @@ public class MaterialSelection : MonoBehaviour
         if (paintActionToApply != null)
             paintActionToApply.cancel();
         if (actionToApply != null)
+        {
             actionToApply.cancel();
+            // A ROOM or SINGLE change is undone by putting the original material back in the slot.
+            Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
+            Material originalMaterialClone = controller.originalSharedMaterial;
+            originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
+            currentMats[controller.materialIndex] = originalMaterialClone;
+            controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
+        }
         paintActionToApply = null;
         actionToApply = null;
     }

@@ -580,31 +580,18 @@ public class ProModelManager : ModelManager
 				newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
 			}
 
+			// The page is brought within this source's pages, e.g. page 3 of 10 projects is page 1
+			// of 2 shares; only that page's rows, at most cmp, fill the slots.
+			newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
 			for (int i = 0; i < newModelData.Length; i++)
 			{
-				Debug.Log("1.) TRYING TO SET");
-				// Stops after cmp slots or at the end of the data, e.g. 10 models with cmp 4 on
-				// page 3 fills only slots 0 and 1.
-				if (newModelData.Length -1 < i || i > cmp - 1 || (((i + (pageNum - 1) * cmp) > ((newModelData.Length-1)))))
-				{
-				break;
-				}
 				Debug.Log("1.) SETTING A PRO MODEL DATA TO PRO MODEL OBJECT");
 
-				proModelGameObjectsArray[i].setProModelData(newModelData[i + (pageNum - 1) * cmp], this);
+				proModelGameObjectsArray[i].setProModelData(newModelData[i], this);
 				// Logs proModelDataArray, not the sorted array, so the name shown may not match
 				// the slot.
 				Debug.Log(i + "  " + (i + (pageNum - 1) * cmp) + "  " + proModelDataArray[i].upload_name);
 
-			}
-			if (newModelData.Length > cmp)
-			{
-				nextPageButton.interactable = true;
-				// Page count rounds up, e.g. 10 models / 4 per page = 3 pages. Only updated when
-				// there is more than one page.
-				maxPageNum = (int)Mathf.Ceil((float)newModelData.Length / (float)cmp);
-				maxPageText.text = maxPageNum.ToString();
-				if (pageNum == (maxPageNum)) nextPageButton.interactable = false; 
 			}
 	}
 

@@ -52,6 +52,18 @@ public class DesignerTests : AppTest
 		Assert.All(new[] { s.floorA, s.floorB, s.stair }, go => Assert.Equal("oak_tex", s.Slot(go).mainTexture.name));
 		Assert.Null(Find<MaterialSelection>());
 		Assert.True(s.buttons.GetComponent<Canvas>().enabled);
+
+		// A paint picked after switching to Paint lands on the floor's own material, not on walnut.
+		s.Select(new Vector3(-1, 0, 2));
+		menu = Find<MaterialSelection>();
+		PickSwatch(menu, s.walnut);
+		menu.applyTypeDropdown.value = scope;
+		menu.materialTypeDropdown.value = 0;
+		Host.RunFrame();
+		PickPaint(menu, 0);
+		menu.ok();
+		Assert.Equal("oak_tex", s.Slot(s.floorA).mainTexture.name);
+		Assert.Equal(s.materials.color_grid[0, 0], s.Slot(s.floorA).color);
 		Assert.Empty(s.errors);
 	}
 
@@ -373,6 +385,20 @@ public class DesignerTests : AppTest
 		Host.RunFrame();
 		Assert.True(Reached("Kitchen"));
 		Assert.Null(Find<TourLocations>());
+
+		// In VR the headset's tour button opens the list in front of the player.
+		s.buttons.VRMode();
+		Host.RunFrames(10);
+		new GameObject("TourVRButton").AddComponent<ButtonHighlight>().showTour();
+		Host.RunFrames(2);
+		buttons = Find<TourLocations>().content.GetComponentsInChildren<TourLocationButton>();
+		Assert.Equal(3, buttons.Length);
+		Assert.True(DesignerCameraMove.openedMenu);
+		buttons[2].visit();
+		Host.RunFrame();
+		Assert.True(Reached("Hall"));
+		Assert.Null(Find<Assets.Scripts.UI.MainMenuManager>());
+		Assert.False(DesignerCameraMove.openedMenu);
 		Assert.Empty(s.errors);
 	}
 

@@ -162,6 +162,7 @@ public class ListTests : AppTest
 	[InlineData(typeof(SharesModelManager))]
 	[InlineData(typeof(FavoritesModelManager))]
 	[InlineData(typeof(ProModelManager2D))]
+	[InlineData(typeof(ProModelManager))]
 	public void ListThatShrankLoadsOnAPageThatExists(Type list)
 	{
 		SignIn("pro@example.com");
