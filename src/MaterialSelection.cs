@@ -299,14 +299,7 @@ public class MaterialSelection : MonoBehaviour
     public void onApplyDropdownChange()
     {
         // Cancel change
-        Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
-        // This is the shared original asset itself, so copying properties into it changes every
-        // renderer that uses it.
-        Material originalMaterialClone = controller.originalSharedMaterial;
-        // Set all the properties equal to your original material
-        originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
-        currentMats[controller.materialIndex] = originalMaterialClone;
-        controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
+        restoreOriginalMaterial();
         cancelAction();
 
         // Apply new change
@@ -400,14 +393,22 @@ public class MaterialSelection : MonoBehaviour
         {
             actionToApply.cancel();
             // A ROOM or SINGLE change is undone by putting the original material back in the slot.
-            Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
-            Material originalMaterialClone = controller.originalSharedMaterial;
-            originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
-            currentMats[controller.materialIndex] = originalMaterialClone;
-            controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
+            restoreOriginalMaterial();
         }
         paintActionToApply = null;
         actionToApply = null;
+    }
+
+    private void restoreOriginalMaterial()
+    {
+        Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
+        // This is the shared original asset itself, so copying properties into it changes every
+        // renderer that uses it.
+        Material originalMaterialClone = controller.originalSharedMaterial;
+        // Set all the properties equal to your original material
+        originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
+        currentMats[controller.materialIndex] = originalMaterialClone;
+        controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
     }
 
     /// <summary>
@@ -418,12 +419,7 @@ public class MaterialSelection : MonoBehaviour
     {
         // Cancel change
         cancelAction();
-        // Set all the properties equal to your original material
-        Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
-        Material originalMaterialClone = controller.originalSharedMaterial;
-        originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
-        currentMats[controller.materialIndex] = originalMaterialClone;
-        controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
+        restoreOriginalMaterial();
 
         designerButtons.enterViewMode();
         GameObject.Find("DesignerCanvas").GetComponent<Canvas>().enabled = true;
