@@ -183,6 +183,7 @@ public class LoadingModelManager : MonoBehaviour
 					//-- hide the loading canvas
 					LLoadingCanvas.SetActive(false);
 					// On error the loading canvas hides and the scene stays unchanged.
+					GameObject.Find ("DescBackButton").GetComponent<UnityEngine.UI.Button> ().interactable = true;
 					return;
 				}
 

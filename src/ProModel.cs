@@ -157,10 +157,10 @@ public class ProModel : MonoBehaviour {
         {
             UnityWebRequest www = UnityWebRequest.GetTexture("https://storage.vendor.example/thumbnails/" + modelData.id.ToString() + "/app.jpg");
             yield return www.Send();
-            Texture2D texture = DownloadHandlerTexture.GetContent(www);
             // Any status other than 200, including a network error, falls back to the placeholder
             // sprite.
             if (www.responseCode == 200) {
+                Texture2D texture = DownloadHandlerTexture.GetContent(www);
                 VRGalleryImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 if (texture != null)
                 {
@@ -199,9 +199,9 @@ public class ProModel : MonoBehaviour {
 
         UnityWebRequest www = UnityWebRequest.GetTexture("https://storage.vendor.example/branding_logo/" + modelData.id.ToString() + "/app.jpg");
         yield return www.Send();
-        Texture texture = DownloadHandlerTexture.GetContent(www);
         if (www.responseCode == 200)
         {
+            Texture texture = DownloadHandlerTexture.GetContent(www);
             BrandingLogoImage = texture;
 
             Debug.Log("Loading Branding");
@@ -225,6 +225,12 @@ public class ProModel : MonoBehaviour {
 
                 Debug.Log("Logo Cached");
             }
+        } else if (www.isError && File.Exists(imageFolder + "/app.jpg"))
+        {
+            Texture2D cached = new Texture2D(2, 2);
+            cached.LoadImage(File.ReadAllBytes(imageFolder + "/app.jpg"));
+            BrandingLogoImage = cached;
+            Debug.Log("loading logo from storage");
         } else
         {
             BrandingLogoImage = Resources.Load("Icons/smallvcadIcon", typeof(Texture)) as Texture;

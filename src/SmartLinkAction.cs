@@ -77,11 +77,10 @@ public class SmartLinkAction : MonoBehaviour {
         UnityWebRequest req = UnityWebRequest.GetTexture("https://s3.amazonaws.com/syraria-storage/thumbnails/" + ProModel.clickedModelData.id + ".jpg");
         yield return req.Send();
 
-        Texture2D texture = DownloadHandlerTexture.GetContent(req);
-
         // Any response other than 200 falls back to the "Dome" texture from Resources.
         if (req.responseCode == 200)
         {
+            Texture2D texture = DownloadHandlerTexture.GetContent(req);
 
             ProModel.clickedModelImage.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 

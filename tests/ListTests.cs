@@ -235,6 +235,22 @@ public class ListTests : AppTest
 	}
 
 	[Fact]
+	public void DetailsOfflineKeepCachedBrandingLogo()
+	{
+		SignIn("free@example.com");
+		var logo = new byte[] { 1, 2, 3 };
+		Store.Files["/branding_logo/101/app.jpg"] = logo;
+		Build<GalleryModelManager>(1);
+		Wait(() => RowNames().Length == 2);
+		// The first click caches the model's logo; with the server down, the next click shows it again.
+		OpenDetails("Modern Villa").closeDescription();
+		server.StopAsync().Wait();
+		OpenDetails("Modern Villa");
+		Settle();
+		Assert.Equal(logo, ((Texture2D)ProModel.BrandingLogoImage).EncodeToJPG());
+	}
+
+	[Fact]
 	public void ShareSendsMailAndFacebookPostWithModelLink()
 	{
 		SignIn("free@example.com");

@@ -116,7 +116,8 @@ namespace UnityEngine.Networking
 		public DownloadHandlerTexture() { }
 		public DownloadHandlerTexture(bool readable) { }
 		internal override void Receive(byte[] body) { base.Receive(body); texture = new Texture2D(2, 2); texture.LoadImage(body); }
-		public static Texture2D GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerTexture)?.texture;
+		/// <summary>Unity 5.6: a request with no response (isError) throws, as the engine's checked downloader does.</summary>
+		public static Texture2D GetContent(UnityWebRequest www) => www.isError ? throw new InvalidOperationException(www.error) : (www.downloadHandler as DownloadHandlerTexture)?.texture;
 	}
 	public class DownloadHandlerAssetBundle : DownloadHandler
 	{
