@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.UI;
+using System.Globalization;
 
 /// <summary>
 /// Settings panel for a loaded model. Slider and toggle values are only a draft until
@@ -297,10 +298,10 @@ public class ModelAdvancedSetup : MonoBehaviour
             settings.house_angle = CloudTrackandMove.modelData.house_angle;
 
             PositionData newSpawn = new PositionData();
-            newSpawn.x = MainMenuManager.holdCameraPosition.x.ToString("");
-            newSpawn.y = MainMenuManager.holdCameraPosition.y.ToString("");
-            newSpawn.z = MainMenuManager.holdCameraPosition.z.ToString("");
-            newSpawn.ry = MainMenuManager.holdCameraRotation.y.ToString("");
+            newSpawn.x = MainMenuManager.holdCameraPosition.x.ToString(CultureInfo.InvariantCulture);
+            newSpawn.y = MainMenuManager.holdCameraPosition.y.ToString(CultureInfo.InvariantCulture);
+            newSpawn.z = MainMenuManager.holdCameraPosition.z.ToString(CultureInfo.InvariantCulture);
+            newSpawn.ry = MainMenuManager.holdCameraRotation.y.ToString(CultureInfo.InvariantCulture);
             settings.position = newSpawn;
 
             submitSpawnPreferencesChanges(settings);
@@ -469,29 +470,33 @@ public class ModelAdvancedSetup : MonoBehaviour
             }
 
             GameObject sun = GameObject.Find("Directional light");
-            Vector3 _tmpRotation = sun.transform.eulerAngles;
-            Vector3 _hold;
-            // The sun angle is written back in one of two ways, depending on the current z
-            // rotation. If z is above 170, sun_angle is used directly. Otherwise it is mirrored,
-            // so a sun_angle of 30 is written as x = 150.
-            if (_tmpRotation.z > 170)
+            // Without the named light there is no sun to turn back.
+            if (sun)
             {
-                _hold = new Vector3(CloudTrackandMove.modelData.sun_angle, _tmpRotation.y, _tmpRotation.z);
-            }
-            else
-            {
-                _hold = new Vector3(180 - CloudTrackandMove.modelData.sun_angle, _tmpRotation.y, _tmpRotation.z);
-            }
-            sun.transform.eulerAngles = _hold;
-            GameObject house = GameObject.Find("Directional light");
-            Vector3 _tmphouseRotation = sun.transform.eulerAngles;
-            Vector3 _household;
+                Vector3 _tmpRotation = sun.transform.eulerAngles;
+                Vector3 _hold;
+                // The sun angle is written back in one of two ways, depending on the current z
+                // rotation. If z is above 170, sun_angle is used directly. Otherwise it is mirrored,
+                // so a sun_angle of 30 is written as x = 150.
+                if (_tmpRotation.z > 170)
+                {
+                    _hold = new Vector3(CloudTrackandMove.modelData.sun_angle, _tmpRotation.y, _tmpRotation.z);
+                }
+                else
+                {
+                    _hold = new Vector3(180 - CloudTrackandMove.modelData.sun_angle, _tmpRotation.y, _tmpRotation.z);
+                }
+                sun.transform.eulerAngles = _hold;
+                GameObject house = GameObject.Find("Directional light");
+                Vector3 _tmphouseRotation = sun.transform.eulerAngles;
+                Vector3 _household;
 
-            // This step runs after the x rotation is set, so the house angle only replaces y and
-            // keeps the new x.
-            _household = new Vector3(_tmphouseRotation.x, CloudTrackandMove.modelData.house_angle, _tmphouseRotation.z);
-            Debug.Log(_tmphouseRotation);
-            house.transform.eulerAngles = _household;
+                // This step runs after the x rotation is set, so the house angle only replaces y and
+                // keeps the new x.
+                _household = new Vector3(_tmphouseRotation.x, CloudTrackandMove.modelData.house_angle, _tmphouseRotation.z);
+                Debug.Log(_tmphouseRotation);
+                house.transform.eulerAngles = _household;
+            }
         }
         else
         {
@@ -549,18 +554,18 @@ public class ModelAdvancedSetup : MonoBehaviour
         if (!SceneLoader.fromDemo)
         {
             newPos = new Vector3(
-           float.Parse(CloudTrackandMove.modelData.position.x),
-           float.Parse(CloudTrackandMove.modelData.position.y),
-           float.Parse(CloudTrackandMove.modelData.position.z));
+           float.Parse(CloudTrackandMove.modelData.position.x, CultureInfo.InvariantCulture),
+           float.Parse(CloudTrackandMove.modelData.position.y, CultureInfo.InvariantCulture),
+           float.Parse(CloudTrackandMove.modelData.position.z, CultureInfo.InvariantCulture));
         }
         else
         {
             Debug.Log("DEMO reposition");
             GameObject player = GameObject.Find("DemoPlayer");
             newPos = new Vector3(
-                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnX),
-                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnY),
-                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnZ));
+                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnX, CultureInfo.InvariantCulture),
+                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnY, CultureInfo.InvariantCulture),
+                float.Parse(player.GetComponent<DemoPlayerInit>().startingSpawnZ, CultureInfo.InvariantCulture));
         }
         Debug.Log("end reposition");
         // The player and the held camera position move to the spawn. The rotation is left as it is.

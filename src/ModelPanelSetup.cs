@@ -151,7 +151,7 @@ public class ModelPanelSetup : MonoBehaviour
             if(val < sunSlider.minValue)
                 val = sunSlider.minValue;
             else if(val > sunSlider.maxValue)
-                val = sunSlider.minValue;
+                val = sunSlider.maxValue;
             sunSlider.value = val;
         }
         
@@ -179,7 +179,7 @@ public class ModelPanelSetup : MonoBehaviour
             if(val < houseSlider.minValue)
                 val = houseSlider.minValue;
             else if(val > houseSlider.maxValue)
-                val = houseSlider.minValue;
+                val = houseSlider.maxValue;
             
             houseSlider.value = val;
         }

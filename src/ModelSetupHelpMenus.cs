@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Assets.Scripts.UI;
+using System.Globalization;
 
 /// <summary>
 /// Spawn and settings upload panel; each action can succeed once per enable, after which its button
@@ -61,20 +62,20 @@ public class ModelSetupHelpMenus : MonoBehaviour
     {
         Debug.Log("start reposition");
         Vector3 lastPostion;
-        // The stored coordinates are strings; float.Parse throws on malformed text and uses the
-        // current culture's decimal separator.
+        // The stored coordinates are strings; float.Parse throws on malformed text. They are read
+        // with the invariant culture, as onSetSpawn writes them.
         if (!SceneLoader.fromDemo)
         {
-            lastPostion = new Vector3(float.Parse(CloudTrackandMove.modelData.position.x),
-        float.Parse(CloudTrackandMove.modelData.position.y),
-        float.Parse(CloudTrackandMove.modelData.position.z));
+            lastPostion = new Vector3(float.Parse(CloudTrackandMove.modelData.position.x, CultureInfo.InvariantCulture),
+        float.Parse(CloudTrackandMove.modelData.position.y, CultureInfo.InvariantCulture),
+        float.Parse(CloudTrackandMove.modelData.position.z, CultureInfo.InvariantCulture));
         } else
         {
             Debug.Log("DEMO reposition");
             GameObject demoPlayer = GameObject.Find("DemoPlayer");
-            lastPostion = new Vector3(float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnX),
-        float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnY),
-        float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnZ));                
+            lastPostion = new Vector3(float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnX, CultureInfo.InvariantCulture),
+        float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnY, CultureInfo.InvariantCulture),
+        float.Parse(demoPlayer.GetComponent<DemoPlayerInit>().startingSpawnZ, CultureInfo.InvariantCulture));                
         }
         Debug.Log("end reposition");
         // The player and the held position move to the spawn; the held rotation is kept.
@@ -97,11 +98,11 @@ public class ModelSetupHelpMenus : MonoBehaviour
         data.moveMode = null;
 
         PositionData position = new PositionData();
-        position.x = ((MainMenuManager.holdCameraPosition.x).ToString());
-        position.y = ((MainMenuManager.holdCameraPosition.y).ToString());
-        position.z = ((MainMenuManager.holdCameraPosition.z).ToString());
+        position.x = ((MainMenuManager.holdCameraPosition.x).ToString(CultureInfo.InvariantCulture));
+        position.y = ((MainMenuManager.holdCameraPosition.y).ToString(CultureInfo.InvariantCulture));
+        position.z = ((MainMenuManager.holdCameraPosition.z).ToString(CultureInfo.InvariantCulture));
         // Only the yaw (y angle) is stored with the spawn point.
-        position.ry = ((MainMenuManager.holdCameraRotation.y).ToString());
+        position.ry = ((MainMenuManager.holdCameraRotation.y).ToString(CultureInfo.InvariantCulture));
         data.position = position;
 
         submitSpawnPreferencesChanges(data);

@@ -227,6 +227,73 @@ public class ModelTests : AppTest
 		NoErrors(scene);
 	}
 
+	[Fact]
+	public void SpawnIsSavedAndReadWithAPointUnderACommaLocale()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			SignIn("pro@example.com");
+			OpenModel(201);
+			var scene = new ModelScene();
+			Host.RunFrames(3);
+			scene.Player.transform.position = new Vector3(2.5f, 1.6f, 1);
+			ModelScene.Press("smallvcadIcon");
+			ModelScene.Press("SettingsIconTexture");
+			Host.RunFrames(3);
+			var setup = UnityEngine.Object.FindObjectOfType<ModelAdvancedSetup>();
+			var setupHelp = setup.GetComponent<ModelSetupHelpMenus>();
+			var cad = Store.CadById(201);
+			setup.onSetSpawn();
+			Assert.True(Host.RunUntil(() => cad.position.x != "1.5", 300));
+			Assert.Equal(("2.5", "1.6", "1"), (cad.position.x, cad.position.y, cad.position.z));
+			// Go to the spawn that the model came with (1.5, 1.6, -2), and save it from the help panel.
+			var spawn = new Vector3(1.5f, 1.6f, -2);
+			setupHelp.onResetSpawn();
+			Assert.Equal(spawn, scene.Player.transform.position);
+			setupHelp.onSetSpawn();
+			Assert.True(Host.RunUntil(() => setupHelp.transform.Find("MainMenuPanel/SetSpawnButton/Check").gameObject.activeSelf, 300));
+			Assert.Equal(("1.5", "1.6", "-2"), (cad.position.x, cad.position.y, cad.position.z));
+			scene.Player.transform.position = new Vector3(2, 1.6f, 1);
+			setup.onResetSpawn();
+			Host.RunFrames(2);
+			Near(spawn, scene.Player.transform.position);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
+	public void ModelPanelStopsTypedAnglesAtTheMaximumAndCancelWithoutTheNamedLightResetsEveryLight()
+	{
+		SignIn("pro@example.com");
+		OpenModel(201);
+		var scene = new ModelScene();
+		Enter(scene);
+		Host.RunFrames(3);
+		// From here on no light is named "Directional light" (the entry, which needs one, has run).
+		scene.Sun.name = "Sun";
+		ModelScene.Press("smallvcadIcon");
+		ModelScene.Press("SettingsIconTexture");
+		Host.RunFrames(3);
+		var setup = UnityEngine.Object.FindObjectOfType<ModelAdvancedSetup>();
+		var panel = setup.GetComponent<ModelPanelSetup>();
+		Find<InputField>(setup, "MainMenuPanel/ModelPanel/SunInput").text = "200";
+		panel.onSunSliderInputChange();
+		Find<InputField>(setup, "MainMenuPanel/ModelPanel/HouseInput").text = "400";
+		panel.onHouseSliderInputChange();
+		Assert.Equal((180f, 360f), (Find<Slider>(setup, "MainMenuPanel/ModelPanel/SunSlider").value, Find<Slider>(setup, "MainMenuPanel/ModelPanel/HouseSlider").value));
+		Find<Slider>(setup, "MainMenuPanel/ModelPanel/BrightSlider").value = 0.4f;
+		panel.onBrightSliderChange();
+		Assert.Equal(0.4f, scene.Sun.GetComponent<Light>().intensity);
+
+		setup.cancelSettings();
+		Host.RunFrames(2);
+		Assert.Equal((1.2f, 1.2f), (scene.Sun.GetComponent<Light>().intensity, scene.Camera.GetComponent<Light>().intensity));
+		Assert.Null(GameObject.Find("ModelAdvancedSetup(Clone)"));
+		NoErrors(scene);
+	}
+
 	[Theory]
 	[InlineData("0", "7.21")]
 	[InlineData("1", "721.11")]
