@@ -89,7 +89,8 @@ public class AccountManager : Queueable
     private void Start()
     {
         email.text = PlayerPrefs.GetString("email");
-        password.text = PlayerPrefs.GetString("password");
+        // no password is kept in preferences: drop one that an older version stored in plain text
+        PlayerPrefs.DeleteKey("password");
         email.onEndEdit.AddListener(delegate { onEmailEndEdit(); } );
     }
 
@@ -178,7 +179,6 @@ public class AccountManager : Queueable
             showLoadingMessage("Registration completing for : " + email.text);
 
             PlayerPrefs.SetString("email", email.text.ToLower());
-            PlayerPrefs.SetString("password", password.text);
             saveUserRole("Free", 1);
             PlayerPrefs.Save();
             Debug.Log("Login requested from Register Function");

@@ -18,31 +18,11 @@ public class ActivatePopupManager : MonoBehaviour {
         AccountManager _SA = FindObjectOfType<AccountManager>();
 
         _SA.email.text = PlayerPrefs.GetString("email");
-        _SA.password.text = PlayerPrefs.GetString("password");
         SyraRia api = new SyraRia();
-        Debug.Log("start login");
-        StartCoroutine(api.login(PlayerPrefs.GetString("email"), PlayerPrefs.GetString("password"), loginVal =>
+        // no password is stored: the resend goes with the token that the login or registration saved
+        StartCoroutine(api.resendActivationLink(SyraRia.getApiToken(), done =>
         {
-            Debug.Log("token");
-            if (loginVal.access_token != null)
-            {
-                Debug.Log("token not null");
-                if (!loginVal.activated)
-                {
-                    StartCoroutine(api.resendActivationLink(loginVal.access_token, done =>
-                    {
-                        GameObject.Find("PopupResendText").GetComponent<UnityEngine.UI.Text>().text = "Email sent to:  " + PlayerPrefs.GetString("email");
-                    }));
-                   
-                }
-            }
-            else {
-                Debug.Log("token IS null");
-            }
-
-        }, error =>
-        {
-            Debug.Log("bool error");
+            GameObject.Find("PopupResendText").GetComponent<UnityEngine.UI.Text>().text = "Email sent to:  " + PlayerPrefs.GetString("email");
         }));
 
     }

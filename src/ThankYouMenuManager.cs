@@ -47,12 +47,11 @@ public class ThankYouMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Starts a login with the stored credentials and opens the Gallery. The scene change ends that
-	/// login, so the user goes on with the token that registration saved, activated or not.
+	/// Opens the Gallery. No password is stored, so the login started here sends nothing (and the
+	/// scene change would end it); the user goes on with the token that registration saved, activated or not.
 	/// </summary>
 	public void thankyouOK(){
 		FindObjectOfType<AccountManager> ().email.text = PlayerPrefs.GetString ("email");
-		FindObjectOfType<AccountManager> ().password.text = PlayerPrefs.GetString ("password");
 		FindObjectOfType<AccountManager> ().loginAction ();
 
 		SceneManager.LoadScene ("Scenes/Gallery", LoadSceneMode.Single);

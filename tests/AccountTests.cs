@@ -103,6 +103,7 @@ public class AccountTests : AppTest
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
 		var user = Store.FindUser("new.user@example.com");
 		Assert.Equal("Nia", user.first_name);
+		Assert.False(PlayerPrefs.HasKey("password"));
 
 		var thanks = AccountScene.Thanks(out var emailText);
 		Host.RunFrame();
@@ -144,6 +145,14 @@ public class AccountTests : AppTest
 		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
 		Assert.Equal(1, Store.FindUser("inactive@example.com").resends);
 		Assert.Equal("Init", Scene);
+
+		// The activation popup's resend goes with the token that the login saved.
+		var home = GameObject.Find("Home");
+		AccountScene.Ui<Text>(home, "ActivateEmailText");
+		var sent = AccountScene.Ui<Text>(home, "PopupResendText");
+		AccountScene.Add<ActivatePopupManager>(home, "PopupActivatePrefab(Clone)").resendActivation();
+		Assert.True(Host.RunUntil(() => sent.text.Length > 0, 100));
+		Assert.Equal(2, Store.FindUser("inactive@example.com").resends);
 	}
 
 	[Theory]
