@@ -47,7 +47,7 @@ public class FBTestScript : MonoBehaviour
 
     /// <summary>
     /// Posts the access token as a URL-encoded form field. The callback only runs when the request
-    /// reports no error.
+    /// reports no error; on an error the logged-out menus are shown.
     /// </summary>
     public IEnumerator sendToken(string token, Action<UserData> responseToken)
     {
@@ -65,6 +65,8 @@ public class FBTestScript : MonoBehaviour
         Debug.Log("Social login response received");
         if (request.isError)
         {
+            // no server token: back to the logged-out menus and the login screen
+            DealWithFBMenus(false);
         }
         else
         {

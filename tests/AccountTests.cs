@@ -210,6 +210,19 @@ public class AccountTests : AppTest
 	}
 
 	[Fact]
+	public void FacebookSignInWithServerDownGoesBackToLogin()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["email"] = "personal@example.com";
+		server.StopAsync().Wait();
+		AccountScene.Facebook(out _, out _);
+		Assert.True(Host.RunUntil(() => Scene == "Login", 100));
+		Assert.False(PlayerPrefs.HasKey("oauth"));
+	}
+
+	[Fact]
 	public void AccountDialogShowsNameAndAvatarFromStorageThenFromCache()
 	{
 		SignIn("pro@example.com");
