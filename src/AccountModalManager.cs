@@ -67,11 +67,10 @@ public class AccountModalManager : MonoBehaviour {
         
          UnityWebRequest req = UnityWebRequest.GetTexture("https://s3.amazonaws.com/modelviewer-storage/avatars/"+userID+"/app.jpg");
          yield return req.Send();
-         Texture2D texture = DownloadHandlerTexture.GetContent(req);
-
-         Sprite testSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             if(req.responseCode == 200)
             {
+                Texture2D texture = DownloadHandlerTexture.GetContent(req);
+                Sprite testSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 //profile on main menu
                 DialogProfilePic.GetComponent<Image>().overrideSprite = testSprite;
             

@@ -253,6 +253,24 @@ public class AccountTests : AppTest
 		Assert.Equal(avatar, GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite.texture.EncodeToPNG());
 	}
 
+	[Fact]
+	public void AccountDialogFallsBackToFacebookWhenTheAvatarRequestFails()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["last_name"] = "Lee";
+		FBHost.profile["email"] = "personal@example.com";
+		AccountScene.Facebook(out var galleryButton, out _);
+		Assert.True(Host.RunUntil(() => galleryButton.interactable, 100));
+		UserSettingsManager.InternetOn = true;
+		server.StopAsync().Wait();
+		var form = AccountScene.Login();
+		form.showAccountModal();
+		Host.RunFrames(3);
+		Assert.Equal("Welcome Pat Lee\npersonal@example.com", Shown("UsernameText"));
+	}
+
 	[Theory]
 	[InlineData("pro@example.com")]
 	[InlineData("")]
