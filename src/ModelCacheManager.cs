@@ -8,7 +8,9 @@ using Newtonsoft.Json;
 
 public class ModelCacheManager : MonoBehaviour
 {
-	public static string modelStorageLocation = Application.persistentDataPath;
+	// read on first use: Unity does not allow persistentDataPath in a MonoBehaviour's field initializer
+	static string storageLocation;
+	public static string modelStorageLocation { get { return storageLocation ?? (storageLocation = Application.persistentDataPath); } set { storageLocation = value; } }
 	public ModelCacheManager()
 	{
 
