@@ -20,7 +20,7 @@ public class UserSettingsManager : MonoBehaviour {
 	/// Only 0 and 1 survive the sanitizing in getUserSettings; any other stored value, 2 included,
 	/// is reset to 0.
 	/// </summary>
-	public static int requestedWiFiType = 0; //0 = all, 1 = 5GHz, 2 = 2.4GHz
+	public static int requestedWiFiType = 0; //0 = Wi-Fi only, 1 = mobile data allowed (MorePanelManager)
 	/// <summary>
 	/// -1 means no network, 1 carrier data, 2 wifi or LAN; it stays -1 until getWiFiStatus sees a
 	/// known reachability.
@@ -229,10 +229,6 @@ public class UserSettingsManager : MonoBehaviour {
 				}));
 
 			}));
-
-		// Runs right away, before either coroutine finishes, so the intro starts even when the
-		// first scene is loaded later.
-		GameObject.FindObjectOfType<IntroMenuManager>().startIntro();
 	}
 
 	//0 - guest, 1 - free, 2 - personal, 3 - professional

@@ -10,6 +10,9 @@ public class StartTests : AppTest
 		SignIn("pro@example.com");
 		PlayerPrefs.SetString("intro", "complete");
 		FirstScene.Build();
+		Host.RunFrame();
+		// A returning user sees no intro background while the role is fetched.
+		Assert.Null(GameObject.Find("BlankUXPrefab(Clone)"));
 		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().path == "Scenes/ProjectsScene", 300));
 		Assert.Equal(3, UserSettingsManager.userRole);
 		Assert.Equal("Professional", PlayerPrefs.GetString("UserRole"));
