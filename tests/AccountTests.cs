@@ -103,6 +103,7 @@ public class AccountTests : AppTest
 		Assert.True(Host.RunUntil(() => Scene == "ThanksScene", 300));
 		var user = Store.FindUser("new.user@example.com");
 		Assert.Equal("Nia", user.first_name);
+		Assert.False(PlayerPrefs.HasKey("password"));
 
 		var thanks = AccountScene.Thanks(out var emailText);
 		Host.RunFrame();
@@ -144,6 +145,14 @@ public class AccountTests : AppTest
 		Assert.True(Host.RunUntil(() => !resend.gameObject.activeSelf, 100));
 		Assert.Equal(1, Store.FindUser("inactive@example.com").resends);
 		Assert.Equal("Init", Scene);
+
+		// The activation popup's resend goes with the token that the login saved.
+		var home = GameObject.Find("Home");
+		AccountScene.Ui<Text>(home, "ActivateEmailText");
+		var sent = AccountScene.Ui<Text>(home, "PopupResendText");
+		AccountScene.Add<ActivatePopupManager>(home, "PopupActivatePrefab(Clone)").resendActivation();
+		Assert.True(Host.RunUntil(() => sent.text.Length > 0, 100));
+		Assert.Equal(2, Store.FindUser("inactive@example.com").resends);
 	}
 
 	[Theory]
@@ -201,6 +210,19 @@ public class AccountTests : AppTest
 	}
 
 	[Fact]
+	public void FacebookSignInWithServerDownGoesBackToLogin()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["email"] = "personal@example.com";
+		server.StopAsync().Wait();
+		AccountScene.Facebook(out _, out _);
+		Assert.True(Host.RunUntil(() => Scene == "Login", 100));
+		Assert.False(PlayerPrefs.HasKey("oauth"));
+	}
+
+	[Fact]
 	public void AccountDialogShowsNameAndAvatarFromStorageThenFromCache()
 	{
 		SignIn("pro@example.com");
@@ -229,6 +251,24 @@ public class AccountTests : AppTest
 		form.showAccountModal();
 		Host.RunFrames(2);
 		Assert.Equal(avatar, GameObject.Find("ProfilePic").GetComponent<Image>().overrideSprite.texture.EncodeToPNG());
+	}
+
+	[Fact]
+	public void AccountDialogFallsBackToFacebookWhenTheAvatarRequestFails()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["last_name"] = "Lee";
+		FBHost.profile["email"] = "personal@example.com";
+		AccountScene.Facebook(out var galleryButton, out _);
+		Assert.True(Host.RunUntil(() => galleryButton.interactable, 100));
+		UserSettingsManager.InternetOn = true;
+		server.StopAsync().Wait();
+		var form = AccountScene.Login();
+		form.showAccountModal();
+		Host.RunFrames(3);
+		Assert.Equal("Welcome Pat Lee\npersonal@example.com", Shown("UsernameText"));
 	}
 
 	[Theory]
