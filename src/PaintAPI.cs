@@ -38,15 +38,15 @@ public class PaintAPI : SyraRia
             yield break;
         }
 
-        if (!request.isError)
+        if (!request.isError && request.responseCode == 200)
         {
-            // Unity's isError covers network failures, not HTTP error codes, so a non-401 error
-            // status may still reach deserialization.
+            // Unity's isError covers network failures, not HTTP error codes, so the status is
+            // checked too before deserialization.
             PaintData[] data = JsonConvert.DeserializeObject<PaintData[]>(request.downloadHandler.text);
             action(data, request.downloadHandler.text, request.responseCode, false);
             yield break;
         }
-        if (request.isError)
+        if (request.isError || request.responseCode != 200)
         {
             Debug.Log("Failed Getting Models");
             action(null, request.downloadHandler.text, request.responseCode, true);

@@ -41,7 +41,7 @@ public class ProjectsAPI : SyraRia, ModelAPI
             action(null, request.downloadHandler.text, request.responseCode, true);
             yield break;
         }
-        else if (!request.isError)
+        else if (!request.isError && request.responseCode == 200)
         {
             // An empty JSON array yields a zero-length array, not null.
             ProModelData[] models = JsonConvert.DeserializeObject<ProModelData[]>(request.downloadHandler.text);
@@ -49,7 +49,7 @@ public class ProjectsAPI : SyraRia, ModelAPI
             Debug.Log("**********    " + request.downloadHandler.text);
             yield break;
         }
-        else if (request.isError)
+        else if (request.isError || request.responseCode != 200)
         {
             Debug.Log("Failed Getting Models");
             action(null, request.downloadHandler.text, request.responseCode, true);

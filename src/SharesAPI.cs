@@ -37,13 +37,13 @@ public class SharesAPI : SyraRia, ModelAPI
             action(null, request.downloadHandler.text, request.responseCode, true);
             yield break;
         }
-        else if (!request.isError)
+        else if (!request.isError && request.responseCode == 200)
         {
             ProModelData[] models = JsonConvert.DeserializeObject<ProModelData[]>(request.downloadHandler.text);
             action(models, request.downloadHandler.text, request.responseCode, false);
             yield break;
         }
-        else if (request.isError)
+        else if (request.isError || request.responseCode != 200)
         {
             Debug.Log("Failed Getting Models");
             action(null, request.downloadHandler.text, request.responseCode, true);

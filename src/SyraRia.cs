@@ -289,14 +289,14 @@ public class SyraRia {
 			yield break;
 		}
 
-		else if(!req.isError)
+		else if(!req.isError && req.responseCode == 200)
 		{
 			ProModelData[] list = JsonConvert.DeserializeObject<ProModelData[]>
                                                (req.downloadHandler.text);
 			del(list, req.downloadHandler.text, req.responseCode,false);
 			yield break;
 		}
-		else if (req.isError)
+		else if (req.isError || req.responseCode != 200)
 		{
 			Debug.Log ("Failed Getting Models");
 			del(null,req.downloadHandler.text, req.responseCode,true);

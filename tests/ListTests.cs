@@ -324,6 +324,25 @@ public class ListTests : AppTest
 	}
 
 	[Theory]
+	[InlineData(typeof(SharesModelManager), "personal@example.com", 2)]
+	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3)]
+	[InlineData(typeof(ProModelManager2D), "pro@example.com", 3)]
+	public void ServerErrorShowsLastListFromCache(Type list, string email, int role)
+	{
+		SignIn(email);
+		Open(list, role);
+		Wait(() => RowNames().Length > 0);
+		Settle();
+		var names = RowNames();
+
+		// A broken row in the server's store makes the lists answer 500.
+		Store.Cads.Add(null);
+		Reopen(list, role);
+		Settle();
+		Assert.Equal(names, RowNames());
+	}
+
+	[Theory]
 	[InlineData(typeof(ProjectsModelManager), "free@example.com", 1, "ViewPlansPrefab(Clone)", 1)]
 	[InlineData(typeof(FavoritesModelManager), null, 0, "GuestFavoritesPrefab(Clone)", 1)]
 	[InlineData(typeof(SharesModelManager), null, 0, "GuestSharesPrefab(Clone)", 1)]
