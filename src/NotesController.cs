@@ -57,6 +57,8 @@ public class NotesController : MonoBehaviour {
 					hide = true;
 					hideNotes();
 				}
+			} else {
+				areNotesDownloaded = true;
 			}
 
 			// Creation is off on gallery models, for the owner unless the allowNotes preference is

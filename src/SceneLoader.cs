@@ -479,6 +479,9 @@ public class SceneLoader : Queueable
 	}
 
 
+	// The bundle of the custom scene loaded last; a new load unloads it first.
+	static AssetBundle customBundle;
+
 	//--- THIS FUNCTION LOADS THE CUSTOM SCENE WITH THE BUILD FOLDER -------------------------
 	public void LoadCustomScene(string buildfolder)
 	{
@@ -487,9 +490,10 @@ public class SceneLoader : Queueable
 			string fileName = ModelCacheManager.modelStorageLocation + "/" + buildfolder + ".imrz";
 
 
-				// The returned bundle is not stored, so it stays loaded; loading the same file
-				// again while it is loaded fails in Unity.
-				AssetBundle.LoadFromFile (fileName);
+				// The custom bundle loaded before is unloaded first, so only one stays loaded and
+				// the same file can be loaded again.
+				if (customBundle != null) customBundle.Unload (false);
+				customBundle = AssetBundle.LoadFromFile (fileName);
 
 			// Loading a scene by the build folder name only works because the bundle loaded above
 			// holds a scene of that name.
@@ -504,7 +508,8 @@ public class SceneLoader : Queueable
 		
 		
 		//-- asset bundle now needs to load pulled from cloud
-		AssetBundle.LoadFromMemory (array);
+		if (customBundle != null) customBundle.Unload (false);
+		customBundle = AssetBundle.LoadFromMemory (array);
 
 		// The bundle loaded above must hold a scene named buildfolder, or this load fails.
 		SceneManager.LoadScene (buildfolder);
@@ -516,8 +521,10 @@ public class SceneLoader : Queueable
 	{
 		// The scene load starts only after the bundle has finished loading, because the scene
 		// comes from that bundle.
+		if (customBundle != null) customBundle.Unload (false);
 		AssetBundleCreateRequest req = AssetBundle.LoadFromFileAsync (file);
 		yield return req;
+		customBundle = req.assetBundle;
 
 		AsyncOperation op = SceneManager.LoadSceneAsync (buildFolder);
 		yield return op;

@@ -189,11 +189,10 @@ public class SyraRia {
 		return link;
 	}
 
-	public bool checkInternetConnect() {
+	public IEnumerator checkInternetConnect(Action<bool> done) {
 		UnityWebRequest www = UnityWebRequest.Get("http://google.com");
-		www.Send();
-		while (!www.isDone) { }
-		return www.isError ? false : true;
+		yield return www.Send();
+		done (www.isError ? false : true);
 	}
 
 	//application cancelled download
@@ -347,7 +346,7 @@ public class SyraRia {
 				done(!string.IsNullOrEmpty(req.error), bundle);
 			}
 			else {
-				done (false, null);
+				done (false, bundle);
 			}
 		}
 	}
