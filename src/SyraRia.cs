@@ -189,11 +189,10 @@ public class SyraRia {
 		return link;
 	}
 
-	public bool checkInternetConnect() {
+	public IEnumerator checkInternetConnect(Action<bool> done) {
 		UnityWebRequest www = UnityWebRequest.Get("http://google.com");
-		www.Send();
-		while (!www.isDone) { }
-		return www.isError ? false : true;
+		yield return www.Send();
+		done (www.isError ? false : true);
 	}
 
 	//application cancelled download
@@ -289,14 +288,14 @@ public class SyraRia {
 			yield break;
 		}
 
-		else if(!req.isError)
+		else if(!req.isError && req.responseCode == 200)
 		{
 			ProModelData[] list = JsonConvert.DeserializeObject<ProModelData[]>
                                                (req.downloadHandler.text);
 			del(list, req.downloadHandler.text, req.responseCode,false);
 			yield break;
 		}
-		else if (req.isError)
+		else if (req.isError || req.responseCode != 200)
 		{
 			Debug.Log ("Failed Getting Models");
 			del(null,req.downloadHandler.text, req.responseCode,true);
@@ -347,7 +346,7 @@ public class SyraRia {
 				done(!string.IsNullOrEmpty(req.error), bundle);
 			}
 			else {
-				done (false, null);
+				done (false, bundle);
 			}
 		}
 	}
