@@ -379,7 +379,7 @@ public class FavoritesModelManager : ModelManager
     {
         // Paging moves on only while models are left past the current page. With cmp = 4, 10
         // models and page 2: 10 - 8 > 0, so page 3 is allowed.
-        if (proModelDataArray.Length - (pageNum*cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum*cmp) > 0)
         {
             pageNum++;
             resetProModels();
@@ -398,7 +398,7 @@ public class FavoritesModelManager : ModelManager
 
     public void prevPage()
     {
-        if (pageNum >= 2)
+        if (pageNum >= 2 && proModelDataArray != null)
         {
             pageNum--;
             insertProModels(proModelDataArray);

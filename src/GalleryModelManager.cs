@@ -72,6 +72,9 @@ public class GalleryModelManager : ModelManager
     {
         Screen.orientation = ScreenOrientation.Portrait;
 
+        // No channel fetch of this screen is running yet; one left unfinished by a screen that
+        // closed never sets the flag back. A refresh later waits for the running fetch instead.
+        ProModel.proModelsHaveLoaded = true;
         loadGalleries();
 
     }
@@ -210,17 +213,11 @@ public class GalleryModelManager : ModelManager
 
                     Debug.Log("Homechannel  = " + homeChannel +  "   " + channels.Length);
 
-                    // homeChannel is saved and put back around the flag change, so it keeps the
-                    // user's last choice before it selects the dropdown entry.
-                    var homechannelHolder = homeChannel;
-                    ProModel.proModelsHaveLoaded = true;
-                    homeChannel = homechannelHolder;
-
                     Debug.Log("Homechannel  = " + homeChannel +  "   " + channels.Length);
                     DropDownList.GetComponent<Dropdown>().value = homeChannel;
-                    // homeChannel must be below channels.Length. If the service now returns fewer
-                    // channels than before, this index goes out of range.
-                    DropDownList.GetComponent<Dropdown>().captionText.text = channels[homeChannel].name;
+                    // The dropdown keeps its value within the channels, so a stored homeChannel of 1
+                    // with only one channel now names and loads channel 0.
+                    DropDownList.GetComponent<Dropdown>().captionText.text = channels[DropDownList.GetComponent<Dropdown>().value].name;
 
                     // Loads the selected channel's models once the dropdown is filled.
                     onDropdownChange();
@@ -285,15 +282,15 @@ public class GalleryModelManager : ModelManager
 
                         galleyModelDataArray = _galleryModelData;
                         insertProModels(galleyModelDataArray);
+                        ProModel.proModelsHaveLoaded = true;
 
                     }
 
 
                 }));
 
-                // Runs right after the fetch coroutine starts, not when it finishes. The flag and
-                // footer are set again before the models arrive.
-                ProModel.proModelsHaveLoaded = true;
+                // The flag is set again in the callback, once this channel's rows are in; the
+                // footer comes back while they load.
                 showFooter();
 
 

@@ -606,7 +606,7 @@ public class ProModelManager : ModelManager
 	public void nextPage()
 	{
 		// Advances only while models remain beyond the current page.
-		if ((proModelDataArray.Length - pageNum * cmp) > 0 )
+		if (proModelDataArray != null && (proModelDataArray.Length - pageNum * cmp) > 0 )
 		{
 			pageNum++;
 			resetProModels();
@@ -622,7 +622,7 @@ public class ProModelManager : ModelManager
 
 	public void prevPage()
 	{
-		if (pageNum >= 2)
+		if (pageNum >= 2 && proModelDataArray != null)
 		{
 			pageNum--;
 			insertProModels(proModelDataArray);

@@ -444,7 +444,7 @@ public class ProModelManager2D : ModelManager
     {
         // A further page exists only while items remain past pageNum * cmp. For example, with 10
         // models and cmp 4, page 2 covers items up to 8, 10 - 8 = 2 > 0, so page 3 is allowed.
-        if ((proModelDataArray.Length - (pageNum * cmp)) > 0)
+        if (proModelDataArray != null && (proModelDataArray.Length - (pageNum * cmp)) > 0)
         {
             pageNum = pageNum + 1;
             resetProModels();
@@ -466,7 +466,7 @@ public class ProModelManager2D : ModelManager
     public void prevPage()
     {
         // Page 1 is the lowest page, so moving back is only allowed from page 2 or above.
-        if (pageNum >= 2)
+        if (pageNum >= 2 && proModelDataArray != null)
         {
             pageNum = pageNum - 1;
             insertProModels(proModelDataArray);

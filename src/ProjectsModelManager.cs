@@ -517,7 +517,7 @@ public class ProjectsModelManager : ModelManager
 	{
 		// Moves forward only while models remain beyond the current page, for example 10 models
 		// with cmp 4 allows pages 1 to 3.
-		if(proModelDataArray.Length - pageNum * cmp > 0)
+		if(proModelDataArray != null && proModelDataArray.Length - pageNum * cmp > 0)
 		{
 			pageNum++;
 			resetProModels();
@@ -534,7 +534,7 @@ public class ProjectsModelManager : ModelManager
 
 	public void prevPage()
 	{
-		if(pageNum >= 2)
+		if(pageNum >= 2 && proModelDataArray != null)
 		{
 			pageNum--;
 			insertProModels(proModelDataArray);

@@ -514,7 +514,7 @@ public class SharesModelManager : ModelManager
     {
         // Four models per page. For example, with 10 models on page 2, 10 - 8 = 2 > 0, so page 3
         // exists.
-        if (proModelDataArray.Length - (pageNum * cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum * cmp) > 0)
         {
             pageNum++;
             resetProModels();
@@ -531,7 +531,7 @@ public class SharesModelManager : ModelManager
 
     public void prevPage()
     {
-        if (pageNum >= 2)
+        if (pageNum >= 2 && proModelDataArray != null)
         {
             pageNum--;
             insertProModels(proModelDataArray);

@@ -58,6 +58,31 @@ public class ListTests : AppTest
 	}
 
 	[Fact]
+	public void GallerySwitchedTwiceQuicklyListsOnlyTheLastCollection()
+	{
+		SignIn("free@example.com");
+		Build<GalleryModelManager>(1);
+		var dropdown = Home.GetComponentInChildren<Dropdown>();
+		Wait(() => RowNames().Length == 2);
+		Settle();
+		// The second choice waits for the first one's rows, then replaces them.
+		dropdown.value = 1;
+		dropdown.value = 0;
+		Settle();
+		Assert.Equal(new[] { "Beach House", "Modern Villa" }, RowNames());
+	}
+
+	[Fact]
+	public void GalleryWithFewerCollectionsThanTheLastChoiceLoadsOne()
+	{
+		SignIn("free@example.com");
+		Store.Channels.RemoveAt(1);
+		Build<GalleryModelManager>(1, m => GalleryModelManager.homeChannel = 1);
+		Wait(() => RowNames().Length == 2);
+		Assert.Equal("Residential", Home.transform.Find("DropDownList/Label").GetComponent<Text>().text);
+	}
+
+	[Fact]
 	public void ProjectsListsOwnCadsWithStars()
 	{
 		SignIn("pro@example.com");
@@ -107,11 +132,21 @@ public class ListTests : AppTest
 	public void SharesListsCadsSharedWithMe()
 	{
 		SignIn("personal@example.com");
+		Store.Favorites.RemoveAll(f => f.user_id == 2);
 		Store.Favorites.Add(new Server.Favorite { cad_id = 201, user_id = 2 });
-		Build<SharesModelManager>(2);
+		var shares = Build<SharesModelManager>(2);
 		Wait(() => RowNames().Length == 1);
 		Assert.Equal(new[] { "Lake House" }, RowNames());
 		Assert.Equal(new[] { "Lake House" }, Starred());
+
+		// With the last favourite removed, the reload still draws the row, unstarred.
+		var lake = Rows()[0];
+		lake.removeFav(lake);
+		Wait(() => lake.FavoritesButton.activeSelf);
+		shares.loadProModels();
+		Host.RunFrame();
+		Wait(() => RowNames().Length == 1);
+		Assert.Empty(Starred());
 	}
 
 	[Fact]
@@ -184,6 +219,26 @@ public class ListTests : AppTest
 		Host.Wire(Reopen(list, 3), "pageNum", 2);
 		Wait(() => RowNames().Length > 0);
 		Assert.Equal("1", Home.transform.Find("PageText").GetComponent<Text>().text);
+	}
+
+	[Theory]
+	[InlineData(typeof(ProjectsModelManager), "free@example.com", 1)]
+	[InlineData(typeof(SharesModelManager), null, 0)]
+	[InlineData(typeof(FavoritesModelManager), null, 0)]
+	[InlineData(typeof(ProModelManager2D), null, 0)]
+	[InlineData(typeof(ProModelManager), null, 0)]
+	public void PageButtonsWithNoModelsShowNoRows(Type list, string email, int role)
+	{
+		if (email != null) SignIn(email);
+		var manager = Open(list, role);
+		Settle();
+		list.GetMethod("nextPage").Invoke(manager, null);
+		Settle();
+		// The page number is static, so a list paged earlier opens on page 2.
+		Host.Wire(manager, "pageNum", 2);
+		list.GetMethod("prevPage").Invoke(manager, null);
+		Settle();
+		Assert.Empty(RowNames());
 	}
 
 	[Theory]
