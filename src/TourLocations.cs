@@ -46,13 +46,15 @@ public class TourLocations : MonoBehaviour {
 
 	//Back button
 	public void close() {
-        // Unlike Start, this uses buttonScripts without a null check.
-        if (buttonScripts.tutorial.TourKitchenButton == true)
+        // As in Start, a scene without the designer buttons has no tutorial or view mode to enter.
+        if (buttonScripts != null && buttonScripts.tutorial.TourKitchenButton == true)
         {
             buttonScripts.tutorial.TourKitchenButtonComplete = true;
             buttonScripts.tutorial.next();
         }
-		buttonScripts.enterViewMode();
+		if (buttonScripts != null) {
+			buttonScripts.enterViewMode();
+		}
 		Destroy(gameObject);
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -42,12 +43,13 @@ public class CloudTrackandMove : MonoBehaviour
 
           if (modelData != null)
           {
-               // Saved positions and rotation are strings; float.Parse throws on a malformed
+               // Saved positions and rotation are strings written with a dot, so they are read in the
+               // invariant culture whatever the device locale; float.Parse throws on a malformed
                // value.
-               Player.gameObject.transform.position = new Vector3(float.Parse(modelData.position.x), float.Parse(modelData.position.y), float.Parse(modelData.position.z));
+               Player.gameObject.transform.position = new Vector3(float.Parse(modelData.position.x, CultureInfo.InvariantCulture), float.Parse(modelData.position.y, CultureInfo.InvariantCulture), float.Parse(modelData.position.z, CultureInfo.InvariantCulture));
 
-               cam.transform.localEulerAngles = new Vector3(0, float.Parse(modelData.position.ry), 0);
-               Debug.Log("local RY :  " + float.Parse(modelData.position.ry));
+               cam.transform.localEulerAngles = new Vector3(0, float.Parse(modelData.position.ry, CultureInfo.InvariantCulture), 0);
+               Debug.Log("local RY :  " + float.Parse(modelData.position.ry, CultureInfo.InvariantCulture));
 
                MoveMenu.updatePlayerPrefMoveMode(modelData.moveMode);
                SpeedMenu.navigationSpeed = modelData.speed;
@@ -105,7 +107,11 @@ public class CloudTrackandMove : MonoBehaviour
                Camera.main.GetComponent<Light>().enabled = true;
           }
 
-          // Lines below use modelData without a null check, so it must be set before Start.
+          // The sun angles below come from the model data; without it the light keeps its rotation.
+          if (modelData == null)
+          {
+               return;
+          }
           Vector3 ltRot = lt.transform.eulerAngles;
 
           Vector3 newRot;

@@ -402,6 +402,35 @@ public class DesignerTests : AppTest
 		Assert.Empty(s.errors);
 	}
 
+	/// <summary>Back from the second checkpoint, when the first one is a skip, ends at the first one.</summary>
+	[Fact]
+	public void F7_TourBackStopsAtALeadingSkipCheckpoint()
+	{
+		var s = Scene();
+		var first = s.tour.transform.Find("Living Room");
+		first.name = "skip start";
+		bool Reached(Transform at) => Vector3.Distance(s.player.transform.position, at.position) < 0.05f;
+		s.buttons.tourForward();
+		Assert.True(Host.RunUntil(() => Reached(s.tour.transform.Find("Kitchen")), 600));
+		Host.RunFrames(5);
+		s.buttons.tourBackward();
+		Assert.True(Host.RunUntil(() => Reached(first), 600));
+		Host.RunFrames(5);
+		Assert.Equal("Move to:\nKitchen", s.buttons.tourForwardText.text);
+		Assert.Empty(s.errors);
+	}
+
+	/// <summary>The tour list in a scene without the designer buttons closes on Back.</summary>
+	[Fact]
+	public void F7_TourListClosesWithoutTheDesignerButtons()
+	{
+		var list = ((GameObject)Object.Instantiate(Resources.Load("TourLocations"))).GetComponent<TourLocations>();
+		Host.RunFrames(2);
+		list.close();
+		Host.RunFrame();
+		Assert.Null(Find<TourLocations>());
+	}
+
 	[Fact]
 	public void F8_TutorialStagesAdvance_Restart_AndShowOnce()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -75,6 +76,39 @@ public class ModelTests : AppTest
 			Assert.Equal((CameraClearFlags.SolidColor, Color.blue), (cam.clearFlags, cam.backgroundColor));
 		else
 			Assert.Equal(new Vector3(1000, 1000, 1000), dome.transform.localScale);
+	}
+
+	/// <summary>On a device whose locale writes a decimal comma, the spawn point saved with a dot is read as saved.</summary>
+	[Fact]
+	public void EntryReadsTheSpawnPointWhateverTheDeviceLocale()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			SignIn("pro@example.com");
+			OpenModel(201);
+			var scene = new ModelScene();
+			Enter(scene);
+			Host.RunFrames(2);
+			NoErrors(scene);
+			Near(new Vector3(1.5f, 1.6f, -2), scene.Player.transform.position);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	/// <summary>A scene entered before any model data is set keeps its own light.</summary>
+	[Fact]
+	public void EntryWithoutModelDataKeepsTheSceneLight()
+	{
+		CloudTrackandMove.modelData = null;
+		CloudTrackandMove.SkySphere = null;
+		var scene = new ModelScene();
+		var sun = scene.Sun.transform.eulerAngles;
+		Enter(scene);
+		Host.RunFrames(2);
+		NoErrors(scene);
+		Near(sun, scene.Sun.transform.eulerAngles);
 	}
 
 	[Theory]
@@ -459,6 +493,21 @@ public class ModelTests : AppTest
 		more.callvCAD();
 		Assert.Equal(new[] { "http://vendor.example/contact-us/", "tel://+15555550100" }, Application.openedURLs);
 		NoErrors(scene);
+	}
+
+	/// <summary>The settings menu opened from the intro, where no player controller is, closes again.</summary>
+	[Fact]
+	public void SettingsMenuOpenedFromTheIntroCloses()
+	{
+		DesignerCameraMove.pPlayer = null;
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		var menu = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("SettingsCanvas")).GetComponent<MainMenuManager>();
+		Host.RunFrame();
+		menu.showSettingsFromIntro();
+		menu.hide();
+		Host.RunFrame();
+		Assert.Null(GameObject.Find("SettingsCanvas(Clone)"));
+		Assert.False(MainMenuManager.isMenuShowing);
 	}
 
 	[Fact]

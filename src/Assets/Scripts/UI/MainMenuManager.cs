@@ -149,7 +149,8 @@ namespace Assets.Scripts.UI
             }
             else
             {
-                player = DesignerCameraMove.pPlayer.gameObject;
+                // Opened from the intro there is no player controller, so no player either.
+                player = DesignerCameraMove.pPlayer ? DesignerCameraMove.pPlayer.gameObject : null;
                 DesignerCameraMove.openedMenu = false;
                 DesignerCameraMove.openedModelSetupMenu = false;
             }
