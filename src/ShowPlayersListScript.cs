@@ -42,15 +42,15 @@ public class ShowPlayersListScript : MonoBehaviour
 
     public void ListLobbyUsers()
     {
-        foreach (var item in FindObjectsOfType<LobbyUserScript>())
-        {
-            // DestroyImmediate removes the old entries before the rebuild, so they are not counted
-            // or shown next to the new ones.
-            DestroyImmediate(item.gameObject);
-        }
-        // Entries are only created once the holder is active, since OnEnable and the player events
-        // can fire while it is hidden.
+        // Entries are only removed and created once the holder is active, since OnEnable and the
+        // player events can fire while it is hidden; each waiting call rebuilds the whole list.
         StartCoroutine(WaitForContentHolder((bool obj5) => {
+            foreach (var item in FindObjectsOfType<LobbyUserScript>())
+            {
+                // DestroyImmediate removes the old entries before the rebuild, so they are not counted
+                // or shown next to the new ones.
+                DestroyImmediate(item.gameObject);
+            }
             foreach (PhotonPlayer item in PhotonNetwork.playerList) //loads all current users 
             {
                 // Requires a prefab named "LobbyUser" under a Resources folder, with a Text child

@@ -51,6 +51,7 @@ public class SpectatorEventListener : MonoBehaviour
 
                         Application.ExternalCall("listenerIsReady");
 
+                        int shownSceneID = currentSceneID;
                         currentSceneID = selected;
 
                         //Show alert for to show viewer needs to log in
@@ -63,13 +64,21 @@ public class SpectatorEventListener : MonoBehaviour
                             child.gameObject.SetActive(false);
                         }
 
+                        //A failed look-up or download takes the alert down and forgets the model, so a later request loads it again
+                        Action loadFailed = () =>
+                        {
+                            currentSceneID = shownSceneID;
+                            DestroyImmediate(alertPrefab);
+                        };
+
                         //Start coroutine to get model data, then start coroutine to get model link, then start coroutine to download model
                         StartCoroutine(cad.getModel(currentSceneID, (proModelData) =>
                         {
                           StartCoroutine(cad.getDownloadLinkForID(selected, null, (obj) =>
                           {
-                              if (string.IsNullOrEmpty(obj.link))
+                              if (proModelData == null || string.IsNullOrEmpty(obj.link))
                               {
+                                  loadFailed();
                                   return;
                               }
                               else
@@ -80,6 +89,7 @@ public class SpectatorEventListener : MonoBehaviour
                                       //Loading is done, time to load the level
                                       if (error)
                                       {
+                                          loadFailed();
                                           return;
                                       }
 
@@ -194,7 +204,7 @@ public class SpectatorEventListener : MonoBehaviour
                     Ray ray = new Ray();
                     ray.origin = Camera.main.transform.position;
                     ray.direction = target - ray.origin;
-                    if (Physics.Raycast(ray, out hit, 100f))
+                    if (Physics.Raycast(ray, out hit, 100f) && hit.transform.GetComponent<Renderer>() != null)
                     {
                         StartCoroutine(drawHighlight(hit.transform.GetComponent<Renderer>().bounds));
                     }

@@ -67,8 +67,9 @@ public class SpectatorManager : MonoBehaviour
         }else if(forceSpectate)
         {
             mode = SpectatorMode.Off;
-            setMode(SpectatorMode.Spectate);
+            // Set before setMode, which connects only when a screenshare mode is set.
             ScreenshareLobbyScript.screenshareMode = Screenshare.VIEW_CONTROL;
+            setMode(SpectatorMode.Spectate);
             forceSpectate = false;
             Debug.Log("FORCING IN MODE : " + mode);
         }

@@ -15,11 +15,11 @@ public class ScreenshareTests : AppTest
 	ScreenshareLobbyScript lobby;
 
 	/// <summary>The model scene, with the SpectatorManager that the model scenes hold.</summary>
-	void BuildModelScene(string email, int role, int modelId)
+	void BuildModelScene(string email, int role, int modelId, bool forceSpectate = false)
 	{
 		SignIn(email);
 		UserSettingsManager.userRole = role;
-		SpectatorManager.forceSpectate = false;
+		SpectatorManager.forceSpectate = forceSpectate;
 		SpectatorEventListener.currentSceneID = 0;
 		NotesController.areNotesDownloaded = false;
 		MoveMenu.updatePlayerPrefMoveMode("fly");
@@ -121,6 +121,24 @@ public class ScreenshareTests : AppTest
 		Assert.Empty(scene.Errors);
 	}
 
+	/// <summary>Players who join while the lobby's list is hidden are listed once when it shows again.</summary>
+	[Fact]
+	public void LobbyListsEachPlayerOnceAfterJoinsWhileHidden()
+	{
+		BuildModelScene("pro@example.com", 3, 201);
+		OpenLobby();
+		Choose("Broadcast");
+		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
+		var users = lobby.transform.Find("Users").gameObject;
+		users.SetActive(false);
+		PhotonHost.AddRemotePlayer("viewer@example.com");
+		PhotonHost.AddRemotePlayer("other@example.com");
+		Host.RunFrames(3);
+		users.SetActive(true);
+		Host.RunFrames(2);
+		Assert.Equal(new[] { "pro@example.com", "viewer@example.com", "other@example.com" }, Listed);
+	}
+
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(2, false)]
@@ -173,6 +191,39 @@ public class ScreenshareTests : AppTest
 		Assert.Empty(scene.Errors);
 	}
 
+	/// <summary>The broadcaster opens a model this viewer may not download: the alert goes, and once it is shared the next request loads it.</summary>
+	[Fact]
+	public void SpectatorLoadsTheBroadcastersModelOnARequestAfterAFailedOne()
+	{
+		BuildModelScene("personal@example.com", 2, 203);
+		var host = PhotonHost.AddRemotePlayer("pro@example.com");
+		PhotonHost.InstantiateAs(host, "Photon", new Vector3(1, 1.6f, -2), Quaternion.identity);
+		OpenLobby();
+		Choose("Spectate");
+		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+
+		PhotonHost.RaiseEventAs(host, 1, 202);   // not shared with this viewer: no download link
+		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
+		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") == null, 300));
+		Store.Shares.Add(new Server.Share { cad_id = 202, user_id = 2 });
+		PhotonHost.RaiseEventAs(host, 1, 202);
+		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "tower202", 600));
+		Assert.Empty(scene.Errors);
+	}
+
+	/// <summary>A model opened by following the broadcaster starts in spectate mode, with the screenshare mode still none, and joins the room.</summary>
+	[Fact]
+	public void ForcedSpectateAtStartJoinsTheRoom()
+	{
+		BuildModelScene("personal@example.com", 2, 201, forceSpectate: true);
+		var host = PhotonHost.AddRemotePlayer("pro@example.com");
+		PhotonHost.InstantiateAs(host, "Photon", new Vector3(1, 1.6f, -2), Quaternion.identity);
+		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		Assert.Equal(host, SpectatorManager.getSpectatorManager().getCurrentBroadcaster());
+		Assert.Contains(PhotonNetwork.player, PhotonHost.roomPlayers);
+		Assert.Empty(scene.Errors);
+	}
+
 	/// <summary>Events 4 and 6 to 10 from the broadcaster: the laser and highlight, and the measurements.</summary>
 	[Fact]
 	public void SpectatorShowsBroadcasterLaserAndMeasurements()
@@ -221,6 +272,14 @@ public class ScreenshareTests : AppTest
 		Host.RunFrames(2);
 		Assert.Null(GameObject.Find("OnScreenHelpMenu(Clone)"));
 		Assert.False(MainMenuManager.isMenuShowing);
+
+		// A pointer on an object with a collider but no renderer still shows the laser.
+		var glass = new GameObject("Glass");
+		glass.transform.position = new Vector3(0, 1, 3);
+		glass.AddComponent<BoxCollider>();
+		PhotonHost.RaiseEventAs(host, 4, JsonConvert.SerializeObject(new Vector3(0, 1, 3)));
+		Host.RunFrames(2);
+		Assert.True(laser.enabled);
 		Assert.Empty(scene.Errors);
 	}
 
