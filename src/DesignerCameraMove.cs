@@ -286,10 +286,10 @@ public class DesignerCameraMove : MonoBehaviour {
                 cameraForward = tempCameraForward;
                 isPlayerMoving = true;
             }
-            else if (moveMode == "walk" && bWalkFoundWallFrontOn)
+            else if (moveMode == "walk" && (DesignerActiveScreenManager.walkBackwardsOn ? bWalkFoundWallBackOn : bWalkFoundWallFrontOn))
             {
-                // At a wall in walk mode the direction is zeroed and taps reset. isPlayerMoving is
-                // still set true a few lines below.
+                // At a wall in the walking direction (behind when walking backwards) the direction
+                // is zeroed and taps reset. isPlayerMoving is still set true a few lines below.
                 cameraForward = new Vector3(0, 0, 0);
                 isPlayerMoving = false;
                 tapCount = 0;
@@ -363,9 +363,9 @@ public class DesignerCameraMove : MonoBehaviour {
                 if (!openedModelSetupMenu)
                 {
                     // This is a same-sign check of the two fingers' movement, so only a two-finger
-                    // drag in the same direction strafes or lifts. A zero delta on the second
-                    // finger gives infinity or NaN, and the check fails on NaN.
-                    if ((touchZero.deltaPosition.y / touchOne.deltaPosition.y) > 0 && moveMode == "fly")
+                    // drag in the same direction strafes or lifts. A still finger gives a product
+                    // of zero, so the check fails.
+                    if ((touchZero.deltaPosition.y * touchOne.deltaPosition.y) > 0 && moveMode == "fly")
                     {
                         pPlayer.velocity += cam.transform.up * touchZero.deltaPosition.y * 0.1f;
                     }
@@ -373,7 +373,7 @@ public class DesignerCameraMove : MonoBehaviour {
 
                 if (!openedModelSetupMenu)
                 {
-                    if ((touchZero.deltaPosition.x / touchOne.deltaPosition.x) > 0)
+                    if ((touchZero.deltaPosition.x * touchOne.deltaPosition.x) > 0)
                     {
                         pPlayer.velocity += cam.transform.right * touchZero.deltaPosition.x * 0.2f;
                         if (touchZero.deltaPosition.x < 0) //touch moving right triggers at first none

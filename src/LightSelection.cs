@@ -46,8 +46,10 @@ public class LightSelection : MonoBehaviour
     }
 
     public void cancelSettings() {
-        light.GetComponent<Light>().intensity = holdLightSettings.x;
-        light.transform.eulerAngles = new Vector3(holdLightSettings.y, holdLightSettings.z, light.transform.eulerAngles.z);
+        if (light) {
+            light.GetComponent<Light>().intensity = holdLightSettings.x;
+            light.transform.eulerAngles = new Vector3(holdLightSettings.y, holdLightSettings.z, light.transform.eulerAngles.z);
+        }
         FindObjectOfType<MainMenuManager>().hide();
     }
 
@@ -88,7 +90,7 @@ public class LightSelection : MonoBehaviour
         if (sun < _sunSlider.minValue) {
             sun = _sunSlider.minValue;
         } else if (sun > _sunSlider.maxValue) {
-            sun = _sunSlider.minValue;
+            sun = _sunSlider.maxValue;
         }
         _sunSlider.value = sun;
     }
@@ -99,14 +101,16 @@ public class LightSelection : MonoBehaviour
     /// </summary>
     public void onSunSliderChange() {
         GameObject go = GameObject.Find("Directional light");
-        Vector3 euler = go.transform.eulerAngles;
-        if (euler.z > 170) {
-            euler = new Vector3(_sunSlider.value, euler.y, euler.z);
+        if (go) {
+            Vector3 euler = go.transform.eulerAngles;
+            if (euler.z > 170) {
+                euler = new Vector3(_sunSlider.value, euler.y, euler.z);
+            }
+            else {
+                euler = new Vector3(180 - _sunSlider.value, euler.y, euler.z);
+            }
+            go.transform.eulerAngles = euler;
         }
-        else {
-            euler = new Vector3(180 - _sunSlider.value, euler.y, euler.z);
-        }
-        go.transform.eulerAngles = euler;
         sunInputField.text = _sunSlider.value.ToString();
     }
 
@@ -118,7 +122,7 @@ public class LightSelection : MonoBehaviour
         if (house < _houseSlider.minValue) {
             house = _houseSlider.minValue;
         } else if (house > _houseSlider.maxValue) {
-            house = _houseSlider.minValue;
+            house = _houseSlider.maxValue;
         }
         _houseSlider.value = house;
     }
@@ -129,6 +133,8 @@ public class LightSelection : MonoBehaviour
     public void onHouseSliderChange() {
         houseInputField.text = _houseSlider.value.ToString();
         GameObject go = GameObject.Find("Directional light");
+        if (!go)
+            return;
         Vector3 euler = go.transform.eulerAngles;
         Vector3 euler2 = new Vector3(euler.x, _houseSlider.value, euler.z);
         go.transform.eulerAngles = euler2;

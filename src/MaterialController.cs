@@ -1756,6 +1756,7 @@ public class MaterialController : MonoBehaviour
 		bool foundMat = false;
 		repeatClick = this.gameObject;
 		repeatMatIndex = -1;
+		isSecondClick = false;
 		if (clearCurrent)
 		{
 			prevObject = currentObject;

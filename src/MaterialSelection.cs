@@ -161,9 +161,9 @@ public class MaterialSelection : MonoBehaviour
         Transform[] materialList = swapMatObj.GetComponentsInChildren<Transform>();
         for (int i = 0; i < materialList.Length; i++)
         {
-            // Reading .material on a renderer makes a per-renderer instance in Unity. It also
-            // throws if a swap material has no main texture.
-            if (materialList[i].GetComponent<MeshRenderer>() && materialList[i].GetComponent<MeshRenderer>().material.mainTexture.name == objectMat.mainTexture.name)
+            // The shared material is read, so no per-renderer instance is made. A swap material
+            // with no main texture never matches.
+            if (materialList[i].GetComponent<MeshRenderer>() && materialList[i].GetComponent<MeshRenderer>().sharedMaterial.mainTexture && materialList[i].GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name == objectMat.mainTexture.name)
             {
                 List<Dropdown.OptionData> dropdownList = materialTypeDropdown.GetComponent<Dropdown>().options;
                 foreach (Dropdown.OptionData dropdown in dropdownList)
@@ -226,8 +226,12 @@ public class MaterialSelection : MonoBehaviour
 
         FindObjectOfType<ObjectController>().setCurrentObject(controller.currentObject);
 
-        Instantiate(Resources.Load("ObjectChangeMenu", typeof(GameObject)));
-        // This panel closes once the object swap menu opens.
+        // As in acceptObjectForEditing, an object with no template opens no swap list.
+        if (FindObjectOfType<ObjectController>().currentAssetObject != null)
+            Instantiate(Resources.Load("ObjectChangeMenu", typeof(GameObject)));
+        else
+            designerButtons.enterViewMode();
+        // This panel closes once the object swap menu opens, or once view mode is back.
         Destroy(gameObject);
     }
     /// <summary>

@@ -192,10 +192,10 @@ public class ObjectSelection : MonoBehaviour
 
     private void setupPreviewCamera()
     {
-        // Reading .mesh makes a mesh instance in Unity. The root must have a MeshFilter and a
-        // Renderer.
-        Bounds currentBounds = controller.currentAssetObject.GetComponent<MeshFilter>().mesh.bounds;
-        Bounds worldBounds = controller.currentAssetObject.GetComponent<Renderer>().bounds;
+        // Reading .mesh makes a mesh instance in Unity. The MeshFilter and Renderer may sit on the
+        // root or on a child.
+        Bounds currentBounds = controller.currentAssetObject.GetComponentInChildren<MeshFilter>().mesh.bounds;
+        Bounds worldBounds = controller.currentAssetObject.GetComponentInChildren<Renderer>().bounds;
 
         // The camera sits at the centre plus twice the local extents, with height scaled by 0.75.
         // Extents (1,1,1) put it 2 units along x and z and 1.5 up.

@@ -67,6 +67,20 @@ public class DesignerTests : AppTest
 		Assert.Empty(s.errors);
 	}
 
+	[Fact]
+	public void F1_MenuOfATexturedSlot_OpensBesideAnUntexturedSwapMaterial()
+	{
+		var s = Scene();
+		var plain = new Material(Shader.Find("Standard")) { name = "Plain", color = Color.white };
+		var swatch = new GameObject("Plain", typeof(MeshRenderer));
+		swatch.transform.SetParent(GameObject.Find("SwapMaterials/Paint").transform, false);
+		swatch.GetComponent<MeshRenderer>().sharedMaterial = plain;
+		s.Select(new Vector3(-1, 0, 2));
+		Assert.Equal("Wood", Find<MaterialSelection>().materialTypeDropdown.captionText.text);
+		Assert.Same(plain, swatch.GetComponent<MeshRenderer>().sharedMaterial);
+		Assert.Empty(s.errors);
+	}
+
 	/// <summary>The material menu of the wall, on its Paint palette.</summary>
 	static MaterialSelection PaintMenu(DesignerScene s)
 	{
@@ -190,6 +204,46 @@ public class DesignerTests : AppTest
 		Find<InterfaceManager>().save();
 		Host.RunFrame();
 		Assert.Null(Find<InterfaceManager>());
+		Assert.Empty(s.errors);
+	}
+
+	[Fact]
+	public void F3_VariantMeshedOnAChild_IsShown_AndAnUnlabelledSurfaceOpensNoList()
+	{
+		var s = Scene();
+		var variant = new GameObject("Sofa C");
+		variant.transform.SetParent(GameObject.Find("SwapObjects/Sofas").transform, false);
+		DesignerScene.Furniture("Mesh", "sofa-3", variant.transform, new Vector3(0, -10, 0)).GetComponent<MeshRenderer>().enabled = false;
+		s.Select(new Vector3(0.6f, 0.5f, 3));
+		var menu = Find<ObjectSelection>();
+		menu.content.GetComponentsInChildren<PreviewObject>()[2].preview();
+		menu.ok();
+		Host.RunFrame();
+		Assert.Equal(new Vector3(0.6f, 0.5f, 3), GameObject.Find("Room/Sofa C(Clone)").transform.position);
+
+		// The wall's material menu offers a swap, but the wall has no variants.
+		s.Select(new Vector3(0, 1.75f, 5));
+		Find<MaterialSelection>().openSwapMenu();
+		Host.RunFrame();
+		Assert.Null(Find<ObjectSelection>());
+		Assert.Null(Find<MaterialSelection>());
+		Assert.True(s.buttons.GetComponent<Canvas>().enabled);
+		Assert.DoesNotContain(s.errors, e => e.StartsWith("Exception: "));
+	}
+
+	[Fact]
+	public void F3_ATapOnEmptySpaceBetweenTwoTaps_KeepsSelecting()
+	{
+		var s = Scene();
+		var sofa = DesignerScene.ScreenPoint(new Vector3(0.6f, 0.5f, 3));
+		s.buttons.toggleSelection();
+		Host.RunFrames(2);
+		DesignerScene.Tap(sofa);
+		DesignerScene.Tap(DesignerScene.ScreenPoint(new Vector3(0, 3.5f, 5)));
+		Assert.True(MaterialController.selecting);
+		DesignerScene.Tap(sofa);
+		DesignerScene.Tap(sofa);
+		Assert.NotNull(Find<ObjectSelection>());
 		Assert.Empty(s.errors);
 	}
 
@@ -481,10 +535,13 @@ public class DesignerTests : AppTest
 		Assert.True(Quaternion.Angle(Quaternion.Euler(30, 90, 180), s.sun.transform.rotation) < 0.01f, s.sun.transform.eulerAngles.ToString());
 		Assert.Equal("30", Input("SunInput").text);
 		Assert.Equal("90", Input("HouseInput").text);
-		// A sun angle past the slider's end is not taken.
+		// An angle past the slider's end is taken as the end.
 		Input("SunInput").text = "500";
 		panel.onSunSliderInputChange();
-		Assert.Equal(0, Slider("SunSlider").value);
+		Assert.Equal(180, Slider("SunSlider").value);
+		Input("HouseInput").text = "500";
+		panel.onHouseSliderInputChange();
+		Assert.Equal(360, Slider("HouseSlider").value);
 
 		panel.acceptSettings();
 		Host.RunFrame();
@@ -504,6 +561,27 @@ public class DesignerTests : AppTest
 		panel.cancelSettings();
 		Assert.Equal(3, s.sun.GetComponent<Light>().intensity);
 		Assert.True(Quaternion.Angle(rotation, s.sun.transform.rotation) < 0.01f, s.sun.transform.eulerAngles.ToString());
+		Assert.Empty(s.errors);
+	}
+
+	[Fact]
+	public void F9_WithoutADirectionalLight_SlidersMoveAndCancelCloses()
+	{
+		var s = Scene();
+		s.sun.name = "Sun";
+		s.buttons.openLightPanel();
+		Host.RunFrame();
+		var panel = Find<LightSelection>();
+		panel.transform.Find("Panel/SunSlider").GetComponent<Slider>().value = 30;
+		panel.onSunSliderChange();
+		panel.transform.Find("Panel/HouseSlider").GetComponent<Slider>().value = 90;
+		panel.onHouseSliderChange();
+		Assert.Equal("30", panel.transform.Find("Panel/SunInput").GetComponent<InputField>().text);
+		Assert.Equal("90", panel.transform.Find("Panel/HouseInput").GetComponent<InputField>().text);
+		panel.cancelSettings();
+		Host.RunFrame();
+		Assert.Null(Find<LightSelection>());
+		Assert.True(s.buttons.GetComponent<Canvas>().enabled);
 		Assert.Empty(s.errors);
 	}
 
@@ -553,6 +631,36 @@ public class DesignerTests : AppTest
 		Host.RunFrames(2);
 		Assert.Equal("HD_AssetScene", SceneManager.GetActiveScene().name);
 		Assert.True(s.player);
+		Assert.Empty(s.errors);
+	}
+
+	[Fact]
+	public void F10_WalkingBackFromAWall_AndAPinchWithOneFingerStill()
+	{
+		var s = Scene();
+		// Close up to the wall ahead, the walk-back button moves the player away on every frame.
+		s.player.transform.position = new Vector3(-1.5f, 1.5f, 4.75f);
+		Host.SetTouches(new Touch { phase = TouchPhase.Stationary, position = new Vector2(100, 100) });
+		s.screen.walkBackwards();
+		for (int i = 0; i < 5; i++)
+		{
+			var z = s.player.transform.position.z;
+			Host.RunFrame();
+			Assert.True(s.player.transform.position.z < z - 0.02f, i + ": " + s.player.transform.position);
+		}
+		Host.SetTouches();
+		Host.RunFrames(2);
+
+		// The first finger slides right toward the still second one: a pinch, so no sideways move.
+		var x = s.player.transform.position.x;
+		for (int i = 0; i < 10; i++)
+		{
+			Host.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(100 + 10 * i, 100), deltaPosition = new Vector2(10, 0) },
+				new Touch { fingerId = 1, phase = TouchPhase.Stationary, position = new Vector2(400, 100) });
+			Host.RunFrame();
+		}
+		Host.SetTouches();
+		Assert.Equal(x, s.player.transform.position.x, 3);
 		Assert.Empty(s.errors);
 	}
 }
