@@ -264,8 +264,8 @@ public class ModelTests : AppTest
 	[Fact]
 	public void SpawnIsSavedAndReadWithAPointUnderACommaLocale()
 	{
-		var culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			SignIn("pro@example.com");
@@ -294,7 +294,7 @@ public class ModelTests : AppTest
 			Host.RunFrames(2);
 			Near(spawn, scene.Player.transform.position);
 		}
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
