@@ -68,10 +68,12 @@ public class LaserPointer : MonoBehaviour {
                 float newHighLight = 0.99f;
                 float newHighLight2 = 1.01f;
 
-                Bounds b = hit.transform.GetComponent<Renderer>().bounds;
+                // An object with a collider but no renderer gets no highlight box; the laser still shows.
+                Renderer hitRenderer = hit.transform.GetComponent<Renderer>();
+                Bounds b = hitRenderer ? hitRenderer.bounds : new Bounds();
                 LineRenderer lrend = highlightBox.GetComponent<LineRenderer>();
 
-               if (highlightedObject != hit.transform.gameObject) { //set position for highlight box
+               if (highlightedObject != hit.transform.gameObject && hitRenderer) { //set position for highlight box
 
                     highlightedObject = hit.transform.gameObject;
                     
@@ -97,7 +99,7 @@ public class LaserPointer : MonoBehaviour {
                    
                 }
 
-                lrend.enabled = true;
+                lrend.enabled = hitRenderer != null;
 
                 //used to transfer position values so remote clients can replicate the bounding boxes and lines
                 PhotonNetwork.RaiseEvent(4, JsonConvert.SerializeObject(hit.point), false, null);

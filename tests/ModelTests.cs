@@ -405,6 +405,14 @@ public class ModelTests : AppTest
 		ModelScene.Box("WallNorth", new Vector3(0, 1.5f, 4), new Vector3(2, 2, 0.2f));
 		Host.RunFrames(10);
 		Assert.Equal(4.141f, boxLine.GetPosition(2).z, 3);
+		// A pane with a collider but no renderer gets the laser, sent on, and no box.
+		var glass = new GameObject("Glass");
+		glass.transform.position = new Vector3(0, 1.7f, 3);
+		glass.AddComponent<BoxCollider>();
+		Host.RunFrames(2);
+		Near(new Vector3(0, 1.7f, 2.5f), line.GetPosition(1));
+		Assert.False(boxLine.enabled);
+		Assert.Contains(((byte)4, (object)JsonConvert.SerializeObject(line.GetPosition(1))), PhotonHost.sentEvents);
 		Host.SetMouse(ScreenCentre, false);
 		Host.RunFrames(90);
 		Assert.False(line.enabled || boxLine.enabled);
