@@ -41,14 +41,14 @@ public class FavoritesAPI : SyraRia, ModelAPI
             yield break;
         }
         else
-        if (!request.isError)
+        if (!request.isError && request.responseCode == 200)
         {
             ProModelData[] list = JsonConvert.DeserializeObject<ProModelData[]>
                                                (request.downloadHandler.text);
             action(list, request.downloadHandler.text, request.responseCode,false);
             yield break;
         }
-        else if (request.isError)
+        else if (request.isError || request.responseCode != 200)
         {
             Debug.Log("Failed Getting Models");
             action(null,request.downloadHandler.text, request.responseCode,true);

@@ -398,6 +398,7 @@ public class ListTests : AppTest
 	[InlineData(typeof(SharesModelManager), "personal@example.com", 2)]
 	[InlineData(typeof(ProjectsModelManager), "pro@example.com", 3)]
 	[InlineData(typeof(ProModelManager2D), "pro@example.com", 3)]
+	[InlineData(typeof(FavoritesModelManager), "free@example.com", 1)]
 	public void ServerErrorShowsLastListFromCache(Type list, string email, int role)
 	{
 		SignIn(email);
