@@ -408,7 +408,7 @@ public class SyraRia {
         req.SetRequestHeader("Accept", "application/json");
         yield return req.Send();
         Debug.Log(req.downloadHandler.text);
-        if (!req.isError)
+        if (!req.isError && req.responseCode == 200)
         {
             ProModelData[] list = JsonConvert.DeserializeObject<ProModelData[]>
                                                (req.downloadHandler.text);

@@ -202,6 +202,9 @@ public class ScreenshareTests : AppTest
 		Choose("Spectate");
 		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
 
+		PhotonHost.RaiseEventAs(host, 1, 999);   // no such model on the server
+		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
+		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") == null, 300));
 		PhotonHost.RaiseEventAs(host, 1, 202);   // not shared with this viewer: no download link
 		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
 		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") == null, 300));
