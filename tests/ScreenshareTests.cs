@@ -209,6 +209,12 @@ public class ScreenshareTests : AppTest
 		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
 		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") == null, 300));
 		Store.Shares.Add(new Server.Share { cad_id = 202, user_id = 2 });
+		using (new StorageDown())   // the bundle download fails
+		{
+			PhotonHost.RaiseEventAs(host, 1, 202);
+			Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
+			Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") == null, 300));
+		}
 		PhotonHost.RaiseEventAs(host, 1, 202);
 		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "tower202", 600));
 		Assert.Empty(scene.Errors);
