@@ -16,6 +16,15 @@ public class AccountTests : AppTest
 	static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
 	static bool Popup() => GameObject.Find("PopupErrorMessage(Clone)") != null;
 
+	/// <summary>The Facebook stand-in signs in Pat, whose email is the seeded personal user's.</summary>
+	static void FacebookUserPat()
+	{
+		FBHost.accessToken = "fb-token-personal";
+		FBHost.userId = "10002";
+		FBHost.profile["first_name"] = "Pat";
+		FBHost.profile["email"] = "personal@example.com";
+	}
+
 	[Fact]
 	public void IntroPagesAdvanceAndCreateAccountRegisters()
 	{
@@ -191,10 +200,7 @@ public class AccountTests : AppTest
 	[Fact]
 	public void FacebookSignInSavesServerTokenAndRole()
 	{
-		FBHost.accessToken = "fb-token-personal";
-		FBHost.userId = "10002";
-		FBHost.profile["first_name"] = "Pat";
-		FBHost.profile["email"] = "personal@example.com";
+		FacebookUserPat();
 		UserSettingsManager.userRole = 0;
 		AccountScene.Facebook(out var galleryButton, out var username);
 		Assert.True(Host.RunUntil(() => galleryButton.interactable, 100));
@@ -212,10 +218,7 @@ public class AccountTests : AppTest
 	[Fact]
 	public void FacebookSignInWithServerDownGoesBackToLogin()
 	{
-		FBHost.accessToken = "fb-token-personal";
-		FBHost.userId = "10002";
-		FBHost.profile["first_name"] = "Pat";
-		FBHost.profile["email"] = "personal@example.com";
+		FacebookUserPat();
 		server.StopAsync().Wait();
 		AccountScene.Facebook(out _, out _);
 		Assert.True(Host.RunUntil(() => Scene == "Login", 100));
@@ -256,11 +259,8 @@ public class AccountTests : AppTest
 	[Fact]
 	public void AccountDialogFallsBackToFacebookWhenTheAvatarRequestFails()
 	{
-		FBHost.accessToken = "fb-token-personal";
-		FBHost.userId = "10002";
-		FBHost.profile["first_name"] = "Pat";
+		FacebookUserPat();
 		FBHost.profile["last_name"] = "Lee";
-		FBHost.profile["email"] = "personal@example.com";
 		AccountScene.Facebook(out var galleryButton, out _);
 		Assert.True(Host.RunUntil(() => galleryButton.interactable, 100));
 		UserSettingsManager.InternetOn = true;

@@ -32,6 +32,15 @@ public class ModelTests : AppTest
 
 	static void NoErrors(ModelScene scene) => Assert.True(scene.Errors.Count == 0, string.Join("\n", scene.Errors));
 
+	/// <summary>Runs a step on a device whose locale writes a decimal comma.</summary>
+	static void InCommaLocale(Action step)
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { step(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
 	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", was " + actual);
 	static T Find<T>(Component root, string path) => root.transform.Find(path).GetComponent<T>();
 	static string Shown(Component root, string path) => Find<Text>(root, path).text;
@@ -82,9 +91,7 @@ public class ModelTests : AppTest
 	[Fact]
 	public void EntryReadsTheSpawnPointWhateverTheDeviceLocale()
 	{
-		var culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
+		InCommaLocale(() =>
 		{
 			SignIn("pro@example.com");
 			OpenModel(201);
@@ -93,8 +100,7 @@ public class ModelTests : AppTest
 			Host.RunFrames(2);
 			NoErrors(scene);
 			Near(new Vector3(1.5f, 1.6f, -2), scene.Player.transform.position);
-		}
-		finally { CultureInfo.CurrentCulture = culture; }
+		});
 	}
 
 	/// <summary>A scene entered before any model data is set keeps its own light.</summary>
@@ -264,9 +270,7 @@ public class ModelTests : AppTest
 	[Fact]
 	public void SpawnIsSavedAndReadWithAPointUnderACommaLocale()
 	{
-		var culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
+		InCommaLocale(() =>
 		{
 			SignIn("pro@example.com");
 			OpenModel(201);
@@ -293,8 +297,7 @@ public class ModelTests : AppTest
 			setup.onResetSpawn();
 			Host.RunFrames(2);
 			Near(spawn, scene.Player.transform.position);
-		}
-		finally { CultureInfo.CurrentCulture = culture; }
+		});
 	}
 
 	[Fact]

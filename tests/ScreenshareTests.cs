@@ -52,6 +52,17 @@ public class ScreenshareTests : AppTest
 
 	GameObject Avatar(PhotonPlayer owner) => Object.FindObjectsOfType<PhotonView>().First(v => v.owner == owner).gameObject;
 
+	/// <summary>pro@ broadcasts with its avatar at the point given; this user chooses Spectate in the lobby and follows it.</summary>
+	PhotonPlayer SpectateHostAt(Vector3 at)
+	{
+		var host = PhotonHost.AddRemotePlayer("pro@example.com");
+		PhotonHost.InstantiateAs(host, "Photon", at, Quaternion.identity);
+		OpenLobby();
+		Choose("Spectate");
+		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		return host;
+	}
+
 	[Fact]
 	public void LobbyBroadcastsListsPlayersRenamesAndKicks()
 	{
@@ -156,11 +167,7 @@ public class ScreenshareTests : AppTest
 	public void SpectatorFollowsBroadcasterCameraSettingsAndModel()
 	{
 		BuildModelScene("personal@example.com", 2, 203);
-		var host = PhotonHost.AddRemotePlayer("pro@example.com");
-		PhotonHost.InstantiateAs(host, "Photon", new Vector3(1, 1.6f, -2), Quaternion.identity);
-		OpenLobby();
-		Choose("Spectate");
-		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		var host = SpectateHostAt(new Vector3(1, 1.6f, -2));
 		Assert.Equal(new[] { "pro@example.com", "personal@example.com" }, Listed);
 		var avatar = Avatar(host);
 		Assert.Equal(avatar.transform, Camera.main.transform.parent);
@@ -196,11 +203,7 @@ public class ScreenshareTests : AppTest
 	public void SpectatorLoadsTheBroadcastersModelOnARequestAfterAFailedOne()
 	{
 		BuildModelScene("personal@example.com", 2, 203);
-		var host = PhotonHost.AddRemotePlayer("pro@example.com");
-		PhotonHost.InstantiateAs(host, "Photon", new Vector3(1, 1.6f, -2), Quaternion.identity);
-		OpenLobby();
-		Choose("Spectate");
-		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		var host = SpectateHostAt(new Vector3(1, 1.6f, -2));
 
 		PhotonHost.RaiseEventAs(host, 1, 999);   // no such model on the server
 		Assert.True(Host.RunUntil(() => GameObject.Find("RequestToDrive(Clone)") != null, 10));
@@ -297,11 +300,7 @@ public class ScreenshareTests : AppTest
 	public void SpectatorRequestsControlAndBecomesBroadcaster()
 	{
 		BuildModelScene("personal@example.com", 2, 201);
-		var host = PhotonHost.AddRemotePlayer("pro@example.com");
-		PhotonHost.InstantiateAs(host, "Photon", new Vector3(2, 1.6f, 0), Quaternion.identity);
-		OpenLobby();
-		Choose("Spectate");
-		Assert.True(Host.RunUntil(() => !player.activeSelf && Camera.main != null, 200));
+		var host = SpectateHostAt(new Vector3(2, 1.6f, 0));
 		var hostAvatar = Avatar(host);
 
 		lobby.requestControl();
