@@ -32,7 +32,7 @@ public class ChangedMaterialAction : DesignerAction {
 
     public int indexToApply { get; set; }
 
-    public static ChangedMaterialAction createOfTypeWithColorOnIndexForObject(APPLY_TYPE type, string material_name, int indexToApply, GameObject gameObject) {
+    public static ChangedMaterialAction createOfTypeWithMaterialOnIndexForObject(APPLY_TYPE type, string material_name, int indexToApply, GameObject gameObject) {
         return new ChangedMaterialAction(type, material_name, indexToApply, gameObject.name);
     }
 

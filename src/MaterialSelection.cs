@@ -250,7 +250,7 @@ public class MaterialSelection : MonoBehaviour
             }
             else
             {
-                actionToApply = ChangedMaterialAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.SINGLE, currentMaterial.name, controller.materialIndex, controller.currentObject);
+                actionToApply = ChangedMaterialAction.createOfTypeWithMaterialOnIndexForObject(APPLY_TYPE.SINGLE, currentMaterial.name, controller.materialIndex, controller.currentObject);
                 actionToApply.apply();
             }
         }
@@ -271,7 +271,7 @@ public class MaterialSelection : MonoBehaviour
             }
             else
             {
-                actionToApply = ChangedMaterialAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ROOM, currentMaterial.name, controller.materialIndex, controller.currentObject);
+                actionToApply = ChangedMaterialAction.createOfTypeWithMaterialOnIndexForObject(APPLY_TYPE.ROOM, currentMaterial.name, controller.materialIndex, controller.currentObject);
                 actionToApply.apply();
             }
         }
@@ -290,7 +290,7 @@ public class MaterialSelection : MonoBehaviour
             }
             else
             {
-                actionToApply = ChangedMaterialAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ALL, currentMaterial.name, controller.materialIndex, controller.currentObject);
+                actionToApply = ChangedMaterialAction.createOfTypeWithMaterialOnIndexForObject(APPLY_TYPE.ALL, currentMaterial.name, controller.materialIndex, controller.currentObject);
                 actionToApply.apply();
             }
         }

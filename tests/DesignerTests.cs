@@ -254,7 +254,7 @@ public class DesignerTests : AppTest
 		var original = s.wallPaint.color;
 		var design = DesignerActionController.getDesignerActionController();
 		var red = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ROOM, Color.red, 0, s.wallA);
-		var walnut = ChangedMaterialAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ROOM, "Walnut", 0, s.wallA);
+		var walnut = ChangedMaterialAction.createOfTypeWithMaterialOnIndexForObject(APPLY_TYPE.ROOM, "Walnut", 0, s.wallA);
 		var blue = ChangedColorAction.createOfTypeWithColorOnIndexForObject(APPLY_TYPE.ROOM, Color.blue, 0, s.wallA);
 		foreach (DesignerAction a in new DesignerAction[] { red, walnut, blue }) { a.apply(); design.add(a); }
 		Assert.Equal(Color.blue, s.wallPaint.color);
