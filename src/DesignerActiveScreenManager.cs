@@ -270,18 +270,18 @@ public class DesignerActiveScreenManager : Queueable
         done(true);
     }
 
-    IEnumerator WaitOnEnableVR(String arg1, Action<bool> done)
+    IEnumerator WaitOnEnableVR(String deviceName, Action<bool> done)
     {
-        VRSettings.LoadDeviceByName(arg1); //Cardboard|None
+        VRSettings.LoadDeviceByName(deviceName); //Cardboard|None
         yield return null;
 
         // Allows one more frame if the device has not loaded yet. It does not check again after
         // that.
-        if (!VRSettings.loadedDeviceName.Equals(arg1))
+        if (!VRSettings.loadedDeviceName.Equals(deviceName))
         {
             yield return null;
         }
-        if (arg1 == "None")
+        if (deviceName == "None")
         {
             VRSettings.enabled = false;
             yield return null;

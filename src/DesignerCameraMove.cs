@@ -96,21 +96,21 @@ public class DesignerCameraMove : MonoBehaviour {
 
         // The box covers the lower body. With hHeight 1.5 and waistRatio 0.5 its half-extents are
         // 0.15, 0.375 and 0.075, and it is centred 0.375 below the camera.
-        Vector3 testScale = new Vector3(hHeight / 10, (1 - waistRatio) * hHeight / 2, hHeight / 20);
-        Vector3 testHit2 = new Vector3(transform.position.x, transform.position.y - (1 - waistRatio) * hHeight / 2, transform.position.z);
+        Vector3 boxHalfExtents = new Vector3(hHeight / 10, (1 - waistRatio) * hHeight / 2, hHeight / 20);
+        Vector3 boxCenter = new Vector3(transform.position.x, transform.position.y - (1 - waistRatio) * hHeight / 2, transform.position.z);
         if (!bGhostModeOn)
         {
             // The casts use layer mask 1, so only the Default layer counts as a wall.
-            bWalkFoundWallFrontOn = Physics.BoxCast(testHit2, testScale, transform.forward, Quaternion.LookRotation(transform.forward), frontCollide, 1);
-            bWalkFoundWallBackOn = Physics.BoxCast(testHit2, testScale, -transform.forward, Quaternion.LookRotation(-transform.forward), frontCollide, 1);
-            bWalkFoundWallLeftOn = Physics.BoxCast(testHit2, testScale, cam.transform.right, Quaternion.LookRotation(cam.transform.right), frontCollide, 1);
-            bWalkFoundWallRightOn = Physics.BoxCast(testHit2, testScale, -cam.transform.right, Quaternion.LookRotation(-cam.transform.right), frontCollide, 1);
+            bWalkFoundWallFrontOn = Physics.BoxCast(boxCenter, boxHalfExtents, transform.forward, Quaternion.LookRotation(transform.forward), frontCollide, 1);
+            bWalkFoundWallBackOn = Physics.BoxCast(boxCenter, boxHalfExtents, -transform.forward, Quaternion.LookRotation(-transform.forward), frontCollide, 1);
+            bWalkFoundWallLeftOn = Physics.BoxCast(boxCenter, boxHalfExtents, cam.transform.right, Quaternion.LookRotation(cam.transform.right), frontCollide, 1);
+            bWalkFoundWallRightOn = Physics.BoxCast(boxCenter, boxHalfExtents, -cam.transform.right, Quaternion.LookRotation(-cam.transform.right), frontCollide, 1);
 
             if (DesignerActiveScreenManager.enableVR)
             {
                 // In headset mode the front check follows where the head looks, not where the body
                 // faces.
-                bWalkFoundWallFrontOn = Physics.BoxCast(testHit2, testScale, cam.transform.forward, Quaternion.LookRotation(transform.forward), frontCollide, 1);
+                bWalkFoundWallFrontOn = Physics.BoxCast(boxCenter, boxHalfExtents, cam.transform.forward, Quaternion.LookRotation(transform.forward), frontCollide, 1);
             }
             if (bWalkFoundWallFrontOn || bWalkFoundWallBackOn)
             {
@@ -140,7 +140,7 @@ public class DesignerCameraMove : MonoBehaviour {
                 }
             }
         }
-        else if (bGhostModeOn && !Physics.BoxCast(testHit2, testScale, cam.transform.forward, Quaternion.LookRotation(cam.transform.forward), frontCollide * 2, 1) && !Physics.BoxCast(testHit2, testScale, -cam.transform.forward, Quaternion.LookRotation(-cam.transform.forward), frontCollide * 2, 1))
+        else if (bGhostModeOn && !Physics.BoxCast(boxCenter, boxHalfExtents, cam.transform.forward, Quaternion.LookRotation(cam.transform.forward), frontCollide * 2, 1) && !Physics.BoxCast(boxCenter, boxHalfExtents, -cam.transform.forward, Quaternion.LookRotation(-cam.transform.forward), frontCollide * 2, 1))
         {
             if (Physics.Raycast(down, out hit, hHeight * 1.5f, 1)) //can be any amount above the default height * 2
             {
@@ -155,9 +155,9 @@ public class DesignerCameraMove : MonoBehaviour {
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Moved && CrossPlatformInputManager.GetAxis("Horizontal") == 0f && CrossPlatformInputManager.GetAxis("Vertical") == 0f)
                 {
-                    Vector2 dest = Input.GetTouch(0).deltaPosition;
-                    cam.transform.Rotate(new Vector3(-dest.y * sensitivity, 0, 0), Space.Self);
-                    transform.Rotate(new Vector3(0, dest.x * sensitivity, 0), Space.Self);
+                    Vector2 delta = Input.GetTouch(0).deltaPosition;
+                    cam.transform.Rotate(new Vector3(-delta.y * sensitivity, 0, 0), Space.Self);
+                    transform.Rotate(new Vector3(0, delta.x * sensitivity, 0), Space.Self);
                     if (designerButtons.tutorial.Touch)
                     {
                         designerButtons.tutorial.TouchComplete = true;

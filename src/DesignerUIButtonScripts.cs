@@ -126,8 +126,8 @@ public class DesignerUIButtonScripts : MonoBehaviour {
         }
 
         GetComponent<Canvas>().enabled = false;
-		DesignerActiveScreenManager designerManger = FindObjectOfType(typeof(DesignerActiveScreenManager)) as DesignerActiveScreenManager;
-		designerManger.prepVR ();
+		DesignerActiveScreenManager designerManager = FindObjectOfType(typeof(DesignerActiveScreenManager)) as DesignerActiveScreenManager;
+		designerManager.prepVR ();
 
         SidePanel.SetActive (false);
 		OpenSideButton.SetActive (false);

@@ -1881,18 +1881,18 @@ public class MaterialController : MonoBehaviour
 			Material[] current = currentObject.GetComponent<Renderer>().sharedMaterials;
 			// Renderer.materials returns per-renderer instances. The highlight therefore never
 			// modifies the shared asset, and the slot's name gains "(Instance)".
-			Material currentBlue = currentObject.GetComponent<Renderer>().materials[materialIndex];
-			currentBlue.EnableKeyword("_EMISSION");
-			currentBlue.SetColor("_EmissionColor", highlightColor);
+			Material highlightMaterial = currentObject.GetComponent<Renderer>().materials[materialIndex];
+			highlightMaterial.EnableKeyword("_EMISSION");
+			highlightMaterial.SetColor("_EmissionColor", highlightColor);
 			// The texture must exist under a Resources folder. A missing load leaves the emission
 			// map null and only the tint shows.
-			currentBlue.SetTexture("_EmissionMap", (Texture)Resources.Load("checkerboard-emissive", typeof(Texture)));
+			highlightMaterial.SetTexture("_EmissionMap", (Texture)Resources.Load("checkerboard-emissive", typeof(Texture)));
 			// Realtime emissive lets the highlight show under realtime global illumination without
 			// a rebake.
-			currentBlue.globalIlluminationFlags = MaterialGlobalIlluminationFlags.RealtimeEmissive;
+			highlightMaterial.globalIlluminationFlags = MaterialGlobalIlluminationFlags.RealtimeEmissive;
 			// The instance is placed into the shared array and written back so the rest of the
 			// code sees it through sharedMaterials.
-			current[materialIndex] = currentBlue;
+			current[materialIndex] = highlightMaterial;
 			currentObject.GetComponent<Renderer>().sharedMaterials = current;
 		}
 	}
@@ -1977,8 +1977,8 @@ public class MaterialController : MonoBehaviour
 		// The highlight is removed before the slot's material is copied below, so the saved
 		// original is the un-highlighted material.
 		deactivateSelection(true);
-		string temp = currentObject.tag.ToString();
-		if (temp == "PaintMe" || temp == "CoverMe")
+		string objectTag = currentObject.tag.ToString();
+		if (objectTag == "PaintMe" || objectTag == "CoverMe")
 		{
 			// A surface with no resolved slot closes selection without opening a menu.
 			if (materialIndex != -1) {

@@ -111,10 +111,10 @@ public class MaterialSelection : MonoBehaviour
             foreach (Transform child in swapMatObj.transform)
             {
                 List<Material> mats = new List<Material>();
-                foreach (Transform child2 in child)
+                foreach (Transform materialObject in child)
                 {
-                    if (child2.GetComponent<Renderer>().sharedMaterial != null)
-                        mats.Add(child2.GetComponent<Renderer>().sharedMaterial);
+                    if (materialObject.GetComponent<Renderer>().sharedMaterial != null)
+                        mats.Add(materialObject.GetComponent<Renderer>().sharedMaterial);
                 }
                 // When child names repeat, only the first category with that name is kept.
                 if (!controller.matDict.ContainsKey(child.name))
@@ -131,11 +131,11 @@ public class MaterialSelection : MonoBehaviour
         int dropdownIndex = 0;
         bool foundMatch = false;
         List<Dropdown.OptionData> dropdownList = materialTypeDropdown.GetComponent<Dropdown>().options;
-        foreach (Dropdown.OptionData dropdown in dropdownList)
+        foreach (Dropdown.OptionData option in dropdownList)
         {
-            if (dropdown.text == "Paint")
+            if (option.text == "Paint")
             {
-                Debug.Log("FOUND MATCHING CATEGORY  : " + dropdown.text);
+                Debug.Log("FOUND MATCHING CATEGORY  : " + option.text);
                 foundMatch = true;
             }
 
@@ -166,11 +166,11 @@ public class MaterialSelection : MonoBehaviour
             if (materialList[i].GetComponent<MeshRenderer>() && materialList[i].GetComponent<MeshRenderer>().sharedMaterial.mainTexture && materialList[i].GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name == objectMat.mainTexture.name)
             {
                 List<Dropdown.OptionData> dropdownList = materialTypeDropdown.GetComponent<Dropdown>().options;
-                foreach (Dropdown.OptionData dropdown in dropdownList)
+                foreach (Dropdown.OptionData option in dropdownList)
                 {
-                    if (dropdown.text == materialList[i].parent.name)
+                    if (option.text == materialList[i].parent.name)
                     {
-                        Debug.Log("FOUND MATCHING CATEGORY  : " + dropdown.text);
+                        Debug.Log("FOUND MATCHING CATEGORY  : " + option.text);
                         foundMatch = true;
                     }
 
@@ -408,10 +408,10 @@ public class MaterialSelection : MonoBehaviour
         Material[] currentMats = controller.currentObject.GetComponent<Renderer>().sharedMaterials;
         // This is the shared original asset itself, so copying properties into it changes every
         // renderer that uses it.
-        Material originalMaterialClone = controller.originalSharedMaterial;
+        Material originalShared = controller.originalSharedMaterial;
         // Set all the properties equal to your original material
-        originalMaterialClone.CopyPropertiesFromMaterial(controller.originalMaterial);
-        currentMats[controller.materialIndex] = originalMaterialClone;
+        originalShared.CopyPropertiesFromMaterial(controller.originalMaterial);
+        currentMats[controller.materialIndex] = originalShared;
         controller.currentObject.GetComponent<Renderer>().sharedMaterials = currentMats;
     }
 

@@ -199,9 +199,9 @@ public class ObjectSelection : MonoBehaviour
 
         // The camera sits at the centre plus twice the local extents, with height scaled by 0.75.
         // Extents (1,1,1) put it 2 units along x and z and 1.5 up.
-        Vector3 test = new Vector3(currentBounds.extents.x, currentBounds.extents.y * 0.75f, currentBounds.extents.z);
+        Vector3 cameraOffset = new Vector3(currentBounds.extents.x, currentBounds.extents.y * 0.75f, currentBounds.extents.z);
 
-        previewCamera.transform.position = worldBounds.center + (test * 2);
+        previewCamera.transform.position = worldBounds.center + (cameraOffset * 2);
 
         previewCamera.transform.LookAt(worldBounds.center);
 
