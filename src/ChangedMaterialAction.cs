@@ -119,12 +119,10 @@ public class ChangedMaterialAction : DesignerAction {
             materialController = Object.FindObjectOfType<MaterialController>();
         }
 
-        Material mat = materialController.blankMaterial;
         foreach(KeyValuePair<string, List<Material>> kvp in materialController.matDict) {
             foreach(Material item in kvp.Value) {
                 if (item.name == mat_name) {
-                    mat = item;
-                    return mat;
+                    return item;
                 }
             }
         }

@@ -46,9 +46,7 @@ public class DesignConfigController : MonoBehaviour {
     #endregion
 
     public void deleteSaveGame() {
-        string[] filePaths = PlayerPrefs.GetString("scenename_SaveGame").Split(new string[] { ", " }, System.StringSplitOptions.None);
         DesignConfigController[] designConfigControllers = GameObject.FindObjectsOfType<DesignConfigController>();
-        string tempSaveString = string.Empty;
         for (int i = 0; i < designConfigControllers.Length;i++) {
             if (designConfigControllers[i].gameObject.GetComponentInChildren<Button>().interactable == false) {
                 // The design's file goes with its row, so a later design of that name starts empty.

@@ -282,8 +282,7 @@ public class DesignerCameraMove : MonoBehaviour {
             Vector3 cameraForward = cam.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0)).direction;
             if (moveMode == "ghost" && !bGhostModeOn)
             {
-                Vector3 tempCameraForward = new Vector3(cameraForward.x, 0, cameraForward.z);
-                cameraForward = tempCameraForward;
+                cameraForward = new Vector3(cameraForward.x, 0, cameraForward.z);
                 isPlayerMoving = true;
             }
             else if (moveMode == "walk" && (DesignerActiveScreenManager.walkBackwardsOn ? bWalkFoundWallBackOn : bWalkFoundWallFrontOn))
@@ -344,8 +343,7 @@ public class DesignerCameraMove : MonoBehaviour {
                 Vector3 cameraForward = cam.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0)).direction;
                 if (moveMode != "fly")
                 {
-                    Vector3 tempCameraForward = new Vector3(cameraForward.x, 0, cameraForward.z);
-                    cameraForward = tempCameraForward;
+                    cameraForward = new Vector3(cameraForward.x, 0, cameraForward.z);
                     isPlayerMoving = true;
                 }
 
@@ -409,8 +407,7 @@ public class DesignerCameraMove : MonoBehaviour {
                 {
                     // Upward look is ignored so the joystick cannot lift a walker, but downward
                     // look is kept.
-                    Vector3 tempCameraForward = new Vector3(cameraForward.x, cameraForward.y < 0 ? cameraForward.y : 0, cameraForward.z);
-                    cameraForward = tempCameraForward;
+                    cameraForward = new Vector3(cameraForward.x, cameraForward.y < 0 ? cameraForward.y : 0, cameraForward.z);
                     if (designerButtons.tutorial.JoystickButton)
                     {
                         designerButtons.tutorial.JoystickButtonComplete = true;

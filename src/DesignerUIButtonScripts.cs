@@ -126,7 +126,7 @@ public class DesignerUIButtonScripts : MonoBehaviour {
         }
 
         GetComponent<Canvas>().enabled = false;
-		DesignerActiveScreenManager designerManager = FindObjectOfType(typeof(DesignerActiveScreenManager)) as DesignerActiveScreenManager;
+		DesignerActiveScreenManager designerManager = FindObjectOfType<DesignerActiveScreenManager>();
 		designerManager.prepVR ();
 
         SidePanel.SetActive (false);

@@ -136,7 +136,6 @@ public class LightSelection : MonoBehaviour
         if (!go)
             return;
         Vector3 euler = go.transform.eulerAngles;
-        Vector3 euler2 = new Vector3(euler.x, _houseSlider.value, euler.z);
-        go.transform.eulerAngles = euler2;
+        go.transform.eulerAngles = new Vector3(euler.x, _houseSlider.value, euler.z);
     }
 }

@@ -1706,7 +1706,6 @@ public class MaterialController : MonoBehaviour
 								// its world-space bounds.
 								StartCoroutine(drawHighlight(currentObject.GetComponent<Renderer>().bounds));
 								objectPopupMenu.GetComponent<Canvas>().enabled = false;
-								var pos = cam.WorldToScreenPoint(hit.point);
 							}
 							else
 							{
@@ -1977,7 +1976,7 @@ public class MaterialController : MonoBehaviour
 		// The highlight is removed before the slot's material is copied below, so the saved
 		// original is the un-highlighted material.
 		deactivateSelection(true);
-		string objectTag = currentObject.tag.ToString();
+		string objectTag = currentObject.tag;
 		if (objectTag == "PaintMe" || objectTag == "CoverMe")
 		{
 			// A surface with no resolved slot closes selection without opening a menu.
@@ -2059,8 +2058,7 @@ public class MaterialController : MonoBehaviour
 			getHighlight();
 		}
 
-		LineRenderer HLB = new LineRenderer();
-		HLB = highlightBox.GetComponent<LineRenderer>();
+		LineRenderer HLB = highlightBox.GetComponent<LineRenderer>();
 		// .material gives this renderer its own copy, so tinting does not affect other users of
 		// the shared material.
 		highlightBox.GetComponent<Renderer>().material.color = Color.yellow;

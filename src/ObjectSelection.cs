@@ -173,7 +173,7 @@ public class ObjectSelection : MonoBehaviour
         controller.currentAssetObject.GetComponentInChildren<Renderer>().enabled = false;
         obj.GetComponentInChildren<Renderer>().enabled = true;
 
-        GameObject newObject = Instantiate(obj, parent) as GameObject;
+        GameObject newObject = Instantiate(obj, parent);
         newObject.transform.localPosition = controller.currentObject.transform.localPosition;
         newObject.transform.localRotation = controller.currentObject.transform.localRotation;
         Destroy(controller.currentObject);

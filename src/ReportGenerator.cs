@@ -43,7 +43,7 @@ public class ReportGenerator : MonoBehaviour {
 	private void generateReportItem(Material mat){
 		GameObject reportItem = (GameObject)Instantiate (Resources.Load ("ReportItem", typeof(GameObject)), content);
 		Text[] reportItemText = reportItem.GetComponentsInChildren<Text> ();
-		reportItemText [0].text = mat.name.ToString();
+		reportItemText [0].text = mat.name;
 		
 		//check first if material is a paint... if null texture probably paint
 		//if paint, look up the paint name from the color grid
@@ -69,7 +69,7 @@ public class ReportGenerator : MonoBehaviour {
 			}
 			reportItem.GetComponentInChildren<RawImage> ().color = mat.color;
 		} else { //if material, just fill in name
-			reportItemText [1].text = mat.mainTexture.name.ToString ();				
+			reportItemText [1].text = mat.mainTexture.name;				
 			reportItem.GetComponentInChildren<RawImage> ().texture = mat.mainTexture;
 		}
 			
