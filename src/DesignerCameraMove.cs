@@ -63,11 +63,11 @@ public class DesignerCameraMove : MonoBehaviour {
         pPlayer = GetComponent<Rigidbody>();
         hHeight = 1.5f;
         playerSpeed = 2.0f;
-        StartCoroutine(gatherConfigs());
+        StartCoroutine(gatherNotes());
         designerButtons = FindObjectOfType<DesignerUIButtonScripts>();
     }
 
-    IEnumerator gatherConfigs()
+    IEnumerator gatherNotes()
     {
         GameObject noteCanvas = GameObject.Find("InterfaceCanvas");
         yield return null;
