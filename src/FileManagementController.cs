@@ -148,26 +148,26 @@ public class FileManagementController : MonoBehaviour {
     /// Appends "+" until the name is unused: with "Home" and "Home+" saved, "Home" becomes
     /// "Home++".
     /// </summary>
-    public string uniqueSaveGame(string temp) {
+    public string uniqueSaveGame(string saveName) {
         string[] saveGames = PlayerPrefs.GetString("scenename_SaveGame").Split(new string[] {", "}, StringSplitOptions.None);
         bool contains = false;
         for (int i = 0; i < saveGames.Length; i++) {
-            if (saveGames[i] == temp) {
+            if (saveGames[i] == saveName) {
                 contains = true;
             }
         }
 
         while (contains) {
-            temp += "+";
+            saveName += "+";
             contains = false; 
             for (int i = 0; i < saveGames.Length; i++) {
-                if (saveGames[i] == temp) {
+                if (saveGames[i] == saveName) {
                     contains = true;
                 }
             }
         }
 
-        return temp;
+        return saveName;
     }
     
     /// <summary>
@@ -176,12 +176,12 @@ public class FileManagementController : MonoBehaviour {
     /// none.
     /// </summary>
     public void saveGamesList() {
-        DesignConfigController[] go = FindObjectsOfType<DesignConfigController>();
+        DesignConfigController[] configs = FindObjectsOfType<DesignConfigController>();
         string part = string.Empty;
-        string[] list = new string[go.Length];
+        string[] list = new string[configs.Length];
 
-        for (int i = 0; i < go.Length; i++) {
-            list[i] = go[i].gameObject.GetComponentInChildren<Text>().text;
+        for (int i = 0; i < configs.Length; i++) {
+            list[i] = configs[i].gameObject.GetComponentInChildren<Text>().text;
             writeFileToPath(list[i]);
         }
 
