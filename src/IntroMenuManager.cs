@@ -49,15 +49,15 @@ public class IntroMenuManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         StartCoroutine(WaitOnVRSetup((obj1) => {
-            GameObject loadingPrefab = (GameObject)Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
-            FindObjectOfType<SetUXPrefabSize>().modalType = 1;
-            GameObject BLUX = GameObject.Find("LoadingUXPrefab(Clone)");
+            Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
+            FindObjectOfType<SetUXPrefabSize>().modalType = ModalType.Loader;
+            GameObject loadModal = GameObject.Find("LoadingUXPrefab(Clone)");
 
             GameObject.Find("loadingMessage").GetComponent<Text>().text = "Checking the server for login information";
             // SetParent keeps world scale by default, so local scale is set back to 1 afterwards
             // to undo Home's scale.
-            BLUX.transform.SetParent(GameObject.Find("Home").transform);
-            BLUX.transform.localScale = new Vector3(1f, 1f, 1f);
+            loadModal.transform.SetParent(GameObject.Find("Home").transform);
+            loadModal.transform.localScale = new Vector3(1f, 1f, 1f);
 
             // A missing email key reads as empty, meaning no saved login. Only then does the intro
             // start; otherwise the loading overlay stays up.
@@ -156,26 +156,26 @@ public class IntroMenuManager : MonoBehaviour {
 
     public void startRegistration()
     {
-        GameObject loadingPrefab = (GameObject)Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
-        FindObjectOfType<SetUXPrefabSize>().modalType = 1;
-        GameObject BLUX = GameObject.Find("LoadingUXPrefab(Clone)");
+        Instantiate(Resources.Load("UX/LoadingUXPrefab", typeof(GameObject)));
+        FindObjectOfType<SetUXPrefabSize>().modalType = ModalType.Loader;
+        GameObject loadModal = GameObject.Find("LoadingUXPrefab(Clone)");
 
         GameObject.Find("loadingMessage").GetComponent<Text>().text = "Creating your account...";
-        BLUX.transform.SetParent(GameObject.Find("Home").transform);
-        BLUX.transform.localScale = new Vector3(1f, 1f, 1f);
+        loadModal.transform.SetParent(GameObject.Find("Home").transform);
+        loadModal.transform.localScale = new Vector3(1f, 1f, 1f);
         FindObjectOfType<AccountManager>().registerAction();
     }
 
     private void makeUXBackground()
     {
-        GameObject loadingPrefab = (GameObject)Instantiate(Resources.Load("UX/BlankUXPrefab", typeof(GameObject)));
+        Instantiate(Resources.Load("UX/BlankUXPrefab", typeof(GameObject)));
         FindObjectOfType<SetUXPrefabSize>().modalType = 1;
-        GameObject BLUX = GameObject.Find("BlankUXPrefab(Clone)");
+        GameObject UXback = GameObject.Find("BlankUXPrefab(Clone)");
 
-        BLUX.transform.SetParent(GameObject.Find("Home").transform);
-        BLUX.transform.localScale = new Vector3(1f, 1f, 1f);
+        UXback.transform.SetParent(GameObject.Find("Home").transform);
+        UXback.transform.localScale = new Vector3(1f, 1f, 1f);
         // The first sibling draws first, which puts this blank background behind the rest of
         // Home's UI.
-        BLUX.transform.SetAsFirstSibling();
+        UXback.transform.SetAsFirstSibling();
     }
 }
