@@ -45,7 +45,7 @@ public class AccountManager : Queueable
     }
 
     //instantiate a loading message box with a single message
-    void showLoadingMessage( string msg1 )
+    void showLoadingMessage( string message )
     {
         //add a loading message window object to the scene, or switch the message of the one shown
         if (!GameObject.Find("LoadingUXPrefab(Clone)"))
@@ -55,11 +55,11 @@ public class AccountManager : Queueable
         }
         GameObject loadModal = GameObject.Find("LoadingUXPrefab(Clone)");
         loadModal.transform.SetParent(GameObject.Find("Home").transform);
-        GameObject.Find("loadingMessage").GetComponent<Text>().text = msg1;
+        GameObject.Find("loadingMessage").GetComponent<Text>().text = message;
         loadModal.transform.localScale = new Vector3(1, 1, 1);
     }
 
-    void showErrorMessage( string msg1, string msg2)
+    void showErrorMessage( string title, string message)
     {
         //add an errorMessage window object to the scene
         Instantiate(Resources.Load("Menus/PopupErrorMessage", typeof(GameObject)));
@@ -70,8 +70,8 @@ public class AccountManager : Queueable
         errorMessage.transform.SetAsLastSibling();
 
         //update the message
-        GameObject.Find("ErrorPanelTitle").GetComponent<Text>().text = msg1;
-        GameObject.Find("ErrorPanelMessage").GetComponent<Text>().text = msg2;
+        GameObject.Find("ErrorPanelTitle").GetComponent<Text>().text = title;
+        GameObject.Find("ErrorPanelMessage").GetComponent<Text>().text = message;
 
         //destroy the loading message window
         if (GameObject.Find("LoadingUXPrefab(Clone)"))
@@ -235,12 +235,12 @@ public class AccountManager : Queueable
         Debug.Log("start user role findings");
         SyraRia.haveUserRole = false;
         SyraRia syraRia = new SyraRia();
-        StartCoroutine(syraRia.getAuthenticatedUser((bool arg1, UserData arg2) => {
+        StartCoroutine(syraRia.getAuthenticatedUser((bool failed, UserData user) => {
             Debug.Log("past API user role function");
-            string userrole = arg2.type;
-            PlayerPrefs.SetString("UserRole", arg2.type);
-            PlayerPrefs.SetInt("UserID", arg2.id);
-            PlayerPrefs.SetInt("allowNotes", arg2.allow_notes ? 1 : 0);
+            string userrole = user.type;
+            PlayerPrefs.SetString("UserRole", user.type);
+            PlayerPrefs.SetInt("UserID", user.id);
+            PlayerPrefs.SetInt("allowNotes", user.allow_notes ? 1 : 0);
             PlayerPrefs.Save();
 
             if (userrole == "Free")
@@ -324,11 +324,11 @@ public class AccountManager : Queueable
         done(true);
     }
 
-    void saveUserRole( string msg1, int i ){
+    void saveUserRole( string roleName, int role ){
         //store the user role
-        PlayerPrefs.SetString("UserRole", msg1);
+        PlayerPrefs.SetString("UserRole", roleName);
         PlayerPrefs.Save();
-        UserSettingsManager.userRole = i;
+        UserSettingsManager.userRole = role;
     }
 
     IEnumerator WaitForLogin(Action<bool> done) {
