@@ -126,17 +126,15 @@ public class UserSettingsManager : MonoBehaviour {
 					SyraRia.haveUserRole = true;
 				} else {
 
-					// This local shadows the static field, so the static is written through the
-					// class name below.
-					var userRole = PlayerPrefs.GetString ("UserRole");
+					var roleName = PlayerPrefs.GetString ("UserRole");
 
-					if (userRole == "Free") {
+					if (roleName == "Free") {
                         UserSettingsManager.userRole = 1;
-					} else if (userRole == "Personal") {
+					} else if (roleName == "Personal") {
 
                         UserSettingsManager.userRole = 2;
 
-					} else if (userRole == "Professional") { //currently Professional trumps corporate in the Syraria site app
+					} else if (roleName == "Professional") { //currently Professional trumps corporate in the Syraria site app
                         UserSettingsManager.userRole = 3;
 					} else { //0. Guest
                         UserSettingsManager.userRole = 0;
@@ -152,12 +150,12 @@ public class UserSettingsManager : MonoBehaviour {
 
 				if (PlayerPrefs.HasKey ("email")) {
 
-					var userRole = PlayerPrefs.GetString ("UserRole");
-					if (userRole == "Free") {
+					var roleName = PlayerPrefs.GetString ("UserRole");
+					if (roleName == "Free") {
 						UserSettingsManager.userRole = 1;
-					} else if (userRole == "Personal") {
+					} else if (roleName == "Personal") {
 						UserSettingsManager.userRole = 2;
-					} else if (userRole == "Professional") { //currently Professional trumps corporate in the Syraria site app
+					} else if (roleName == "Professional") { //currently Professional trumps corporate in the Syraria site app
 						UserSettingsManager.userRole = 3;
 					} else { //0. Guest
 						UserSettingsManager.userRole = 0;
@@ -232,10 +230,10 @@ public class UserSettingsManager : MonoBehaviour {
 	}
 
 	//0 - guest, 1 - free, 2 - personal, 3 - professional
-	private void loadFirstScene(int num){
+	private void loadFirstScene(int role){
 
 		// Guests and free users go to the gallery; personal and professional go to projects.
-		if (num <= 1) {
+		if (role <= 1) {
 			SceneManager.LoadScene ("Scenes/Gallery", LoadSceneMode.Single);
 		} else {
 			SceneManager.LoadScene ("Scenes/ProjectsScene", LoadSceneMode.Single);
@@ -243,11 +241,11 @@ public class UserSettingsManager : MonoBehaviour {
 	
 	}
 
-	private void saveUserRole(string msg1, int i){
+	private void saveUserRole(string roleName, int role){
 
-		PlayerPrefs.SetString ("UserRole", msg1);
+		PlayerPrefs.SetString ("UserRole", roleName);
 		PlayerPrefs.Save ();
-		userRole = i; //0 for Guest
+		userRole = role; //0 for Guest
 		SyraRia.haveUserRole = true;
 
 	}
@@ -261,34 +259,34 @@ public class UserSettingsManager : MonoBehaviour {
 		SyraRia syraRia = new SyraRia ();
 
 		StartCoroutine(syraRia.getAuthenticatedUser (
-			(arg1, arg2) => 
+			(failed, user) => 
 			{
-				if (arg1) {
+				if (failed) {
 					saveUserRole ("Guest", 0);
 					return;
 				}
-                var msg1 = arg2.type;
+                var roleName = user.type;
 
-				PlayerPrefs.SetString ("UserRole", arg2.type);
-				PlayerPrefs.SetInt ("UserID", arg2.id);
+				PlayerPrefs.SetString ("UserRole", user.type);
+				PlayerPrefs.SetInt ("UserID", user.id);
 
-				if(arg2.allow_notes){
+				if(user.allow_notes){
 					PlayerPrefs.SetInt ("allowNotes", 1);
 				}else{
 					PlayerPrefs.SetInt ("allowNotes", 0);
 				}
 
-				Debug.Log("ALLOW NOTES  " + arg2.allow_notes);
+				Debug.Log("ALLOW NOTES  " + user.allow_notes);
 
 				PlayerPrefs.Save ();
 
-				Debug.Log("SETTING USERID  " + arg2.id);
+				Debug.Log("SETTING USERID  " + user.id);
 
-				if (msg1 == "Free") {
+				if (roleName == "Free") {
 					UserSettingsManager.userRole = 1;
-				} else if (msg1 == "Personal") {
+				} else if (roleName == "Personal") {
 					UserSettingsManager.userRole = 2;
-				} else if (msg1 == "Professional") { //currently Professional trumps corporate in the Syraria site app
+				} else if (roleName == "Professional") { //currently Professional trumps corporate in the Syraria site app
 					UserSettingsManager.userRole = 3;
 				} else { //0. Guest
 					UserSettingsManager.userRole = 0;
