@@ -54,8 +54,8 @@ public class FBTestScript : MonoBehaviour
         string url = SyraRia.url;
         UnityWebRequest request = new UnityWebRequest(url+"/api/social/login");
         byte[] bodyRaw = Encoding.UTF8.GetBytes("token=" + token);
-        request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-        request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+        request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+        request.downloadHandler = new DownloadHandlerBuffer();
         request.method = "POST";
         request.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded; charset=utf-8");
         request.SetRequestHeader("Accept", "application/json");
