@@ -30,7 +30,7 @@ public class AccountModalManager : MonoBehaviour {
         }
         else
         {
-            Sprite testSprite;
+            Sprite avatarSprite;
             int id = PlayerPrefs.GetInt("UserID");
             string path = Application.persistentDataPath + "/vCAD/Avatars/" + id;
 
@@ -44,9 +44,9 @@ public class AccountModalManager : MonoBehaviour {
                 tex = new Texture2D(2, 2);
                 tex.LoadImage(fileData);
 
-                testSprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+                avatarSprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
-                DialogProfilePic.GetComponent<Image>().overrideSprite = testSprite;
+                DialogProfilePic.GetComponent<Image>().overrideSprite = avatarSprite;
 
             }
             else
@@ -70,9 +70,9 @@ public class AccountModalManager : MonoBehaviour {
             if(req.responseCode == 200)
             {
                 Texture2D texture = DownloadHandlerTexture.GetContent(req);
-                Sprite testSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                Sprite avatarSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 //profile on main menu
-                DialogProfilePic.GetComponent<Image>().overrideSprite = testSprite;
+                DialogProfilePic.GetComponent<Image>().overrideSprite = avatarSprite;
             
                 Debug.Log("Loading vCAD Avatar");
                 //cache avatar

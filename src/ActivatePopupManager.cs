@@ -15,9 +15,9 @@ public class ActivatePopupManager : MonoBehaviour {
 
     public void resendActivation()
     {
-        AccountManager _SA = FindObjectOfType<AccountManager>();
+        AccountManager accountManager = FindObjectOfType<AccountManager>();
 
-        _SA.email.text = PlayerPrefs.GetString("email");
+        accountManager.email.text = PlayerPrefs.GetString("email");
         SyraRia api = new SyraRia();
         // no password is stored: the resend goes with the token that the login or registration saved
         StartCoroutine(api.resendActivationLink(SyraRia.getApiToken(), done =>
@@ -29,9 +29,9 @@ public class ActivatePopupManager : MonoBehaviour {
 
     public void resetRegistration()
     {
-        AccountManager _SA = FindObjectOfType<AccountManager>();
+        AccountManager accountManager = FindObjectOfType<AccountManager>();
 
-        _SA.LogoutButtonPressed();
+        accountManager.LogoutButtonPressed();
 
 
         UnityEngine.SceneManagement.SceneManager.LoadScene("Scenes/Login", UnityEngine.SceneManagement.LoadSceneMode.Single);

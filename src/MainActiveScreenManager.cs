@@ -214,12 +214,12 @@ public class MainActiveScreenManager : Queueable
 
     }
 
-    IEnumerator WaitOnEnableVR(string arg1, Action<bool> done)
+    IEnumerator WaitOnEnableVR(string deviceName, Action<bool> done)
     {
 
         // Loading the device takes effect on the next frame, so callers wait one yield before
         // changing VRSettings.enabled.
-        VRSettings.LoadDeviceByName(arg1);
+        VRSettings.LoadDeviceByName(deviceName);
         yield return null;
         done(true);
 
