@@ -73,20 +73,20 @@ public class MorePanelManager : MonoBehaviour {
 
     private void setButtonColor()
     {
-        ColorBlock wifiActive = wifiButton.GetComponent<Button>().colors;
-        ColorBlock wifiInactive = wifiButton.GetComponent<Button>().colors;
-        wifiActive.normalColor = new Color(37 / 255.0f, 90 / 255.0f, 175 / 255.0f, 1.00f);
-        wifiInactive.normalColor = new Color(212 / 255.0f, 212 / 255.0f, 212 / 255.0f, 1.00f);
+        ColorBlock activeColors = wifiButton.GetComponent<Button>().colors;
+        ColorBlock inactiveColors = wifiButton.GetComponent<Button>().colors;
+        activeColors.normalColor = new Color(37 / 255.0f, 90 / 255.0f, 175 / 255.0f, 1.00f);
+        inactiveColors.normalColor = new Color(212 / 255.0f, 212 / 255.0f, 212 / 255.0f, 1.00f);
 
         if (UserSettingsManager.requestedWiFiType == 0)
         {
-            wifiButton.colors = wifiActive;
-            mobileButton.colors = wifiInactive;
+            wifiButton.colors = activeColors;
+            mobileButton.colors = inactiveColors;
         }
         else
         {
-            wifiButton.colors = wifiInactive;
-            mobileButton.colors = wifiActive;
+            wifiButton.colors = inactiveColors;
+            mobileButton.colors = activeColors;
         }
     }
 

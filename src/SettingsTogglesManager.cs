@@ -23,12 +23,12 @@ public class SettingsTogglesManager : MonoBehaviour
     void Start()
     {
         // Turns on the toggle whose name matches the saved setting and turns off the rest.
-        foreach (var Toggle in _speedToggles) {
-            if (Toggle.name.ToString() == SpeedMenu.speedToggleSetting.ToString()) {
-                Toggle.isOn = true;
+        foreach (var toggle in _speedToggles) {
+            if (toggle.name.ToString() == SpeedMenu.speedToggleSetting.ToString()) {
+                toggle.isOn = true;
             }
             else {
-                Toggle.isOn = false;
+                toggle.isOn = false;
             }
         }
     }
