@@ -16,7 +16,7 @@ public class CanvasManager : Queueable
     public GameObject LeavingVRCanvas;
     public GameObject SyraRiaDome;
     private float timer2D; // added to delay leaving app
-    private int showGallery = -1;
+    private int pendingExit = -1;
 
     void Start() {
         // If we are logged in, show our models, otherwise the demo models.
@@ -89,32 +89,32 @@ public class CanvasManager : Queueable
     public void showVRGallery() {
         // Sets a pending exit: 0 goes to the gallery and 1 to login. Update shows the leaving
         // canvas and loads the scene.
-        showGallery = 0;
+        pendingExit = 0;
     }
 
     public void showHome() {
-        showGallery = 1;
+        pendingExit = 1;
     }
 
     void Update()
     {
         // -1 means no exit is pending, and the delay timer is held at zero.
-        if (showGallery == -1) {
+        if (pendingExit == -1) {
             timer2D = 0.0f;
 
-        } else if(showGallery >= 0) {
+        } else if(pendingExit >= 0) {
             timer2D += Time.deltaTime;
             LeavingVRCanvas.SetActive(true);
         }
 
         // In VR the scene change waits more than 3 seconds so the leaving message can be read. In
         // screen mode it happens on the next frame.
-        if ((timer2D) > 3f && showGallery == 0 || (showGallery == 0 && !ActiveScreenManager.enableVR)) {
-            showGallery = -1;
+        if ((timer2D) > 3f && pendingExit == 0 || (pendingExit == 0 && !ActiveScreenManager.enableVR)) {
+            pendingExit = -1;
             LeavingVRCanvas.SetActive(false);
             SceneManager.LoadScene("Scenes/Gallery", LoadSceneMode.Single);
-        } else if ((timer2D) > 3f && showGallery == 1 || (showGallery == 1 && !ActiveScreenManager.enableVR)) {
-            showGallery = -1;
+        } else if ((timer2D) > 3f && pendingExit == 1 || (pendingExit == 1 && !ActiveScreenManager.enableVR)) {
+            pendingExit = -1;
             LeavingVRCanvas.SetActive(false);
             SceneManager.LoadScene("Login", LoadSceneMode.Single);
         }

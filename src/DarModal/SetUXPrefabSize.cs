@@ -20,7 +20,7 @@ namespace DarModal {
         void Update() {
             //set modal content, header, flyout boxes
             if (modalType <= 4) {
-                getModalType();
+                setModalLayout();
                 //set height
                 backgroundBorderColor.GetComponent<RectTransform>().sizeDelta = new Vector2(backgroundBorderColor.GetComponent<RectTransform>().sizeDelta.x, modalHeight);
                 //set width
@@ -59,7 +59,7 @@ namespace DarModal {
         /// Sets modalHeight from the parts each type shows; types 1, 2 and 4 shift down by the
         /// header height.
         /// </summary>
-        void getModalType() {
+        void setModalLayout() {
             if (modalType == 0) {//flex content, header, footer
                 transform.localPosition = new Vector3(0, 0, 0);
                 modalHeight = AutoListSize.flexListHeight + AutoListSize.headerHeight + AutoListSize.footerHeight;
