@@ -8,7 +8,7 @@ public class NetworkManager : Photon.PunBehaviour {
 
 	bool connectedToRoom = false;
 	string room = "";
-	string settings = "0.1";
+	string gameVersion = "0.1";
 
 	public static int currentFileID = 0;
 
@@ -32,7 +32,7 @@ public class NetworkManager : Photon.PunBehaviour {
 		if(PhotonNetwork.connected){
 			PhotonNetwork.Disconnect();
 		}else{
-			PhotonNetwork.ConnectUsingSettings(settings);
+			PhotonNetwork.ConnectUsingSettings(gameVersion);
 		}
 	}
 
