@@ -20,7 +20,7 @@ public class NetworkManager : Photon.PunBehaviour {
 		PhotonNetwork.autoCleanUpPlayerObjects = true;
 		// The room is hidden from lobby listings, so it can only be joined by its exact name;
 		// MaxPlayers 0 means no player limit in Photon.
-		RoomOptions ro = new RoomOptions(){ IsVisible = false, MaxPlayers = (byte)0 };
+		RoomOptions ro = new RoomOptions(){ IsVisible = false, MaxPlayers = 0 };
 		PhotonNetwork.JoinOrCreateRoom(room, ro, TypedLobby.Default);
 	}
 
