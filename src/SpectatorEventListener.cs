@@ -74,16 +74,16 @@ public class SpectatorEventListener : MonoBehaviour
                         //Start coroutine to get model data, then start coroutine to get model link, then start coroutine to download model
                         StartCoroutine(cad.getModel(currentSceneID, (proModelData) =>
                         {
-                          StartCoroutine(cad.getDownloadLinkForID(selected, null, (obj) =>
+                          StartCoroutine(cad.getDownloadLinkForID(selected, null, (downloadLink) =>
                           {
-                              if (proModelData == null || string.IsNullOrEmpty(obj.link))
+                              if (proModelData == null || string.IsNullOrEmpty(downloadLink.link))
                               {
                                   loadFailed();
                                   return;
                               }
                               else
                               {
-                                  StartCoroutine(cad.downloadFile(obj, (error, bundle) =>
+                                  StartCoroutine(cad.downloadFile(downloadLink, (error, bundle) =>
                                   {
 
                                       //Loading is done, time to load the level
@@ -216,8 +216,8 @@ public class SpectatorEventListener : MonoBehaviour
                     Debug.Log("Updating Settings from Broadcaster");
                     PreferencesData preferences = JsonConvert.DeserializeObject<PreferencesData>((string)content);
 
-                    Light[] test = FindObjectsOfType<Light>(); //Test to see if free accurate preview is on.
-                    if (test.Length > 2)
+                    Light[] lights = FindObjectsOfType<Light>(); //Test to see if free accurate preview is on.
+                    if (lights.Length > 2)
                     {
                         Camera.main.GetComponent<Light>().enabled = false;
                     }
@@ -232,7 +232,7 @@ public class SpectatorEventListener : MonoBehaviour
                     }
                     else
                     {
-                        foreach (Light light in test) //On Pro there is more than on directional light, so we need to update all of them
+                        foreach (Light light in lights) //On Pro there is more than on directional light, so we need to update all of them
                         {
                             light.intensity = preferences.lighting;
                         }
