@@ -432,8 +432,7 @@ public class SpectatorEventListener : MonoBehaviour
         {
             getHighlight();
         }
-        LineRenderer HLB = new LineRenderer();
-        HLB = highlightBox.GetComponent<LineRenderer>();
+        LineRenderer HLB = highlightBox.GetComponent<LineRenderer>();
         HLB.SetPosition(0, new Vector3(sm * box.min.x, sm * box.min.y, sm * box.min.z));
         HLB.SetPosition(1, new Vector3(lg * box.max.x, sm * box.min.y, sm * box.min.z));
         HLB.SetPosition(2, new Vector3(lg * box.max.x, sm * box.min.y, lg * box.max.z));
