@@ -41,7 +41,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
     /// </summary>
     public static int screenshareMode = 0;
     public static class ScreenshareMode { public const int Off = 0; }
-    private int userInt;
+    private int userRole;
     public bool inSession;
 
     public ScreenshareLobbyScript(){}
@@ -52,7 +52,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         spectatormanager = SpectatorManager.getSpectatorManager();
         turnOffButtons();
 
-        userInt = UserSettingsManager.userRole;
+        userRole = UserSettingsManager.userRole;
 
         //set Lobby field name
         if (PlayerPrefs.HasKey("screensharelobby"))
@@ -150,7 +150,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         }
 
         // Only professional users (role 3) see the broadcast toggle.
-        if (userInt < 3)
+        if (userRole < 3)
         {
             screenshareType[1].gameObject.SetActive(false);
         }else

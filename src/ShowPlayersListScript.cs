@@ -55,11 +55,11 @@ public class ShowPlayersListScript : MonoBehaviour
             {
                 // Requires a prefab named "LobbyUser" under a Resources folder, with a Text child
                 // that holds the nickname.
-                GameObject temp = (GameObject)Instantiate(Resources.Load("LobbyUser", typeof(GameObject)));
-                temp.transform.SetParent(playerHolder.transform);
-                temp.transform.localScale = new Vector3(1f, 1f, 1f);
-                temp.transform.localPosition = new Vector3(0, 0, 0);
-                temp.GetComponentInChildren<Text>().text = item.NickName;
+                GameObject lobbyUser = (GameObject)Instantiate(Resources.Load("LobbyUser", typeof(GameObject)));
+                lobbyUser.transform.SetParent(playerHolder.transform);
+                lobbyUser.transform.localScale = new Vector3(1f, 1f, 1f);
+                lobbyUser.transform.localPosition = new Vector3(0, 0, 0);
+                lobbyUser.GetComponentInChildren<Text>().text = item.NickName;
                 Debug.Log("Lobby : " + item.NickName);
             }
             playerCount = PhotonNetwork.playerList.Length;
