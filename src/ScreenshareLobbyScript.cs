@@ -39,7 +39,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
     /// 0 off, 1 broadcast (host), 2 spectate; static, so it outlives the menu and decides which
     /// toggle is on when the menu reopens.
     /// </summary>
-    public static int screenshareMode = 0;
+    public static int screenshareMode = Screenshare.NONE;
     public static class ScreenshareMode { public const int Off = 0; }
     private int userRole;
     public bool inSession;
@@ -89,7 +89,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         // broadcast, spectate order.
         screenshareType[ScreenshareLobbyScript.screenshareMode].isOn = true;
 
-        if(ScreenshareLobbyScript.screenshareMode > 0){
+        if(ScreenshareLobbyScript.screenshareMode > Screenshare.NONE){
 
             inSession = true;
 
@@ -118,10 +118,10 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         userControlButton.SetActive(false);
 
         //user changing screensharing level
-        if (screenshareMode == 0)
+        if (screenshareMode == Screenshare.NONE)
         {
             removeButton.SetActive(false);
-        }else if (screenshareMode == 1)
+        }else if (screenshareMode == Screenshare.BROADCAST_CONTROLLED)
         {
             // The remove button only shows for a host with others in the room, and only works once
             // a user is selected.
@@ -143,7 +143,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
                 }
             }
 
-        }else if (screenshareMode == 2)
+        }else if (screenshareMode == Screenshare.VIEW_CONTROL)
         {
             removeButton.SetActive(false);
 
@@ -159,18 +159,18 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         }
 
         //if not the master client, become the master client
-        if (screenshareMode == 1 && !PhotonNetwork.isMasterClient)
+        if (screenshareMode == Screenshare.BROADCAST_CONTROLLED && !PhotonNetwork.isMasterClient)
         {
             PhotonNetwork.SetMasterClient(PhotonNetwork.player);
         }
 
         //update status text
-        if (PhotonNetwork.connected && inSession && screenshareMode == 1)
+        if (PhotonNetwork.connected && inSession && screenshareMode == Screenshare.BROADCAST_CONTROLLED)
         {
 
             statusText.text = "Connected as Host";
 
-        }else if (PhotonNetwork.connected && inSession && screenshareMode == 2)
+        }else if (PhotonNetwork.connected && inSession && screenshareMode == Screenshare.VIEW_CONTROL)
         {
 
             statusText.text = "Connected to room";
@@ -218,16 +218,16 @@ public class ScreenshareLobbyScript : MonoBehaviour {
     public void onShareToggleChange()
     {
         //turn broadcast off, go back to model mode
-        if (screenshareType[0].isOn && screenshareMode != 0)
+        if (screenshareType[0].isOn && screenshareMode != Screenshare.NONE)
         {
-            screenshareMode = 0;
+            screenshareMode = Screenshare.NONE;
             spectatormanager.setMode(SpectatorManager.SpectatorMode.Off);
             inSession = false;
 
-        }else if (screenshareType[1].isOn && screenshareMode != 1)
+        }else if (screenshareType[1].isOn && screenshareMode != Screenshare.BROADCAST_CONTROLLED)
         {
             //if in model mode, go to broadcast mode
-            screenshareMode = 1;
+            screenshareMode = Screenshare.BROADCAST_CONTROLLED;
             // The lobby name is saved before the mode changes, since it becomes the default the
             // next time the menu opens.
             PlayerPrefs.SetString("screensharelobby", screenshareLobbyInput.text);
@@ -235,10 +235,10 @@ public class ScreenshareLobbyScript : MonoBehaviour {
             spectatormanager.setMode(SpectatorManager.SpectatorMode.Broadcast);
             inSession = true;
 
-        }else if (screenshareType[2].isOn && screenshareMode != 2)
+        }else if (screenshareType[2].isOn && screenshareMode != Screenshare.VIEW_CONTROL)
         {
             //if in model mode, go to spectator mode
-            screenshareMode = 2;
+            screenshareMode = Screenshare.VIEW_CONTROL;
             PlayerPrefs.SetString("screensharelobby", screenshareLobbyInput.text);
             PlayerPrefs.Save();
             Debug.Log("SPEC SPEC");
@@ -252,7 +252,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
         PlayerPrefs.SetString("screensharename", screenshareNameInput.text);
         PlayerPrefs.Save();
 
-        if(ScreenshareLobbyScript.screenshareMode > 0){
+        if(ScreenshareLobbyScript.screenshareMode > Screenshare.NONE){
             
             PhotonNetwork.player.NickName = screenshareNameInput.text;
             // Reuses the join handler to add a suffix when the new name clashes with another
@@ -301,7 +301,7 @@ public class ScreenshareLobbyScript : MonoBehaviour {
             //turns off spectator
             spectatormanager.setMode(SpectatorManager.SpectatorMode.Off);
             Debug.Log("Spec turned off");
-            ScreenshareLobbyScript.screenshareMode = 0;
+            ScreenshareLobbyScript.screenshareMode = Screenshare.NONE;
             inSession = false;
         }
 
