@@ -481,17 +481,17 @@ public class ActiveScreenManager : Queueable
         done(true);
     }
 
-    private IEnumerator WaitOnEnableVR(string arg1, System.Action<bool> done)
+    private IEnumerator WaitOnEnableVR(string deviceName, System.Action<bool> done)
     {
         // Loading the device takes effect on a later frame, so VRSettings.enabled is only changed
         // after yielding. This waits one extra frame at most, not until the name matches.
-        VRSettings.LoadDeviceByName(arg1);
+        VRSettings.LoadDeviceByName(deviceName);
         yield return null;
-		if(!VRSettings.loadedDeviceName.Equals(arg1))
+		if(!VRSettings.loadedDeviceName.Equals(deviceName))
 		{
 			yield return null;
 		}
-        if (arg1 == "None") {
+        if (deviceName == "None") {
 			VRSettings.enabled = false;
 			yield return null;
 		} else {
