@@ -114,9 +114,9 @@ public class ModelSetupHelpMenus : MonoBehaviour
 
         // The button stays enabled and no check mark shows when the callback reports failure, so
         // the user can retry.
-        StartCoroutine(icad.updateCadPreferences(NetworkManager.currentFileID.ToString(), data, obj =>
+        StartCoroutine(icad.updateCadPreferences(NetworkManager.currentFileID.ToString(), data, success =>
         {
-            if (obj)
+            if (success)
             {
                 checkSpawnObj.gameObject.SetActive(true);
                 setSpawnBtn.interactable = false;
@@ -129,9 +129,9 @@ public class ModelSetupHelpMenus : MonoBehaviour
     {
         SyraRia icad = new SyraRia();
 
-        StartCoroutine(icad.updateCadPreferences(NetworkManager.currentFileID.ToString(), data, obj =>
+        StartCoroutine(icad.updateCadPreferences(NetworkManager.currentFileID.ToString(), data, success =>
         {
-            if (obj)
+            if (success)
             {
                 checkSettingsObj.gameObject.SetActive(true);
                 setSettingsBtn.interactable = false;

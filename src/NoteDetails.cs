@@ -212,9 +212,9 @@ public class NoteDetails : MonoBehaviour {
 
 		// The callback gets the new comment id, or -1 on failure; the row is built only after the
 		// server accepts it.
-		StartCoroutine(controller.commentAPI.postComment(newComment, (obj) => {
-			if(obj != -1){
-				newComment.id = obj;
+		StartCoroutine(controller.commentAPI.postComment(newComment, (commentId) => {
+			if(commentId != -1){
+				newComment.id = commentId;
 				
 				// The scroll object is switched off and on around the change, and the same is done
 				// in Switch.
@@ -241,8 +241,8 @@ public class NoteDetails : MonoBehaviour {
 	}
 
 	public void deleteComment(string id, GameObject comment) {
-		StartCoroutine(controller.commentAPI.deleteComment(id, (obj) => {
-			if(obj){
+		StartCoroutine(controller.commentAPI.deleteComment(id, (success) => {
+			if(success){
 				// Removes the spacer placed just before the comment row by createComment.
 				Destroy(content.transform.GetChild(comment.transform.GetSiblingIndex() - 1).gameObject);
 				Destroy(comment);
@@ -257,8 +257,8 @@ public class NoteDetails : MonoBehaviour {
 		CommentData com_comment = new CommentData();
 		com_comment.comment = comment;
 		// The row's name holds the comment id, set in createComment.
-		StartCoroutine(controller.commentAPI.updateComment(com.name, com_comment, (obj) => {
-			if(obj) {
+		StartCoroutine(controller.commentAPI.updateComment(com.name, com_comment, (success) => {
+			if(success) {
 				com.transform.Find("Comment/InputField").gameObject.SetActive(false);
 			} else {
 				Debug.Log("Failed to update");

@@ -172,9 +172,9 @@ public class NotesController : MonoBehaviour {
 		newNote.cad_id = CloudTrackandMove.modelData.id;
 		newNote.user_id = PlayerPrefs.GetInt("UserID");
 
-		StartCoroutine(noteAPI.createNote(newNote, (obj) => {
-			if(obj != -1) {
-				newNote.id = obj;
+		StartCoroutine(noteAPI.createNote(newNote, (noteId) => {
+			if(noteId != -1) {
+				newNote.id = noteId;
 				GameObject createdNote = createNote(newNote);
 				FindObjectOfType<CameraMove>().noteTransforms.Add(createdNote.transform);
 			} else {
@@ -207,8 +207,8 @@ public class NotesController : MonoBehaviour {
 	}
 
 	public void deleteNote() {
-		StartCoroutine(noteAPI.deleteNote(note.id.ToString(), (obj) => {
-			if(obj){
+		StartCoroutine(noteAPI.deleteNote(note.id.ToString(), (success) => {
+			if(success){
 				// The marker is found by its id name and must be removed from noteTransforms
 				// before it is destroyed.
 				FindObjectOfType<CameraMove>().noteTransforms.Remove(noteCanvas.Find(note.id.ToString()));
@@ -229,8 +229,8 @@ public class NotesController : MonoBehaviour {
 		// the update.
 		note.title = title;
 		note.message = message;
-		StartCoroutine(noteAPI.updateNote(note.id.ToString(), note, (obj) =>{
-			if(obj) {
+		StartCoroutine(noteAPI.updateNote(note.id.ToString(), note, (success) =>{
+			if(success) {
 				Debug.Log("Updated Successfully");
 			} else {
 				note.title = oldTitle;
