@@ -91,10 +91,10 @@ public class SkyPanelSetup : MonoBehaviour
     public void OnFloorSliderChange()
     {
         FloorSliderInput.text = FloorSlider.value.ToString();
-        GameObject cloud = GameObject.Find("modelFloor");
+        GameObject floor = GameObject.Find("modelFloor");
         // The floor is placed at the world origin horizontally, and only its height comes from the
         // slider.
-        cloud.transform.position = new Vector3(0, FloorSlider.value, 0);
+        floor.transform.position = new Vector3(0, FloorSlider.value, 0);
     }
 
     public void OnFloorSliderInputChange()

@@ -177,7 +177,7 @@ public class CameraMove : MonoBehaviour
           if (!openedModelSetupMenu && !ActiveScreenManager.enableVR)
           {
                // One pixel of drag turns the view by 0.1 degrees.
-               float pinchAmount = 0.1f;
+               float sensitivity = 0.1f;
                if (Input.touchCount == 1)
                {
                     if (Input.GetTouch(0).phase == TouchPhase.Moved)
@@ -186,8 +186,8 @@ public class CameraMove : MonoBehaviour
 
                          // Pitch goes on the camera and yaw on the body, so walking stays level
                          // while the view tilts.
-                         cam.transform.Rotate(new Vector3(-delta.y * pinchAmount, 0, 0), Space.Self);
-                         transform.Rotate(new Vector3(0, delta.x * pinchAmount, 0), Space.Self);
+                         cam.transform.Rotate(new Vector3(-delta.y * sensitivity, 0, 0), Space.Self);
+                         transform.Rotate(new Vector3(0, delta.x * sensitivity, 0), Space.Self);
                     }
                }
 
@@ -361,9 +361,9 @@ public class CameraMove : MonoBehaviour
 
                     // Averages with the previous frame's pinch to smooth jitter; reset to 0 when
                     // the pinch ends.
-                    float z = deltaMagnitudeDiff;
-                    deltaMagnitudeDiff = ((z + previousPinchDelta) / 2);
-                    previousPinchDelta = z;
+                    float pinchDelta = deltaMagnitudeDiff;
+                    deltaMagnitudeDiff = ((pinchDelta + previousPinchDelta) / 2);
+                    previousPinchDelta = pinchDelta;
 
                     pPlayer.velocity = dirForward * (-deltaMagnitudeDiff) * 0.2f;
 
