@@ -16,7 +16,6 @@ public class InterfaceManager : MonoBehaviour {
 
 	void Awake () {
 		GameObject.Find ("DesignerCanvas").GetComponent<Canvas> ().enabled = false;
-		MaterialController materialManager = FindObjectOfType (typeof(MaterialController)) as MaterialController;
 		MaterialController.selecting = false;
 	}
 

@@ -103,11 +103,10 @@ public class NotesController : MonoBehaviour {
 
 	public void openNote(GameObject note){
 		if(!GameObject.Find("NotesPopupManager(Clone)") && !GameObject.Find("NotesPopupManagerVR(Clone)")) {
-			GameObject notes;
 			if(ActiveScreenManager.enableVR)
-				notes = (GameObject) Instantiate(Resources.Load("NotesPopupManagerVR", typeof(GameObject)));
+				Instantiate(Resources.Load("NotesPopupManagerVR", typeof(GameObject)));
 			else
-				notes = (GameObject) Instantiate(Resources.Load("NotesPopupManager", typeof(GameObject)));
+				Instantiate(Resources.Load("NotesPopupManager", typeof(GameObject)));
 			MainMenuManager.Instance.showSettings();
 		}
 		// Marker names are note ids, so a non-numeric name throws here.

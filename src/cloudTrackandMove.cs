@@ -260,8 +260,6 @@ public class CloudTrackandMove : MonoBehaviour
                     SphereSkyObject.GetComponent<Collider>().enabled = false;
                     SphereSkyObject.transform.localScale = new Vector3(1000, 1000, 1000);
 
-                    Material SkyMatGC = (Material)Resources.Load(SkySphere, typeof(Material));
-
                     StartCoroutine(skysphereImageDownload());
                     SphereSkyObject.transform.localPosition = new Vector3(0, 0, 0);
                }

@@ -128,7 +128,6 @@ namespace Assets.Scripts.UI
         {
             cam = Camera.main;
             isMenuShowing = true;
-            GameObject playerContainer = cam.GetComponentInParent<Transform>().transform.gameObject;
             transform.position = cam.transform.position + (cam.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f)).direction * menuDistance);
             Quaternion quat = cam.transform.rotation;
             transform.rotation = quat;
