@@ -26,7 +26,7 @@ public class ProModelManager : ModelManager
 	// 1 means load all models from favs database
 	// 2 means load all models from shares database
 	// 3 means load all models from projects database
-	public int loadAPIType = 3;
+	public int loadAPIType = APITypeEnum.Projects;
 
 	/// <summary>
 	/// Static, so the sort order is shared by every instance and kept across scene loads.
@@ -97,11 +97,11 @@ public class ProModelManager : ModelManager
     {
 		if (loadAPIType == 0)
 			loadProModelsAll();
-		else if (loadAPIType == 1)
+		else if (loadAPIType == APITypeEnum.Favorites)
 			loadProModelsFavs();
-		else if (loadAPIType == 2)
+		else if (loadAPIType == APITypeEnum.Shares)
 			loadProModelsShares();
-		else if (loadAPIType == 3)
+		else if (loadAPIType == APITypeEnum.Projects)
 			loadProModelsProjects();
 	}
 
