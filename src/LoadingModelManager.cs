@@ -119,10 +119,10 @@ public class LoadingModelManager : MonoBehaviour
 
 		// Asks for the download link first; the file download is only started inside this
 		// callback.
-		StartCoroutine (cad.getDownloadLinkForID (model.id, model.build_folder, (DownloadLink obj) => {
+		StartCoroutine (cad.getDownloadLinkForID (model.id, model.build_folder, (DownloadLink downloadLink) => {
 
 			/* ======= when there is no download link but you are still connected in some way - error scenarios ============= */
-			if (string.IsNullOrEmpty (obj.link))
+			if (string.IsNullOrEmpty (downloadLink.link))
 			{
 				//-- hide the loading canvas if there is an error
 				LLoadingCanvas.SetActive (false);
@@ -133,9 +133,9 @@ public class LoadingModelManager : MonoBehaviour
 
 			//-- early check the size of this file and coerce the user back to the gallery if the file is too large
 
-			loadingFilesizeMB = (float)obj.size / 1000000;
+			loadingFilesizeMB = (float)downloadLink.size / 1000000;
 
-			// obj.size is in bytes, converted with decimal MB: 250,000,000 bytes gives 250 MB.
+			// downloadLink.size is in bytes, converted with decimal MB: 250,000,000 bytes gives 250 MB.
 			Debug.Log ("filesize   " + loadingFilesizeMB);
 			//--- reset the confirm menus
 			ConfirmSelectionMenu.madeSelection = false;
@@ -175,7 +175,7 @@ public class LoadingModelManager : MonoBehaviour
 			}
 
 			//--- otherwise download the model
-			StartCoroutine(cad.downloadFile(obj, (bool error, AssetBundle bundle) => {
+			StartCoroutine(cad.downloadFile(downloadLink, (bool error, AssetBundle bundle) => {
 
 				//-- if there is an error, hide the loading canvas and go back to the gallery
 				if (error == true)

@@ -401,17 +401,17 @@ public class ProModelManager : ModelManager
 		loadingCanvas.setDownloadName(model.getProModelData().upload_name);
 
 		StartCoroutine(
-			syraRia.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink obj) =>
+			syraRia.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink downloadLink) =>
 			{
 				// A missing link means the server gave nothing to download, so the list is shown
 				// again.
-				if (string.IsNullOrEmpty(obj.link))
+				if (string.IsNullOrEmpty(downloadLink.link))
 				{
 					CanvasManager.getCanvasManager().showCloudModels();
 					return;
 				}
 				// Size is in bytes using decimal megabytes, e.g. 450,000,000 bytes gives 450 MB.
-				loadingFilesizeMB = obj.size / 1000000.0F;
+				loadingFilesizeMB = downloadLink.size / 1000000.0F;
 				Debug.Log("filesize   " + loadingFilesizeMB);
 				// The shared confirm flags are cleared before any menu opens so an earlier answer
 				// is not reused.
@@ -436,7 +436,7 @@ public class ProModelManager : ModelManager
 				}
 
 
-				StartCoroutine(syraRia.downloadFile(obj, (error, bundle) =>
+				StartCoroutine(syraRia.downloadFile(downloadLink, (error, bundle) =>
 				{
 					if (error)
 					{

@@ -179,19 +179,19 @@ public class ProModelManager2D : ModelManager
         SyraRia i_cad = new SyraRia();
         LoadingCanvas loadingCanvas = LoadingCanvas.getLoadingCanvas();
         loadingCanvas.setDownloadName(model.getProModelData().upload_name);
-        StartCoroutine(i_cad.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink obj) =>
+        StartCoroutine(i_cad.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink downloadLink) =>
             {
 
-                if (string.IsNullOrEmpty(obj.link))
+                if (string.IsNullOrEmpty(downloadLink.link))
                 {
                     LLoadingCanvas.SetActive(false);
 
                     return;
                 }
 
-                // obj.size is converted using decimal megabytes. For example, 450,000,000 bytes
+                // downloadLink.size is converted using decimal megabytes. For example, 450,000,000 bytes
                 // gives 450 MB, which takes the large-model prompt below.
-                loadingFilesizeMB = obj.size / 1000000f; //Convert B to MB
+                loadingFilesizeMB = downloadLink.size / 1000000f; //Convert B to MB
 
                 Debug.Log("filesize   " + loadingFilesizeMB);
                 // The shared menu flags are cleared before any prompt, so a choice left over from
@@ -222,7 +222,7 @@ public class ProModelManager2D : ModelManager
                     return;
                 }
 
-                StartCoroutine(i_cad.downloadFile(obj, (bool error, AssetBundle bundle) =>
+                StartCoroutine(i_cad.downloadFile(downloadLink, (bool error, AssetBundle bundle) =>
             {
 
                 if (error)

@@ -304,11 +304,11 @@ public class SyraRia {
 	}
 
 	//cancel model portion
-	public IEnumerator downloadFile(DownloadLink url, Action<bool, AssetBundle> done, Action<float> download){
+	public IEnumerator downloadFile(DownloadLink downloadLink, Action<bool, AssetBundle> done, Action<float> download){
 
 		isDownloading = true;
 		Resources.UnloadUnusedAssets ();
-		Debug.Log (url);
+		Debug.Log (downloadLink);
 
 
 
@@ -316,7 +316,7 @@ public class SyraRia {
 		yield return null;
 		}
 		 // Start download
-        using (WWW req = WWW.LoadFromCacheOrDownload(url.link, 0))
+        using (WWW req = WWW.LoadFromCacheOrDownload(downloadLink.link, 0))
         {
 			req2 = req;
 
@@ -342,7 +342,7 @@ public class SyraRia {
 
 			yield return bundle;
 			
-			if (!Caching.IsVersionCached(url.link,0)) {
+			if (!Caching.IsVersionCached(downloadLink.link,0)) {
 				done(!string.IsNullOrEmpty(req.error), bundle);
 			}
 			else {
