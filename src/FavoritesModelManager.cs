@@ -163,9 +163,9 @@ public class FavoritesModelManager : ModelManager
                 Debug.Log($"Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
                 // Any server result, an empty array included, replaces the list and the cache.
-                string json1 = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(json1, "favorite");
-                Debug.Log(json1); 
+                string favoritesJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(favoritesJson, "favorite");
+                Debug.Log(favoritesJson); 
             }
 
             // This catches an empty server array and an empty or missing cache alike.

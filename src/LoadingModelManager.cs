@@ -307,7 +307,7 @@ public class LoadingModelManager : MonoBehaviour
 	}
 
 	//-- send a loading message - this is still in development
-	private void showLoadingMessage(string msg1)
+	private void showLoadingMessage(string message)
 	{
 		Object.Instantiate(Resources.Load("UX/LoadingModelPrefab", typeof(GameObject))); //-- send a loading message in its place
 
@@ -322,7 +322,7 @@ public class LoadingModelManager : MonoBehaviour
 
 		//-- get the text component and grab the menu text
 		GameObject textGO = GameObject.Find ("loadingMessage");
-		textGO.GetComponent<Text> ().text = msg1; //-- set the main message title
+		textGO.GetComponent<Text> ().text = message; //-- set the main message title
 
 		loadingModal.transform.localScale = new Vector3 (1, 1, 1);
 	}

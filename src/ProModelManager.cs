@@ -271,11 +271,11 @@ public class ProModelManager : ModelManager
 		Debug.Log("RELOADING PRO MODELS");
 
 		Debug.Log("1.) Retriving Pro Models From Cloud...");
-		ProjectsAPI ProjectsAPI = ProjectsAPI.createProjectsAPI();
+		ProjectsAPI projectsAPI = ProjectsAPI.createProjectsAPI();
 
 
 		StartCoroutine(
-			ProjectsAPI.GetModels((models, json, code, failed) =>
+			projectsAPI.GetModels((models, json, code, failed) =>
 			{
 
 				if (code == 401)

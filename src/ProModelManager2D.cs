@@ -95,14 +95,14 @@ public class ProModelManager2D : ModelManager
         // gallery buttons keep whatever interactable state they already had.
         if (SyraRia.getApiToken() == null || SyraRia.getApiToken().Length < 1)
         {
-            GameObject obj2 = Instantiate(Resources.Load("FavoritesPrefab") as GameObject, new Vector3(
+            GameObject favoritesPrefab = Instantiate(Resources.Load("FavoritesPrefab") as GameObject, new Vector3(
                 0,
                  0,
                 0),
              Quaternion.Euler(0, 0, 0));
-            obj2.transform.parent = GalleryModelHolder.transform;
-            obj2.transform.localPosition = new Vector3(0, 0, 0);
-            obj2.transform.localScale = new Vector3(1, 1, 1);
+            favoritesPrefab.transform.parent = GalleryModelHolder.transform;
+            favoritesPrefab.transform.localPosition = new Vector3(0, 0, 0);
+            favoritesPrefab.transform.localScale = new Vector3(1, 1, 1);
             GalleryModelHolder.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 1300f);
 
             return;
@@ -149,9 +149,9 @@ public class ProModelManager2D : ModelManager
             {
                 Debug.Log("Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
-                string json3 = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(json3, "promodel");
-                Debug.Log(json3);
+                string modelsJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(modelsJson, "promodel");
+                Debug.Log(modelsJson);
 
             }
             if (proModelDataArray == null || proModelDataArray.Length == 0)
@@ -398,7 +398,7 @@ public class ProModelManager2D : ModelManager
 
             obj.GetComponent<ProModel>().setProModelData(newModelData[i], this);
 
-            bool shouldCreateProModel = false;
+            bool inFavorites = false;
 
             // Every new entry's id is compared against proModelDataArray, so this loop assumes
             // that array is non-null. When insertProModels is called from loadProModels, the
@@ -408,12 +408,12 @@ public class ProModelManager2D : ModelManager
 
                 if (newModelData[i].id == proData.id)
                 {
-                    shouldCreateProModel = true;
+                    inFavorites = true;
                     break;
                 }
             }
 
-            if (shouldCreateProModel)
+            if (inFavorites)
             {
                 obj.GetComponent<ProModel>().AddToProjectsText.GetComponent<Text>().text = "IN FAVORITES";
             }

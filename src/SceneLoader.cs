@@ -83,7 +83,7 @@ public class SceneLoader : Queueable
 	/* DEMO MODELS! --> ALWAYS DOWNLOAD THE LARGER BUNDLES RATHER THAN LICAP EXTRACTION IS GOOD TO GO*/
 
 	/* ---------------------------------------------------------------- NEW METHOD FOR ALL IN-APP DEMOS------------------------------------------------------------------------- */
-	private void showDemoDescription(Image thumb, string msg1, string msg2, string sceneString, bool loadAsync)
+	private void showDemoDescription(Image thumb, string title, string description, string sceneString, bool loadAsync)
 	{
 			// Set before any menu is built, so the flag is already true even when the user later
 			// declines the demo.
@@ -129,8 +129,8 @@ public class SceneLoader : Queueable
 			descriptionThumbnail.GetComponent<Image> ().sprite = thumb.sprite; 
 
 			//-- set the title and body of the text
-			descriptionTitle.GetComponent<UnityEngine.UI.Text> ().text = msg1; 
-			descriptionMenuText.GetComponent<UnityEngine.UI.Text> ().text = msg2;
+			descriptionTitle.GetComponent<UnityEngine.UI.Text> ().text = title; 
+			descriptionMenuText.GetComponent<UnityEngine.UI.Text> ().text = description;
 
 
 			//-- get the rect height of the scrolllist area so you can fill the screen
@@ -583,7 +583,7 @@ public class SceneLoader : Queueable
 	
 
 	/*----------------------------------------------SEND A LOADING MESSAGE ---------------------------------------------*/
-	private void showLoadingMessage(string msg1)
+	private void showLoadingMessage(string message)
 	{
 		// Only one loading prefab may exist at a time, because the lines below find it by type and
 		// by its clone name.
@@ -600,7 +600,7 @@ public class SceneLoader : Queueable
 
 		//-- get the text component and grab the menu text
 		GameObject textGO = GameObject.Find ("loadingMessage");
-		textGO.GetComponent<Text> ().text = msg1; //-- set the main message title
+		textGO.GetComponent<Text> ().text = message; //-- set the main message title
 
 
 

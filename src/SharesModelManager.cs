@@ -169,10 +169,10 @@ public class SharesModelManager : ModelManager
                 favModelDataArray = models;
 
                 // Cached so a later offline start can still mark stars.
-                string fjson = JsonConvert.SerializeObject(favModelDataArray);
-                ModelCacheManager.writeModelJson(fjson, "favorite");
+                string favoritesJson = JsonConvert.SerializeObject(favModelDataArray);
+                ModelCacheManager.writeModelJson(favoritesJson, "favorite");
                 favModelsHaveLoaded = true;
-                Debug.Log(fjson);
+                Debug.Log(favoritesJson);
             }
 
             // Ensures the wait in insertProModels ends even when the list is empty.
@@ -255,10 +255,10 @@ public class SharesModelManager : ModelManager
                 Debug.Log("Models were found. Writing to file for offline use.");
 
                 proModelDataArray = models;
-                string gjson = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(gjson, "share");
+                string sharesJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(sharesJson, "share");
 
-                Debug.Log(gjson);
+                Debug.Log(sharesJson);
             }
 
             if (proModelDataArray == null || proModelDataArray.Length == 0)

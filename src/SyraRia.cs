@@ -235,10 +235,10 @@ public class SyraRia {
         //success Username or email 
         else
         {
-            LoginValidator val2 = JsonConvert.DeserializeObject<LoginValidator>
+            LoginValidator validator = JsonConvert.DeserializeObject<LoginValidator>
                                                 (request.downloadHandler.text);
 
-            val(val2);
+            val(validator);
         }
     }
     public IEnumerator register(string email, string password, string passwordConfirm, string firstname, string lastname, Action<RegisterValidtor> val, Action<bool> error)
@@ -264,12 +264,12 @@ public class SyraRia {
         {
 
             // parse success response to json
-            RegisterValidtor val2 = JsonConvert.DeserializeObject<RegisterValidtor>
+            RegisterValidtor validator = JsonConvert.DeserializeObject<RegisterValidtor>
                                                 (request.downloadHandler.text);
             // set object to return when done
 
 
-            val(val2);
+            val(validator);
         }
     }
 

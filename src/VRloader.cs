@@ -55,15 +55,15 @@ public class VRloader : MonoBehaviour
 
     }
 
-    IEnumerator WaitOnEnableVR(string arg1, Action<bool> done)
+    IEnumerator WaitOnEnableVR(string deviceName, Action<bool> done)
     {
-        UnityEngine.VR.VRSettings.LoadDeviceByName(arg1);
+        UnityEngine.VR.VRSettings.LoadDeviceByName(deviceName);
         yield return null;
-        if (!UnityEngine.VR.VRSettings.loadedDeviceName.Equals(arg1))
+        if (!UnityEngine.VR.VRSettings.loadedDeviceName.Equals(deviceName))
         {
             yield return null;
         }
-        if (arg1 == "None")
+        if (deviceName == "None")
         {
             UnityEngine.VR.VRSettings.enabled = false;
             yield return null;
