@@ -12,7 +12,7 @@ public class FavoritesModelManager : ModelManager
 {
     public GoogleAnalyticsV4 googleAnalytics;
     private ProModel[] galleryModelGameObjectsArray;
-    private ProModelData[] galleyModelDataArray;
+    private ProModelData[] galleryModelDataArray;
 
 
     private ProModel[] proModelGameObjectsArray;

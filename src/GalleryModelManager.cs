@@ -18,7 +18,7 @@ public class GalleryModelManager : ModelManager
 
     public GoogleAnalyticsV4 googleAnalytics;
     ProModel[] galleryModelGameObjectsArray;
-    ProModelData[] galleyModelDataArray;
+    ProModelData[] galleryModelDataArray;
 
     ProModel[] proModelGameObjectsArray;
     ProModelData[] proModelDataArray;
@@ -105,7 +105,7 @@ public class GalleryModelManager : ModelManager
 
     public ProModelData[] getGalleryModelDataArray()
     {
-        return galleyModelDataArray;
+        return galleryModelDataArray;
     }
 
     public void cancelDownload()
@@ -280,8 +280,8 @@ public class GalleryModelManager : ModelManager
                     else
                     {
 
-                        galleyModelDataArray = _galleryModelData;
-                        insertProModels(galleyModelDataArray);
+                        galleryModelDataArray = _galleryModelData;
+                        insertProModels(galleryModelDataArray);
                         ProModel.proModelsHaveLoaded = true;
 
                     }

@@ -24,7 +24,7 @@ public class ProjectsModelManager : ModelManager
 	private float loadingFilesizeMB = 0;
 
 	ProModel[] galleryModelGameObjectsArray;
-	ProModelData[] galleyModelDataArray;
+	ProModelData[] galleryModelDataArray;
 
 	ProModel[] proModelGameObjectsArray;
 	ProModelData[] proModelDataArray;

@@ -17,7 +17,7 @@ public class SharesModelManager : ModelManager
     public GoogleAnalyticsV4 googleAnalytics;
     ProModel[] galleryModelGameObjectsArray;
     ProModel[] proModelGameObjectsArray;
-    ProModelData[] galleyModelDataArray;
+    ProModelData[] galleryModelDataArray;
     ProModelData[] proModelDataArray;
     ProModelData[] favModelDataArray;
 

@@ -19,7 +19,7 @@ public class SortTypeManager : MonoBehaviour {
 
 	string sortSelectText = string.Empty;
 	int[] sortValues = new int[]{0,1,2,3};
-	string[] speedTextEntry = new string[] {"Newest","Oldest","A - Z","Z - A"};
+	string[] sortTextEntry = new string[] {"Newest","Oldest","A - Z","Z - A"};
 
 
 	/// <summary>
@@ -31,16 +31,16 @@ public class SortTypeManager : MonoBehaviour {
 		sortToggleSetting = SortToggleGroup.ActiveToggles().FirstOrDefault().name.ToString();
 
 		if (sortToggleSetting == "0") {
-			sortSelectText = speedTextEntry [0];
+			sortSelectText = sortTextEntry [0];
 			sortType = sortValues [0];
 		} else if (sortToggleSetting == "1") {
-			sortSelectText = speedTextEntry [1];
+			sortSelectText = sortTextEntry [1];
 			sortType = sortValues [1];
 		} else if (sortToggleSetting == "2") {
-			sortSelectText = speedTextEntry [2];
+			sortSelectText = sortTextEntry [2];
 			sortType = sortValues [2];
 		} else {
-			sortSelectText = speedTextEntry [3];
+			sortSelectText = sortTextEntry [3];
 			sortType = sortValues [3];
 		}
 
@@ -77,7 +77,7 @@ public class SortTypeManager : MonoBehaviour {
 			index = 3;
 		}
 
-		sortSelectText = speedTextEntry [index];
+		sortSelectText = sortTextEntry [index];
 
 		if (GameObject.Find ("SortingModal(Clone)")) {
 			_sortToggles [index].isOn = true;

@@ -199,7 +199,7 @@ public class SyraRia {
 	public static void cancelDownload()
 	{
 		isDownloading = false;
-		if (req2 != null) req2.Dispose ();
+		if (currentDownload != null) currentDownload.Dispose ();
 	}
 
 
@@ -318,7 +318,7 @@ public class SyraRia {
 		 // Start download
         using (WWW req = WWW.LoadFromCacheOrDownload(downloadLink.link, 0))
         {
-			req2 = req;
+			currentDownload = req;
 
             while (!req.isDone) {
                 download(req.progress);
@@ -350,10 +350,10 @@ public class SyraRia {
 			}
 		}
 	}
-	static WWW req2;
+	static WWW currentDownload;
 	bool disposeComplete = false;
 	public IEnumerator WaitForDispose() {
-		req2.Dispose ();
+		currentDownload.Dispose ();
 		yield return null;
 		disposeComplete = true;
 	}
