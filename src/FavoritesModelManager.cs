@@ -34,7 +34,7 @@ public class FavoritesModelManager : ModelManager
     /// <summary>
     /// Page size used by nextPage to decide whether another page exists.
     /// </summary>
-    private int cmp = 4; //Constant for Models Per Page
+    private int modelsPerPage = 4; //Constant for Models Per Page
     /// <summary>
     /// pageNum and maxPageNum are static, so the page position lasts across scene loads for as long
     /// as the app is running.
@@ -326,7 +326,7 @@ public class FavoritesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
@@ -377,9 +377,9 @@ public class FavoritesModelManager : ModelManager
 
     public void nextPage()
     {
-        // Paging moves on only while models are left past the current page. With cmp = 4, 10
+        // Paging moves on only while models are left past the current page. With modelsPerPage = 4, 10
         // models and page 2: 10 - 8 > 0, so page 3 is allowed.
-        if (proModelDataArray != null && proModelDataArray.Length - (pageNum*cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum*modelsPerPage) > 0)
         {
             pageNum++;
             resetProModels();

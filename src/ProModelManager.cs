@@ -34,7 +34,7 @@ public class ProModelManager : ModelManager
 	private static int sortType = 1; // 0 sorts by name, 1 by date
 
 	// IF CHANGE NUMBER BELOW MUST UPDATE PREFABS
-	private int cmp = 4; // Number of pro models per page
+	private int modelsPerPage = 4; // Number of pro models per page
 
 	[SerializeField]
 	private Button sortTypeButton;
@@ -67,7 +67,7 @@ public class ProModelManager : ModelManager
 
 	/// <summary>
 	/// Slots are ordered by GameObject name, so slot i is the i-th name in that order. The count
-	/// found must cover cmp slots or insertProModels runs past the array.
+	/// found must cover modelsPerPage slots or insertProModels runs past the array.
 	/// </summary>
 	private void findProModels()
     {
@@ -581,8 +581,8 @@ public class ProModelManager : ModelManager
 			}
 
 			// The page is brought within this source's pages, e.g. page 3 of 10 projects is page 1
-			// of 2 shares; only that page's rows, at most cmp, fill the slots.
-			newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+			// of 2 shares; only that page's rows, at most modelsPerPage, fill the slots.
+			newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 			for (int i = 0; i < newModelData.Length; i++)
 			{
 				Debug.Log("1.) SETTING A PRO MODEL DATA TO PRO MODEL OBJECT");
@@ -590,7 +590,7 @@ public class ProModelManager : ModelManager
 				proModelGameObjectsArray[i].setProModelData(newModelData[i], this);
 				// Logs proModelDataArray, not the sorted array, so the name shown may not match
 				// the slot.
-				Debug.Log(i + "  " + (i + (pageNum - 1) * cmp) + "  " + proModelDataArray[i].upload_name);
+				Debug.Log(i + "  " + (i + (pageNum - 1) * modelsPerPage) + "  " + proModelDataArray[i].upload_name);
 
 			}
 	}
@@ -606,7 +606,7 @@ public class ProModelManager : ModelManager
 	public void nextPage()
 	{
 		// Advances only while models remain beyond the current page.
-		if (proModelDataArray != null && (proModelDataArray.Length - pageNum * cmp) > 0 )
+		if (proModelDataArray != null && (proModelDataArray.Length - pageNum * modelsPerPage) > 0 )
 		{
 			pageNum++;
 			resetProModels();

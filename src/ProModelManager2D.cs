@@ -26,9 +26,9 @@ public class ProModelManager2D : ModelManager
     [SerializeField] private Text maxPageText;
     [SerializeField] private Text pageText;
     /// <summary>
-    /// cmp is the number of models per page that the paging arithmetic uses.
+    /// modelsPerPage is the number of models per page that the paging arithmetic uses.
     /// </summary>
-    private int cmp = 4;
+    private int modelsPerPage = 4;
     /// <summary>
     /// sortType, pageNum and maxPageNum are static, so they survive scene reloads and are shared by
     /// every instance. sortType 0 means NAME and 1 means DATE.
@@ -379,7 +379,7 @@ public class ProModelManager2D : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
 
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
@@ -442,9 +442,9 @@ public class ProModelManager2D : ModelManager
 
     public void nextPage()
     {
-        // A further page exists only while items remain past pageNum * cmp. For example, with 10
-        // models and cmp 4, page 2 covers items up to 8, 10 - 8 = 2 > 0, so page 3 is allowed.
-        if (proModelDataArray != null && (proModelDataArray.Length - (pageNum * cmp)) > 0)
+        // A further page exists only while items remain past pageNum * modelsPerPage. For example, with 10
+        // models and modelsPerPage 4, page 2 covers items up to 8, 10 - 8 = 2 > 0, so page 3 is allowed.
+        if (proModelDataArray != null && (proModelDataArray.Length - (pageNum * modelsPerPage)) > 0)
         {
             pageNum = pageNum + 1;
             resetProModels();

@@ -36,7 +36,7 @@ public class ProjectsModelManager : ModelManager
 	public static bool requestFavoritesRefreshOn = false;
     public GameObject LLoadingCanvas;
 
-	private int cmp = 4;
+	private int modelsPerPage = 4;
 	private static int pageNum = 1;
 	private static int maxPageNum = 1;
 	[SerializeField] private Button nextPageButton;
@@ -446,7 +446,7 @@ public class ProjectsModelManager : ModelManager
 			newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
 		}
 
-		newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+		newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
 		//add a a small buffer for favmodels to load. usually favmodels take around the same time
 		StartCoroutine(WaitForFavModelLoad((bool obj) => {
@@ -516,8 +516,8 @@ public class ProjectsModelManager : ModelManager
 	public void nextPage()
 	{
 		// Moves forward only while models remain beyond the current page, for example 10 models
-		// with cmp 4 allows pages 1 to 3.
-		if(proModelDataArray != null && proModelDataArray.Length - pageNum * cmp > 0)
+		// with modelsPerPage 4 allows pages 1 to 3.
+		if(proModelDataArray != null && proModelDataArray.Length - pageNum * modelsPerPage > 0)
 		{
 			pageNum++;
 			resetProModels();

@@ -43,7 +43,7 @@ public class SharesModelManager : ModelManager
 
     bool favModelsHaveLoaded;
 
-    int cmp = 4;
+    int modelsPerPage = 4;
 
     [SerializeField] Button nextPageButton;
     [SerializeField] Button prevPageButton;
@@ -441,7 +441,7 @@ public class SharesModelManager : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();//sort by update
         }
 
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         StartCoroutine(WaitForFavModelLoad((bool obj) =>
         {
@@ -514,7 +514,7 @@ public class SharesModelManager : ModelManager
     {
         // Four models per page. For example, with 10 models on page 2, 10 - 8 = 2 > 0, so page 3
         // exists.
-        if (proModelDataArray != null && proModelDataArray.Length - (pageNum * cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum * modelsPerPage) > 0)
         {
             pageNum++;
             resetProModels();
