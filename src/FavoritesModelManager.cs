@@ -235,9 +235,9 @@ public class FavoritesModelManager : ModelManager
     {
        
 
-        GameObject model = Instantiate((Resources.Load("UX/NoFavoritesPrefab") as GameObject), new Vector3((int)(0), (int)0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
+        GameObject model = Instantiate((Resources.Load("UX/NoFavoritesPrefab") as GameObject), new Vector3(0, 0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
         model.transform.SetParent(GalleryModelHolder.transform);
-        model.transform.localPosition = new Vector3((int)0, (int)0 * -promodelHeight, 0);
+        model.transform.localPosition = new Vector3(0, 0 * -promodelHeight, 0);
         model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
 
         
@@ -250,9 +250,9 @@ public class FavoritesModelManager : ModelManager
 
     void showGuestFavorites()
     {
-        GameObject model = Instantiate((Resources.Load("UX/GuestFavoritesPrefab") as GameObject), new Vector3((int)(0), (int)0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
+        GameObject model = Instantiate((Resources.Load("UX/GuestFavoritesPrefab") as GameObject), new Vector3(0, 0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
         model.transform.SetParent(GalleryModelHolder.transform);
-        model.transform.localPosition = new Vector3((int)0, (int)0 * -promodelHeight, 0);
+        model.transform.localPosition = new Vector3(0, 0 * -promodelHeight, 0);
         model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
         
         GalleryModelHolder.GetComponent<RectTransform>().sizeDelta = model.GetComponent<RectTransform>().sizeDelta;
@@ -333,9 +333,9 @@ public class FavoritesModelManager : ModelManager
 
             // Rows are stacked downward, promodelHeight apart. With a height of 550, row 2 sits at
             // y = -1100.
-            GameObject model = Instantiate((Resources.Load("GalleryModel") as GameObject), new Vector3((int)(0), i * -promodelHeight, 0), Quaternion.Euler(0, 0, 0)); //Spawns in the Models.
+            GameObject model = Instantiate((Resources.Load("GalleryModel") as GameObject), new Vector3(0, i * -promodelHeight, 0), Quaternion.Euler(0, 0, 0)); //Spawns in the Models.
             model.transform.SetParent(GalleryModelHolder.transform);
-            model.transform.localPosition = new Vector3((int)0, (int)i * -promodelHeight, 0);
+            model.transform.localPosition = new Vector3(0, i * -promodelHeight, 0);
             model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
 
             // The row data is set before the favourite icons are toggled, so the row gets its data

@@ -235,7 +235,7 @@ public class LoadingModelManager : MonoBehaviour
 		yield return null;
 
 		// Waits frame by frame with no timeout until an active object named "Main Camera" exists.
-		while(!(bool)GameObject.Find ("Main Camera")) {
+		while(!GameObject.Find ("Main Camera")) {
 			Debug.Log ("No Camera");
 			yield return null;
 		}
