@@ -37,7 +37,7 @@ public class AutoModelLandingPage : MonoBehaviour {
         Screen.orientation = ScreenOrientation.Portrait;
         
 
-        GameObject prefabGO = (GameObject)Instantiate(Resources.Load("Menus/DescriptionCanvas", typeof(GameObject)));
+        Instantiate(Resources.Load("Menus/DescriptionCanvas", typeof(GameObject)));
         GameObject descCanvas = GameObject.Find("DescriptionCanvas(Clone)");
         GameObject descContent = GameObject.Find("DescriptionMenuText");
         GameObject descTitle = GameObject.Find("DescriptionTitle");

@@ -121,7 +121,6 @@ public class GalleryModelManager : ModelManager
         Debug.Log("RELOADING PRO MODELS");
 
         Debug.Log("1.) Retriving Pro Models From Cloud...");
-        SyraRia downloadManager = new SyraRia();
 		StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((models, json, code, failed) => {
             Debug.Log("CODE == " + code);
             // A 401 logs the user out and stops; the collection still loads, with no hearts.

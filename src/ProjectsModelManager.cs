@@ -113,7 +113,6 @@ public class ProjectsModelManager : ModelManager
 
 		Debug.Log("RELOADING PRO MODELS");
 		Debug.Log("1.) Retriving Pro Models From Cloud...");
-        SyraRia i = new SyraRia();
         // With no email there is nothing to fetch, so the flag is raised at once to release
         // anything waiting on it.
         if (SyraRia.getUserEmail().Length < 1)

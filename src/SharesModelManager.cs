@@ -132,7 +132,6 @@ public class SharesModelManager : ModelManager
         Debug.Log("RELOADING PRO MODELS");
 
         Debug.Log("1.) Retriving Pro Models From Cloud...");
-        SyraRia ic = new SyraRia();
         // No stored email means nobody is signed in. There are no favourites to fetch, so the flag
         // is released straight away.
         if (SyraRia.getUserEmail().Length < 1)
