@@ -79,10 +79,10 @@ public class ProModel : MonoBehaviour {
     /// </summary>
     void Start() {
         // Creates a backup sprite that's uniform to the existing ones used for models
-        Texture2D tempSprite = (Texture2D)Resources.Load("Dome", typeof(Texture2D));
+        Texture2D domeTexture = (Texture2D)Resources.Load("Dome", typeof(Texture2D));
         // Pivot 0.5,0.5 and a rect covering the whole texture match the sprites built from
         // downloaded thumbnails, so the placeholder lays out the same way.
-        spriteBlank = Sprite.Create(tempSprite, new Rect(0, 0, tempSprite.width, tempSprite.height), new Vector2(0.5f, 0.5f));
+        spriteBlank = Sprite.Create(domeTexture, new Rect(0, 0, domeTexture.width, domeTexture.height), new Vector2(0.5f, 0.5f));
         VRGalleryImage.sprite = spriteBlank;
 
         GameObject GoogleAnalyticsObject = GameObject.Find("GAv4");

@@ -117,10 +117,10 @@ public class ProModelManager : ModelManager
 		Debug.Log("RELOADING PRO MODELS");
 
 		Debug.Log("1.) Retriving Pro Models From Cloud...");
-		SyraRia getModel = new SyraRia();
+		SyraRia syraRia = new SyraRia();
 
 		StartCoroutine(
-			getModel.getModels((models, json, code, failed) =>
+			syraRia.getModels((models, json, code, failed) =>
 			{
 				// An expired session logs the user out and returns home before any list is
 				// touched.
