@@ -12,7 +12,7 @@ public class FavoritesModelManager : ModelManager
 {
     public GoogleAnalyticsV4 googleAnalytics;
     private ProModel[] galleryModelGameObjectsArray;
-    private ProModelData[] galleyModelDataArray;
+    private ProModelData[] galleryModelDataArray;
 
 
     private ProModel[] proModelGameObjectsArray;
@@ -34,7 +34,7 @@ public class FavoritesModelManager : ModelManager
     /// <summary>
     /// Page size used by nextPage to decide whether another page exists.
     /// </summary>
-    private int cmp = 4; //Constant for Models Per Page
+    private int modelsPerPage = 4; //Constant for Models Per Page
     /// <summary>
     /// pageNum and maxPageNum are static, so the page position lasts across scene loads for as long
     /// as the app is running.
@@ -163,9 +163,9 @@ public class FavoritesModelManager : ModelManager
                 Debug.Log($"Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
                 // Any server result, an empty array included, replaces the list and the cache.
-                string json1 = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(json1, "favorite");
-                Debug.Log(json1); 
+                string favoritesJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(favoritesJson, "favorite");
+                Debug.Log(favoritesJson); 
             }
 
             // This catches an empty server array and an empty or missing cache alike.
@@ -235,9 +235,9 @@ public class FavoritesModelManager : ModelManager
     {
        
 
-        GameObject model = Instantiate((Resources.Load("UX/NoFavoritesPrefab") as GameObject), new Vector3((int)(0), (int)0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
+        GameObject model = Instantiate((Resources.Load("UX/NoFavoritesPrefab") as GameObject), new Vector3(0, 0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
         model.transform.SetParent(GalleryModelHolder.transform);
-        model.transform.localPosition = new Vector3((int)0, (int)0 * -promodelHeight, 0);
+        model.transform.localPosition = new Vector3(0, 0 * -promodelHeight, 0);
         model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
 
         
@@ -250,9 +250,9 @@ public class FavoritesModelManager : ModelManager
 
     void showGuestFavorites()
     {
-        GameObject model = Instantiate((Resources.Load("UX/GuestFavoritesPrefab") as GameObject), new Vector3((int)(0), (int)0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
+        GameObject model = Instantiate((Resources.Load("UX/GuestFavoritesPrefab") as GameObject), new Vector3(0, 0 * -promodelHeight, 0), Quaternion.Euler(0, 0, 0));
         model.transform.SetParent(GalleryModelHolder.transform);
-        model.transform.localPosition = new Vector3((int)0, (int)0 * -promodelHeight, 0);
+        model.transform.localPosition = new Vector3(0, 0 * -promodelHeight, 0);
         model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
         
         GalleryModelHolder.GetComponent<RectTransform>().sizeDelta = model.GetComponent<RectTransform>().sizeDelta;
@@ -326,16 +326,16 @@ public class FavoritesModelManager : ModelManager
         {
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
 
             // Rows are stacked downward, promodelHeight apart. With a height of 550, row 2 sits at
             // y = -1100.
-            GameObject model = Instantiate((Resources.Load("GalleryModel") as GameObject), new Vector3((int)(0), i * -promodelHeight, 0), Quaternion.Euler(0, 0, 0)); //Spawns in the Models.
+            GameObject model = Instantiate((Resources.Load("GalleryModel") as GameObject), new Vector3(0, i * -promodelHeight, 0), Quaternion.Euler(0, 0, 0)); //Spawns in the Models.
             model.transform.SetParent(GalleryModelHolder.transform);
-            model.transform.localPosition = new Vector3((int)0, (int)i * -promodelHeight, 0);
+            model.transform.localPosition = new Vector3(0, i * -promodelHeight, 0);
             model.transform.localScale = new Vector3(1, 1, 1); //Sets the scale of the model to be uniform.
 
             // The row data is set before the favourite icons are toggled, so the row gets its data
@@ -377,9 +377,9 @@ public class FavoritesModelManager : ModelManager
 
     public void nextPage()
     {
-        // Paging moves on only while models are left past the current page. With cmp = 4, 10
+        // Paging moves on only while models are left past the current page. With modelsPerPage = 4, 10
         // models and page 2: 10 - 8 > 0, so page 3 is allowed.
-        if (proModelDataArray != null && proModelDataArray.Length - (pageNum*cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum*modelsPerPage) > 0)
         {
             pageNum++;
             resetProModels();

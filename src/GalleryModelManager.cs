@@ -18,7 +18,7 @@ public class GalleryModelManager : ModelManager
 
     public GoogleAnalyticsV4 googleAnalytics;
     ProModel[] galleryModelGameObjectsArray;
-    ProModelData[] galleyModelDataArray;
+    ProModelData[] galleryModelDataArray;
 
     ProModel[] proModelGameObjectsArray;
     ProModelData[] proModelDataArray;
@@ -105,7 +105,7 @@ public class GalleryModelManager : ModelManager
 
     public ProModelData[] getGalleryModelDataArray()
     {
-        return galleyModelDataArray;
+        return galleryModelDataArray;
     }
 
     public void cancelDownload()
@@ -121,7 +121,6 @@ public class GalleryModelManager : ModelManager
         Debug.Log("RELOADING PRO MODELS");
 
         Debug.Log("1.) Retriving Pro Models From Cloud...");
-        SyraRia downloadManager = new SyraRia();
 		StartCoroutine(FavoritesAPI.createFavoritesAPI().GetModels((models, json, code, failed) => {
             Debug.Log("CODE == " + code);
             // A 401 logs the user out and stops; the collection still loads, with no hearts.
@@ -280,8 +279,8 @@ public class GalleryModelManager : ModelManager
                     else
                     {
 
-                        galleyModelDataArray = _galleryModelData;
-                        insertProModels(galleyModelDataArray);
+                        galleryModelDataArray = _galleryModelData;
+                        insertProModels(galleryModelDataArray);
                         ProModel.proModelsHaveLoaded = true;
 
                     }

@@ -26,7 +26,7 @@ public class ProModelManager : ModelManager
 	// 1 means load all models from favs database
 	// 2 means load all models from shares database
 	// 3 means load all models from projects database
-	public int loadAPIType = 3;
+	public int loadAPIType = APITypeEnum.Projects;
 
 	/// <summary>
 	/// Static, so the sort order is shared by every instance and kept across scene loads.
@@ -34,7 +34,7 @@ public class ProModelManager : ModelManager
 	private static int sortType = 1; // 0 sorts by name, 1 by date
 
 	// IF CHANGE NUMBER BELOW MUST UPDATE PREFABS
-	private int cmp = 4; // Number of pro models per page
+	private int modelsPerPage = 4; // Number of pro models per page
 
 	[SerializeField]
 	private Button sortTypeButton;
@@ -67,7 +67,7 @@ public class ProModelManager : ModelManager
 
 	/// <summary>
 	/// Slots are ordered by GameObject name, so slot i is the i-th name in that order. The count
-	/// found must cover cmp slots or insertProModels runs past the array.
+	/// found must cover modelsPerPage slots or insertProModels runs past the array.
 	/// </summary>
 	private void findProModels()
     {
@@ -97,11 +97,11 @@ public class ProModelManager : ModelManager
     {
 		if (loadAPIType == 0)
 			loadProModelsAll();
-		else if (loadAPIType == 1)
+		else if (loadAPIType == APITypeEnum.Favorites)
 			loadProModelsFavs();
-		else if (loadAPIType == 2)
+		else if (loadAPIType == APITypeEnum.Shares)
 			loadProModelsShares();
-		else if (loadAPIType == 3)
+		else if (loadAPIType == APITypeEnum.Projects)
 			loadProModelsProjects();
 	}
 
@@ -117,10 +117,10 @@ public class ProModelManager : ModelManager
 		Debug.Log("RELOADING PRO MODELS");
 
 		Debug.Log("1.) Retriving Pro Models From Cloud...");
-		SyraRia getModel = new SyraRia();
+		SyraRia syraRia = new SyraRia();
 
 		StartCoroutine(
-			getModel.getModels((models, json, code, failed) =>
+			syraRia.getModels((models, json, code, failed) =>
 			{
 				// An expired session logs the user out and returns home before any list is
 				// touched.
@@ -271,11 +271,11 @@ public class ProModelManager : ModelManager
 		Debug.Log("RELOADING PRO MODELS");
 
 		Debug.Log("1.) Retriving Pro Models From Cloud...");
-		ProjectsAPI ProjectsAPI = ProjectsAPI.createProjectsAPI();
+		ProjectsAPI projectsAPI = ProjectsAPI.createProjectsAPI();
 
 
 		StartCoroutine(
-			ProjectsAPI.GetModels((models, json, code, failed) =>
+			projectsAPI.GetModels((models, json, code, failed) =>
 			{
 
 				if (code == 401)
@@ -401,17 +401,17 @@ public class ProModelManager : ModelManager
 		loadingCanvas.setDownloadName(model.getProModelData().upload_name);
 
 		StartCoroutine(
-			syraRia.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink obj) =>
+			syraRia.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink downloadLink) =>
 			{
 				// A missing link means the server gave nothing to download, so the list is shown
 				// again.
-				if (string.IsNullOrEmpty(obj.link))
+				if (string.IsNullOrEmpty(downloadLink.link))
 				{
 					CanvasManager.getCanvasManager().showCloudModels();
 					return;
 				}
 				// Size is in bytes using decimal megabytes, e.g. 450,000,000 bytes gives 450 MB.
-				loadingFilesizeMB = obj.size / 1000000.0F;
+				loadingFilesizeMB = downloadLink.size / 1000000.0F;
 				Debug.Log("filesize   " + loadingFilesizeMB);
 				// The shared confirm flags are cleared before any menu opens so an earlier answer
 				// is not reused.
@@ -436,7 +436,7 @@ public class ProModelManager : ModelManager
 				}
 
 
-				StartCoroutine(syraRia.downloadFile(obj, (error, bundle) =>
+				StartCoroutine(syraRia.downloadFile(downloadLink, (error, bundle) =>
 				{
 					if (error)
 					{
@@ -581,8 +581,8 @@ public class ProModelManager : ModelManager
 			}
 
 			// The page is brought within this source's pages, e.g. page 3 of 10 projects is page 1
-			// of 2 shares; only that page's rows, at most cmp, fill the slots.
-			newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+			// of 2 shares; only that page's rows, at most modelsPerPage, fill the slots.
+			newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 			for (int i = 0; i < newModelData.Length; i++)
 			{
 				Debug.Log("1.) SETTING A PRO MODEL DATA TO PRO MODEL OBJECT");
@@ -590,7 +590,7 @@ public class ProModelManager : ModelManager
 				proModelGameObjectsArray[i].setProModelData(newModelData[i], this);
 				// Logs proModelDataArray, not the sorted array, so the name shown may not match
 				// the slot.
-				Debug.Log(i + "  " + (i + (pageNum - 1) * cmp) + "  " + proModelDataArray[i].upload_name);
+				Debug.Log(i + "  " + (i + (pageNum - 1) * modelsPerPage) + "  " + proModelDataArray[i].upload_name);
 
 			}
 	}
@@ -606,7 +606,7 @@ public class ProModelManager : ModelManager
 	public void nextPage()
 	{
 		// Advances only while models remain beyond the current page.
-		if (proModelDataArray != null && (proModelDataArray.Length - pageNum * cmp) > 0 )
+		if (proModelDataArray != null && (proModelDataArray.Length - pageNum * modelsPerPage) > 0 )
 		{
 			pageNum++;
 			resetProModels();

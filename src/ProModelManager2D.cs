@@ -26,9 +26,9 @@ public class ProModelManager2D : ModelManager
     [SerializeField] private Text maxPageText;
     [SerializeField] private Text pageText;
     /// <summary>
-    /// cmp is the number of models per page that the paging arithmetic uses.
+    /// modelsPerPage is the number of models per page that the paging arithmetic uses.
     /// </summary>
-    private int cmp = 4;
+    private int modelsPerPage = 4;
     /// <summary>
     /// sortType, pageNum and maxPageNum are static, so they survive scene reloads and are shared by
     /// every instance. sortType 0 means NAME and 1 means DATE.
@@ -95,14 +95,14 @@ public class ProModelManager2D : ModelManager
         // gallery buttons keep whatever interactable state they already had.
         if (SyraRia.getApiToken() == null || SyraRia.getApiToken().Length < 1)
         {
-            GameObject obj2 = Instantiate(Resources.Load("FavoritesPrefab") as GameObject, new Vector3(
+            GameObject favoritesPrefab = Instantiate(Resources.Load("FavoritesPrefab") as GameObject, new Vector3(
                 0,
                  0,
                 0),
              Quaternion.Euler(0, 0, 0));
-            obj2.transform.parent = GalleryModelHolder.transform;
-            obj2.transform.localPosition = new Vector3(0, 0, 0);
-            obj2.transform.localScale = new Vector3(1, 1, 1);
+            favoritesPrefab.transform.parent = GalleryModelHolder.transform;
+            favoritesPrefab.transform.localPosition = new Vector3(0, 0, 0);
+            favoritesPrefab.transform.localScale = new Vector3(1, 1, 1);
             GalleryModelHolder.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 1300f);
 
             return;
@@ -149,9 +149,9 @@ public class ProModelManager2D : ModelManager
             {
                 Debug.Log("Models were found. Writing to file for offline use.");
                 proModelDataArray = models;
-                string json3 = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(json3, "promodel");
-                Debug.Log(json3);
+                string modelsJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(modelsJson, "promodel");
+                Debug.Log(modelsJson);
 
             }
             if (proModelDataArray == null || proModelDataArray.Length == 0)
@@ -179,19 +179,19 @@ public class ProModelManager2D : ModelManager
         SyraRia i_cad = new SyraRia();
         LoadingCanvas loadingCanvas = LoadingCanvas.getLoadingCanvas();
         loadingCanvas.setDownloadName(model.getProModelData().upload_name);
-        StartCoroutine(i_cad.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink obj) =>
+        StartCoroutine(i_cad.getDownloadLinkForID(model.getProModelData().id, model.getProModelData().build_folder, (DownloadLink downloadLink) =>
             {
 
-                if (string.IsNullOrEmpty(obj.link))
+                if (string.IsNullOrEmpty(downloadLink.link))
                 {
                     LLoadingCanvas.SetActive(false);
 
                     return;
                 }
 
-                // obj.size is converted using decimal megabytes. For example, 450,000,000 bytes
+                // downloadLink.size is converted using decimal megabytes. For example, 450,000,000 bytes
                 // gives 450 MB, which takes the large-model prompt below.
-                loadingFilesizeMB = obj.size / 1000000f; //Convert B to MB
+                loadingFilesizeMB = downloadLink.size / 1000000f; //Convert B to MB
 
                 Debug.Log("filesize   " + loadingFilesizeMB);
                 // The shared menu flags are cleared before any prompt, so a choice left over from
@@ -222,7 +222,7 @@ public class ProModelManager2D : ModelManager
                     return;
                 }
 
-                StartCoroutine(i_cad.downloadFile(obj, (bool error, AssetBundle bundle) =>
+                StartCoroutine(i_cad.downloadFile(downloadLink, (bool error, AssetBundle bundle) =>
             {
 
                 if (error)
@@ -379,7 +379,7 @@ public class ProModelManager2D : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();
         }
 
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         for (int i = 0; i < newModelData.Length; i++)
         {
@@ -398,7 +398,7 @@ public class ProModelManager2D : ModelManager
 
             obj.GetComponent<ProModel>().setProModelData(newModelData[i], this);
 
-            bool shouldCreateProModel = false;
+            bool inFavorites = false;
 
             // Every new entry's id is compared against proModelDataArray, so this loop assumes
             // that array is non-null. When insertProModels is called from loadProModels, the
@@ -408,12 +408,12 @@ public class ProModelManager2D : ModelManager
 
                 if (newModelData[i].id == proData.id)
                 {
-                    shouldCreateProModel = true;
+                    inFavorites = true;
                     break;
                 }
             }
 
-            if (shouldCreateProModel)
+            if (inFavorites)
             {
                 obj.GetComponent<ProModel>().AddToProjectsText.GetComponent<Text>().text = "IN FAVORITES";
             }
@@ -442,9 +442,9 @@ public class ProModelManager2D : ModelManager
 
     public void nextPage()
     {
-        // A further page exists only while items remain past pageNum * cmp. For example, with 10
-        // models and cmp 4, page 2 covers items up to 8, 10 - 8 = 2 > 0, so page 3 is allowed.
-        if (proModelDataArray != null && (proModelDataArray.Length - (pageNum * cmp)) > 0)
+        // A further page exists only while items remain past pageNum * modelsPerPage. For example, with 10
+        // models and modelsPerPage 4, page 2 covers items up to 8, 10 - 8 = 2 > 0, so page 3 is allowed.
+        if (proModelDataArray != null && (proModelDataArray.Length - (pageNum * modelsPerPage)) > 0)
         {
             pageNum = pageNum + 1;
             resetProModels();

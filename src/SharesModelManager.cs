@@ -17,7 +17,7 @@ public class SharesModelManager : ModelManager
     public GoogleAnalyticsV4 googleAnalytics;
     ProModel[] galleryModelGameObjectsArray;
     ProModel[] proModelGameObjectsArray;
-    ProModelData[] galleyModelDataArray;
+    ProModelData[] galleryModelDataArray;
     ProModelData[] proModelDataArray;
     ProModelData[] favModelDataArray;
 
@@ -43,7 +43,7 @@ public class SharesModelManager : ModelManager
 
     bool favModelsHaveLoaded;
 
-    int cmp = 4;
+    int modelsPerPage = 4;
 
     [SerializeField] Button nextPageButton;
     [SerializeField] Button prevPageButton;
@@ -132,7 +132,6 @@ public class SharesModelManager : ModelManager
         Debug.Log("RELOADING PRO MODELS");
 
         Debug.Log("1.) Retriving Pro Models From Cloud...");
-        SyraRia ic = new SyraRia();
         // No stored email means nobody is signed in. There are no favourites to fetch, so the flag
         // is released straight away.
         if (SyraRia.getUserEmail().Length < 1)
@@ -169,10 +168,10 @@ public class SharesModelManager : ModelManager
                 favModelDataArray = models;
 
                 // Cached so a later offline start can still mark stars.
-                string fjson = JsonConvert.SerializeObject(favModelDataArray);
-                ModelCacheManager.writeModelJson(fjson, "favorite");
+                string favoritesJson = JsonConvert.SerializeObject(favModelDataArray);
+                ModelCacheManager.writeModelJson(favoritesJson, "favorite");
                 favModelsHaveLoaded = true;
-                Debug.Log(fjson);
+                Debug.Log(favoritesJson);
             }
 
             // Ensures the wait in insertProModels ends even when the list is empty.
@@ -255,10 +254,10 @@ public class SharesModelManager : ModelManager
                 Debug.Log("Models were found. Writing to file for offline use.");
 
                 proModelDataArray = models;
-                string gjson = JsonConvert.SerializeObject(proModelDataArray);
-                ModelCacheManager.writeModelJson(gjson, "share");
+                string sharesJson = JsonConvert.SerializeObject(proModelDataArray);
+                ModelCacheManager.writeModelJson(sharesJson, "share");
 
-                Debug.Log(gjson);
+                Debug.Log(sharesJson);
             }
 
             if (proModelDataArray == null || proModelDataArray.Length == 0)
@@ -441,7 +440,7 @@ public class SharesModelManager : ModelManager
             newModelData = newModelData.OrderByDescending(go => go.id).ToArray();//sort by update
         }
 
-        newModelData = pageRows(newModelData, ref pageNum, pageText, cmp, ref maxPageNum, maxPageText, nextPageButton);
+        newModelData = pageRows(newModelData, ref pageNum, pageText, modelsPerPage, ref maxPageNum, maxPageText, nextPageButton);
 
         StartCoroutine(WaitForFavModelLoad((bool obj) =>
         {
@@ -514,7 +513,7 @@ public class SharesModelManager : ModelManager
     {
         // Four models per page. For example, with 10 models on page 2, 10 - 8 = 2 > 0, so page 3
         // exists.
-        if (proModelDataArray != null && proModelDataArray.Length - (pageNum * cmp) > 0)
+        if (proModelDataArray != null && proModelDataArray.Length - (pageNum * modelsPerPage) > 0)
         {
             pageNum++;
             resetProModels();

@@ -199,7 +199,7 @@ public class SyraRia {
 	public static void cancelDownload()
 	{
 		isDownloading = false;
-		if (req2 != null) req2.Dispose ();
+		if (currentDownload != null) currentDownload.Dispose ();
 	}
 
 
@@ -235,10 +235,10 @@ public class SyraRia {
         //success Username or email 
         else
         {
-            LoginValidator val2 = JsonConvert.DeserializeObject<LoginValidator>
+            LoginValidator validator = JsonConvert.DeserializeObject<LoginValidator>
                                                 (request.downloadHandler.text);
 
-            val(val2);
+            val(validator);
         }
     }
     public IEnumerator register(string email, string password, string passwordConfirm, string firstname, string lastname, Action<RegisterValidtor> val, Action<bool> error)
@@ -264,12 +264,12 @@ public class SyraRia {
         {
 
             // parse success response to json
-            RegisterValidtor val2 = JsonConvert.DeserializeObject<RegisterValidtor>
+            RegisterValidtor validator = JsonConvert.DeserializeObject<RegisterValidtor>
                                                 (request.downloadHandler.text);
             // set object to return when done
 
 
-            val(val2);
+            val(validator);
         }
     }
 
@@ -304,11 +304,11 @@ public class SyraRia {
 	}
 
 	//cancel model portion
-	public IEnumerator downloadFile(DownloadLink url, Action<bool, AssetBundle> done, Action<float> download){
+	public IEnumerator downloadFile(DownloadLink downloadLink, Action<bool, AssetBundle> done, Action<float> download){
 
 		isDownloading = true;
 		Resources.UnloadUnusedAssets ();
-		Debug.Log (url);
+		Debug.Log (downloadLink);
 
 
 
@@ -316,9 +316,9 @@ public class SyraRia {
 		yield return null;
 		}
 		 // Start download
-        using (WWW req = WWW.LoadFromCacheOrDownload(url.link, 0))
+        using (WWW req = WWW.LoadFromCacheOrDownload(downloadLink.link, 0))
         {
-			req2 = req;
+			currentDownload = req;
 
             while (!req.isDone) {
                 download(req.progress);
@@ -342,7 +342,7 @@ public class SyraRia {
 
 			yield return bundle;
 			
-			if (!Caching.IsVersionCached(url.link,0)) {
+			if (!Caching.IsVersionCached(downloadLink.link,0)) {
 				done(!string.IsNullOrEmpty(req.error), bundle);
 			}
 			else {
@@ -350,10 +350,10 @@ public class SyraRia {
 			}
 		}
 	}
-	static WWW req2;
+	static WWW currentDownload;
 	bool disposeComplete = false;
 	public IEnumerator WaitForDispose() {
-		req2.Dispose ();
+		currentDownload.Dispose ();
 		yield return null;
 		disposeComplete = true;
 	}
