@@ -110,24 +110,7 @@ public class ProModel : MonoBehaviour {
                 VRGalleryImage.sprite = spriteBlank;
             }
 
-            imageFolder = Application.persistentDataPath + "/norvoZa/Logos/" + modelData.id;
-            if (File.Exists(imageFolder + "/app.jpg"))
-            {
-                Debug.Log("loading logo from storage");
-                byte[] bytes;
-                Texture2D texture = null;
-                bytes = File.ReadAllBytes(imageFolder + "/app.jpg");
-                texture = new Texture2D(2, 2);
-                texture.LoadImage(bytes);
-                // BrandingLogoImage is static, so the last tile whose Start runs decides the logo
-                // until a model is clicked.
-                BrandingLogoImage = texture;
-            }
-            else
-            {
-                BrandingLogoImage = Resources.Load("Icons/smallvcadIcon", typeof(Texture)) as Texture;
-                Debug.Log("No Branding");
-            }
+            loadCachedLogo(Application.persistentDataPath + "/norvoZa/Logos/" + modelData.id);
         }
 
         
@@ -225,13 +208,32 @@ public class ProModel : MonoBehaviour {
 
                 Debug.Log("Logo Cached");
             }
-        } else if (www.isError && File.Exists(imageFolder + "/app.jpg"))
+        } else if (www.isError)
         {
-            Texture2D cached = new Texture2D(2, 2);
-            cached.LoadImage(File.ReadAllBytes(imageFolder + "/app.jpg"));
-            BrandingLogoImage = cached;
-            Debug.Log("loading logo from storage");
+            loadCachedLogo(imageFolder);
         } else
+        {
+            BrandingLogoImage = Resources.Load("Icons/smallvcadIcon", typeof(Texture)) as Texture;
+            Debug.Log("No Branding");
+        }
+    }
+
+    // Shows the logo cached on disk, or the default icon when none is cached (offline, or no answer)
+    void loadCachedLogo(string imageFolder)
+    {
+        if (File.Exists(imageFolder + "/app.jpg"))
+        {
+            Debug.Log("loading logo from storage");
+            byte[] bytes;
+            Texture2D texture = null;
+            bytes = File.ReadAllBytes(imageFolder + "/app.jpg");
+            texture = new Texture2D(2, 2);
+            texture.LoadImage(bytes);
+            // BrandingLogoImage is static, so the last tile whose Start runs decides the logo
+            // until a model is clicked.
+            BrandingLogoImage = texture;
+        }
+        else
         {
             BrandingLogoImage = Resources.Load("Icons/smallvcadIcon", typeof(Texture)) as Texture;
             Debug.Log("No Branding");
