@@ -52,6 +52,15 @@ public class ScreenshareTests : AppTest
 
 	GameObject Avatar(PhotonPlayer owner) => Object.FindObjectsOfType<PhotonView>().First(v => v.owner == owner).gameObject;
 
+	/// <summary>pro@ opens model 201 and broadcasts from the lobby.</summary>
+	void BroadcastAsPro()
+	{
+		BuildModelScene("pro@example.com", 3, 201);
+		OpenLobby();
+		Choose("Broadcast");
+		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
+	}
+
 	/// <summary>pro@ broadcasts with its avatar at the point given; this user chooses Spectate in the lobby and follows it.</summary>
 	PhotonPlayer SpectateHostAt(Vector3 at)
 	{
@@ -136,10 +145,7 @@ public class ScreenshareTests : AppTest
 	[Fact]
 	public void LobbyListsEachPlayerOnceAfterJoinsWhileHidden()
 	{
-		BuildModelScene("pro@example.com", 3, 201);
-		OpenLobby();
-		Choose("Broadcast");
-		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
+		BroadcastAsPro();
 		var users = lobby.transform.Find("Users").gameObject;
 		users.SetActive(false);
 		PhotonHost.AddRemotePlayer("viewer@example.com");
@@ -327,10 +333,7 @@ public class ScreenshareTests : AppTest
 	[InlineData(false)]
 	public void BroadcasterAnswersRequestToDrive(bool accept)
 	{
-		BuildModelScene("pro@example.com", 3, 201);
-		OpenLobby();
-		Choose("Broadcast");
-		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
+		BroadcastAsPro();
 		var viewer = PhotonHost.AddRemotePlayer("viewer@example.com");
 		Host.RunFrames(2);
 		PhotonHost.RaiseEventAs(viewer, 2, viewer.ID);
@@ -359,10 +362,7 @@ public class ScreenshareTests : AppTest
 	[Fact]
 	public void BroadcasterTurnsSpectatorWhenAnotherHostTakesOver()
 	{
-		BuildModelScene("pro@example.com", 3, 201);
-		OpenLobby();
-		Choose("Broadcast");
-		Assert.True(Host.RunUntil(() => Status == "Connected as Host", 200));
+		BroadcastAsPro();
 		lobby.closeMenu();
 		Host.RunFrames(5);
 		var other = PhotonHost.AddRemotePlayer("other@example.com");
